@@ -1,0 +1,15 @@
+using SmartAudio.Core.Client;
+using SmartAudio.Core.Native;
+
+namespace SmartAudio.Core.Client
+{
+    /// <summary>
+    /// Voice processing effects that can be named individually.
+    /// </summary>
+    public enum VoiceEffects
+    {
+        NoiseReduction,
+        EchoCancellation
+    }
+
+}

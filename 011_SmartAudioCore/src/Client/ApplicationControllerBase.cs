@@ -1,0 +1,150 @@
+using System;
+using System.Xml.Serialization;
+using SmartAudio.Core;
+using SmartAudio.Core.Interfaces;
+using CxHDAudioAPILib;
+
+namespace SmartAudio.Core.Client
+{
+    //! ApplicationBaseController implements the common operations for a driver controller.
+    public class ApplicationControllerBase : SmartAudio.Core.Interfaces.IApplicationController
+    {
+        private CxHDAudioFactory _hdAudioFactory;
+        public AudioFeatureEnumerator _featureEnumerator;
+
+        //!The constuctor        
+        public ApplicationControllerBase()
+        {
+            // The controller starts on the main container handler unless a subclass changes
+            // Handler.
+            Handler = AvailableHandlers.MainContainerHandler;
+        }
+
+        //!The Initialize method initializes the entire app
+        public virtual bool Initialize(CxHDAudioFactory hdAudioFactory, IClientManager clientManager)
+        {
+            _hdAudioFactory = hdAudioFactory;
+            ClientManager = clientManager;
+            // The categories and the feature enumerator are set before the Create hooks run, so
+            // overrides can add features to them. Each call replaces the categories held by
+            // AudioFeatureCategoryEnumerator.
+            AudioFeatureCategoryEnumerator.MainAudioCategory = new MainCategory(hdAudioFactory);
+            AudioFeatureCategoryEnumerator.SpeakerCategory = new SpeakerCategory(hdAudioFactory);
+            AudioFeatureCategoryEnumerator.HeadPhoneCategory = new HeaphoneCategory(hdAudioFactory);
+            AudioFeatureCategoryEnumerator.AdvancedCategory = new AdvancedCategory(hdAudioFactory);
+            AudioFeatureCategoryEnumerator.AudioJacksCategory = new AudioJacksCategory(hdAudioFactory);
+            FeatureEnumerator = new AudioFeatureEnumerator(hdAudioFactory);
+            // Hooks run in this fixed order: core, main page, speaker, microphone, audio jacks,
+            // advanced.
+            CreateCoreFeatures(hdAudioFactory);
+            CreateMainPageFeatures(hdAudioFactory);
+            CreateSpeakerFeatures(hdAudioFactory);
+            CreateMicrophoneFeatures(hdAudioFactory);
+            CreateAudioJacksFeatures(hdAudioFactory);
+            CreateAdvancedFeatures(hdAudioFactory);
+            // Always true. Nothing here reports a failure.
+            return true;
+        }
+
+        //!The LoadConfiguration method initializes the mode configuration data.        
+        public virtual bool LoadConfiguration(CxHDAudioFactory hdAudioFactory, IClientManager clientManager)
+        {
+            try
+            {
+                // If creating the configuration throws, the error is dropped and the previous
+                // Configuration stays. True is still returned.
+                clientManager.Configuration = SmartAudioConfiguration.CreateConfiguration();
+            }
+            catch (Exception)
+            { }
+            return true;
+        }
+
+        //!The LoadSettings method initializes the Settings.        
+        public virtual bool LoadSettings(CxHDAudioFactory hdAudioFactory, IClientManager clientManager)
+        {
+            try
+            {
+                // As in LoadConfiguration, a failure leaves Settings unchanged and still returns
+                // true.
+                clientManager.Settings = SmartAudioSettings.CreateSettings();
+            }
+            catch (Exception)
+            { }
+            return true;
+        }
+
+        public IClientManager ClientManager
+        {
+            get;
+            set;
+        }
+
+        //!xyz Features should be defined in CreateFeatures methods
+        public virtual void CreateCoreFeatures(CxHDAudioFactory hdAudioFactory)
+        {
+        }
+
+        public virtual void CreateMainPageFeatures(CxHDAudioFactory hdAudioFactory)
+        {
+        }
+
+        public virtual void CreateSpeakerFeatures(CxHDAudioFactory hdAudioFactory)
+        {
+        }
+
+        public virtual void CreateMicrophoneFeatures(CxHDAudioFactory hdAudioFactory)
+        {
+        }
+
+        public virtual void CreateAudioJacksFeatures(CxHDAudioFactory hdAudioFactory)
+        {
+        }
+
+        public virtual void CreateAdvancedFeatures(CxHDAudioFactory hdAudioFactory)
+        {
+        }
+
+        /// <summary>
+        /// The base accepts every request without doing anything.
+        /// </summary>
+        public virtual bool ForceSwitchTechnology(object reserved)
+        {
+            return true;
+        }
+
+        public virtual AudioFeatureEnumerator FeatureEnumerator
+        {
+            get
+            {
+                return _featureEnumerator;
+            }
+            set
+            {
+                _featureEnumerator = value;
+            }
+        }
+
+        public virtual Interfaces.SmartAudioWindowStyle ApplicationWindowStyle
+        {
+            get
+            {
+                // Always a regular window unless overridden.
+                return Interfaces.SmartAudioWindowStyle.RegularWindow;
+            }
+        }
+
+
+        public virtual string Handler
+        {
+            get;
+            set;
+        }
+
+        public virtual string ApplicationName
+        {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using Microsoft.Win32;
+using SmartAudio.Core.WinSDKHelpers;
+
+namespace SmartAudio.Core
+{
+    public static class SmartAudioRTVariables
+    {
+        /// <summary>
+        /// The key under HKEY_LOCAL_MACHINE, written through the helper service, that holds runtime
+        /// variables.
+        /// </summary>
+        private const string _smartAudioRTV = @"Software\Callario\SA3\RTV";
+
+        private const string _previousSBExclusive = "PreviousSBExclusiveFlag";
+
+        public static string RuntimeVariablesRegistryKey { get { return SmartAudioRTVariables._smartAudioRTV; } }
+
+        /// <summary>
+        /// To Save the previous state of Sound Blaster Exclusive
+        /// </summary>
+        public static bool PreviousSBExclusiveFlag 
+        {
+            // A missing value or a failed read gives false, because value stays 0; any nonzero
+            // DWORD reads as true.
+            get
+            {
+                int value = 0;
+                try
+                {
+                    bool error = RegistryUtils.ReadInt32(RegistryHive.LocalMachine, _smartAudioRTV, _previousSBExclusive, ref value);
+                    if(error)
+                    {
+                        SmartAudioLog.Log("SmartAudioRTVariables::PreviousSBExclusiveFlag {get}", Severity.INFORMATION, "Succeeded to read previous SB Exclusive Value" +RegistryUtils.GetKeyAndValueAsString(RegistryHive.LocalMachine, _smartAudioRTV, _previousSBExclusive, value));
+                    }
+                }
+                catch (System.Exception ex)
+                {
+                    SmartAudioLog.Log("SmartAudioRTVariables::PreviousSBExclusiveFlag {get} ", Severity.FATALERROR, "Failed to read previous SB Exclusive Value", ex);
+                }
+                if (value == 0)
+                {
+                    return false;
+                }
+                else
+                {
+                    return true;
+
+                }
+            }
+            set
+            {
+                try
+                {
+                    // Stored as a DWORD, 1 or 0.
+                    int iPreviousSBExclusiveFlag = value?1:0;
+                    bool error = RegistryUtils.WriteInt32(RegistryHive.LocalMachine, _smartAudioRTV, _previousSBExclusive, iPreviousSBExclusiveFlag);
+                    if (error)
+                    {
+                        SmartAudioLog.Log("SmartAudioRTVariables::PreviousSBExclusiveFlag {set}", Severity.INFORMATION, "Succeeded to write previous SB Exclusive Value" + RegistryUtils.GetKeyAndValueAsString(RegistryHive.LocalMachine, _smartAudioRTV, _previousSBExclusive, iPreviousSBExclusiveFlag));
+                    }
+                }
+                catch (System.Exception ex)
+                {
+                    SmartAudioLog.Log("SmartAudioRTVariables::PreviousSBExclusiveFlag {set} ", Severity.FATALERROR, "Failed to write previous SB Exclusive Value", ex);
+                }
+            }
+        }
+
+    }
+}

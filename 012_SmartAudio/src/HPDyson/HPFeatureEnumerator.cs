@@ -1,0 +1,28 @@
+using SmartAudio.Core.Client;
+using SmartAudio.Galmerex;
+using CxHDAudioAPILib;
+using SmartAudio.Core.Navigation;
+using SmartAudio.Core.Driver;
+
+namespace SmartAudio.HPDyson
+{
+    /// <summary>
+    /// Feature enumerator for this device that also exposes the language selection built against
+    /// it.
+    /// </summary>
+    public sealed class HPFeatureEnumerator : AudioFeatureEnumerator
+    {
+        public HPFeatureEnumerator(CxHDAudioFactory audioFactory)
+            : base(audioFactory)         
+        {            
+            // Created last so the selection sees an already constructed base enumerator.
+            LanguageSelection = new LanguageSelection(this);
+        }
+
+        public LanguageSelection LanguageSelection
+        {
+            get;
+            set;
+        }
+    }
+}
