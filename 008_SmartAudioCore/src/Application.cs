@@ -1,5 +1,4 @@
 using SmartAudio.Core.Client;
-using SmartAudio.Core.Framework.Interfaces;
 using SmartAudio.Core.Interfaces;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

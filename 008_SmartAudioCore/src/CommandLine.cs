@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using SmartAudio.Localization;
-using SmartAudio.Lite;
 
 namespace SmartAudio.Core
 {

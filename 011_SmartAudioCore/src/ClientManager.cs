@@ -6,6 +6,7 @@ using SmartAudio.Localization;
 using System.Reflection;
 using SmartAudio.Core.Interfaces;
 using CxHDAudioAPILib;
+using SmartAudio.Core.Mediator;
 
 namespace SmartAudio.Core
 {
@@ -74,7 +75,16 @@ namespace SmartAudio.Core
         }
         public CxHDAudioAPILib.CxHDAudioFactory AudioFactory { get; set; }
 
-        public Window MainWindow { get; set; }
+        /// <summary>
+        /// Kept as an object, so that the class loads where no WPF is present.
+        /// </summary>
+        private object _mainWindow;
+
+        public Window MainWindow
+        {
+            get { return (Window)_mainWindow; }
+            set { _mainWindow = value; }
+        }
 
         public CommandLine CmdLine { get; set; }
 
@@ -87,6 +97,33 @@ namespace SmartAudio.Core
         {
             _applicationCache = new ApplicationCache();
             AudioFactory = audioFactory;
+            Mediator = AudioMediator.Instance;
+            CurrentLocale = System.Globalization.CultureInfo.CurrentUICulture.Name;
+            Instance = this;
+        }
+
+        /// <summary>
+        /// The client manager the program runs with: the last one created.
+        /// </summary>
+        public static ClientManager Instance { get; private set; }
+
+        /// <summary>
+        /// The mediator the colleagues exchange messages through; the one created on the UI thread
+        /// before the client manager.
+        /// </summary>
+        public AudioMediator Mediator { get; set; }
+
+        /// <summary>
+        /// The locale the user interface shows.
+        /// </summary>
+        public string CurrentLocale { get; set; }
+
+        /// <summary>
+        /// The trace registered with RegisterModelTrace, or null.
+        /// </summary>
+        public TypeDescriptor DebugTraceDescriptor
+        {
+            get { return _applicationCache.RegisteredDebugTrace; }
         }
 
 
@@ -100,6 +137,8 @@ namespace SmartAudio.Core
             QueryClientModules( assembly );
             QueryApplicationClient( assembly );
             QueryFeatureFactories( assembly );
+            QueryLocalizableStringTables( assembly );
+            QueryModelTrace( assembly );
         }
 
         /// <summary>
@@ -276,6 +315,27 @@ namespace SmartAudio.Core
             {
                 SmartAudioLog.Log( "ClientManager::QueryClientModules()", Severity.FATALERROR, ex );
 
+            }
+        }
+
+        /// <summary>
+        /// Like the application client, the last trace read wins.
+        /// </summary>
+        private void QueryModelTrace( System.Reflection.Assembly assembly )
+        {
+            try
+            {
+                if( assembly == null )
+                    return;
+
+                foreach( RegisterModelTraceAttribute attribute in assembly.GetCustomAttributes( typeof( RegisterModelTraceAttribute ), false ) )
+                {
+                    _applicationCache.RegisteredDebugTrace = new TypeDescriptor( assembly, attribute.TypeName, attribute.UniqueID );
+                }
+            }
+            catch( Exception ex )
+            {
+                SmartAudioLog.Log( "ClientManager::QueryModelTrace()", Severity.FATALERROR, ex );
             }
         }
 

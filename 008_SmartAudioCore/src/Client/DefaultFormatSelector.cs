@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Threading;
 using CxHDAudioAPILib;
 using SmartAudio.Core.Interfaces;
-using SmartAudio.Core.Client.Utill_Classes;
 
 namespace SmartAudio.Core.Client
 {

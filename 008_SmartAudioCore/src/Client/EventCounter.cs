@@ -15,7 +15,6 @@ namespace SmartAudio.Core.Client
     using Interfaces;
     using global::SmartAudio.Core.WinSDKHelpers;
     using Microsoft.Win32;
-    using global::SmartAudio.Driver;
     
 	/// <summary>
 	/// Keeps only the latest tick per event, not a count. Adding an event again overwrites its

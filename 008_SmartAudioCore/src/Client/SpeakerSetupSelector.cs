@@ -1,5 +1,4 @@
 using CxHDAudioAPILib;
-using SmartAudio.Utilities;
 using System;
 using SmartAudio.Core.Interfaces;
 

@@ -142,8 +142,8 @@ namespace SmartAudio.Core.Client
         {
             get
             {
-                _isFeatureEnabled = ( _SpeakerProperty.SpeakerType == 1 || _SpeakerProperty.SpeakerType == 8  || _SpeakerProperty.SpeakerType == 3 
-                         || _SpeakerProperty.SpeakerType == 4  || _SpeakerProperty.SpeakerType == 5 || _SpeakerProperty.SpeakerType == 7);
+                _isFeatureEnabled = ( (int)_SpeakerProperty.SpeakerType == 1 || (int)_SpeakerProperty.SpeakerType == 8  || (int)_SpeakerProperty.SpeakerType == 3 
+                         || (int)_SpeakerProperty.SpeakerType == 4  || (int)_SpeakerProperty.SpeakerType == 5 || (int)_SpeakerProperty.SpeakerType == 7);
                 return _isFeatureEnabled;
             }
             set

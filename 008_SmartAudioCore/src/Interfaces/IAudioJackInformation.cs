@@ -23,7 +23,7 @@ namespace SmartAudio.Core.Interfaces
         /// <summary>
         /// The supported jack types are plain ints.
         /// </summary>
-        List<int> SupportedTypes { get; }
+        List<CxHDAudioAPILib.CxIOJackType> SupportedTypes { get; }
         /// <summary>
         /// Lets the owner raise a change notification by property name.
         /// </summary>

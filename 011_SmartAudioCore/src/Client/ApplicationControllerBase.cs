@@ -3,6 +3,7 @@ using System.Xml.Serialization;
 using SmartAudio.Core;
 using SmartAudio.Core.Interfaces;
 using CxHDAudioAPILib;
+using SmartAudio.Localization;
 
 namespace SmartAudio.Core.Client
 {
@@ -145,6 +146,85 @@ namespace SmartAudio.Core.Client
         {
             get;
             set;
+        }
+
+        public virtual string ApplicationTooltip
+        {
+            get;
+            set;
+        }
+
+        //! Whether the user may choose to run the program in the notification area.
+        public virtual bool IsSystemTrayOptionAvailable
+        {
+            get { return false; }
+        }
+
+        //! Whether the program runs in demo mode whatever the command line says.
+        public virtual bool EnforceDemoMode
+        {
+            get { return false; }
+        }
+
+        //! Whether the devices this application is made for are present.
+        public virtual bool AreTargetCallarioDevicesPresent
+        {
+            get { return true; }
+        }
+
+        public int CornerRadiusX
+        {
+            get;
+            set;
+        }
+
+        public int CornerRadiusY
+        {
+            get;
+            set;
+        }
+
+        //! The window's size at start; NaN lets the window size itself to its content.
+        public virtual double DefaultWindowWidth
+        {
+            get { return double.NaN; }
+        }
+
+        public virtual double DefaultWindowHeight
+        {
+            get { return double.NaN; }
+        }
+
+        public event SelectLanguageHandler OnSelectLanguage;
+        public event LanguagechangedHandler OnLanguageChanged;
+        public event DeviceChangeHandler OnDeviceChanged;
+
+        //! SelectLanguage asks the subscribers, switches the string tables to the locale and tells the subscribers it changed.
+        public virtual bool SelectLanguage(string language)
+        {
+            if (OnSelectLanguage != null && !OnSelectLanguage(language))
+            {
+                return false;
+            }
+
+            if (!SmartAudioStringTable.ChangeLanguage(language))
+            {
+                return false;
+            }
+
+            if (OnLanguageChanged != null)
+            {
+                OnLanguageChanged(language);
+            }
+            return true;
+        }
+
+        public void Fire_OnDeviceChanged(string pwstrDeviceId, NewEndPointChange newState)
+        {
+            if (OnDeviceChanged != null)
+            {
+                OnDeviceChanged(pwstrDeviceId, newState);
+            }
         }
     }
 }

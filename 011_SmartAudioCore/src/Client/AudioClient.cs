@@ -41,6 +41,13 @@ namespace SmartAudio.Core.Client
             SmartAudioStringTable.OnLanguageChanged += new LanguageChangedHandler(SmartAudioStringTable_OnLanguageChanged);
         }
 
+        /// <summary>
+        /// A client that doesn't talk to the driver.
+        /// </summary>
+        public AudioClient(string uniqueID) : this(uniqueID, null)
+        {
+        }
+
         ~AudioClient() 
         {
             SmartAudioStringTable.OnLanguageChanged -= new LanguageChangedHandler(SmartAudioStringTable_OnLanguageChanged);

@@ -69,6 +69,7 @@ namespace SmartAudio.Core.Client
         public event DeviceRemovedHandler OnDeviceRemoved;
         public event DeviceUnpluggedHandler OnDeviceUnplugged;
         public event DevicePluggedHandler OnDevicePlugged;
+        public event VolumeChangedHandler OnVolumeChanged;
 
         #endregion
         // Properties
@@ -196,6 +197,10 @@ namespace SmartAudio.Core.Client
                     // write throws, no change is announced.
                     MasterVolumeControl.Volume = value;
                     FirePropertyChanged("Volume");
+                    if (OnVolumeChanged != null)
+                    {
+                        OnVolumeChanged(value, "Volume");
+                    }
                 }
                 catch (Exception ex)
                 {

@@ -11,11 +11,21 @@ using Microsoft.Win32;
 using SmartAudio.Core.Interfaces;
 namespace SmartAudio.Core.Client
 {
+    /// <summary>
+    /// Re-enumerates the endpoints after a device change, on the UI thread.
+    /// </summary>
+    public delegate void ReEnumerateHandler(string pwstrDeviceId, NewEndPointChange newState);
+
+    /// <summary>
+    /// Rebuilds the endpoint lists, on the UI thread.
+    /// </summary>
+    public delegate void ForceRefreshEndPointsHandler();
+
     public partial class AudioEndPointClientEnumerator : AudioClient, IAudioEndpointsClientEnumerator
     {
         public List<SmartAudio.Core.Client.AudioEndPointClient> _audioEndpoints;
         public Dictionary<string, SmartAudio.Core.Client.AudioEndPointClient> _audioEndpointsMap;
-        public event RefreshEndPointsHandler OnRefreshEndpoints;
+        public event DeviceChangeHandler OnRefreshEndpoints;
         /// <summary>
         /// Linear scan over AvailableEndPoints, which rebuilds both endpoint collections on every
         /// call, so each check re-enumerates the hardware.

@@ -6,9 +6,7 @@ namespace SmartAudio.Core.Client
 	using System.Windows.Threading;
 	using CxHDAudioAPILib;
 	using Microsoft.Win32;
-	using SmartAudio.Core.Constants;
     using SmartAudio.Core.Interfaces;
-	using SmartAudio.Core.Services;
     using System.ComponentModel;
     
     /// <summary>
@@ -409,7 +407,7 @@ namespace SmartAudio.Core.Client
 					{
 						// Reading AvailableAudioJacks here is done only for its side effect of
 						// filling _availableJacksByLocation; the local result is not used.
-						IAudioJackInformation[] jackInfo = AvailableAudioJacks;
+						List<IAudioJackInformation> jackInfo = AvailableAudioJacks;
 					}
 					catch (Exception ex)
 					{

@@ -1,7 +1,4 @@
 using CxHDAudioAPILib;
-using SmartAudio.Common;
-using SmartAudio.Core.Filters;
-using SmartAudio.Core.SoftDSPPackage;
 using System.Windows;
 
 namespace SmartAudio.Core.Client

@@ -25,8 +25,8 @@ namespace SmartAudio.Core.Client
             this.UniqueID = uniqueID;
             _audioFactory = audioFactory;
 
-            ClientManager.OnRestoreToDefaults += new RestoreToDefaultsHandler(_clientManager_OnRestoreToDefaults);
-            ClientManager.OnUserSessionSwitchToUs += new UserSessionSwitchToUsHandler(_clientManager_OnUserSessionSwitchToUs);
+            SmartAudio.Core.ClientManager.OnRestoreToDefaults += new RestoreToDefaultsHandler(_clientManager_OnRestoreToDefaults);
+            SmartAudio.Core.ClientManager.OnUserSessionSwitchToUs += new UserSessionSwitchToUsHandler(_clientManager_OnUserSessionSwitchToUs);
         }
 
         /// <summary>
@@ -38,8 +38,8 @@ namespace SmartAudio.Core.Client
         {
             if (_clientManager != null)
             {
-                ClientManager.OnRestoreToDefaults -= new RestoreToDefaultsHandler(_clientManager_OnRestoreToDefaults);
-                ClientManager.OnUserSessionSwitchToUs -= new UserSessionSwitchToUsHandler(_clientManager_OnUserSessionSwitchToUs);
+                SmartAudio.Core.ClientManager.OnRestoreToDefaults -= new RestoreToDefaultsHandler(_clientManager_OnRestoreToDefaults);
+                SmartAudio.Core.ClientManager.OnUserSessionSwitchToUs -= new UserSessionSwitchToUsHandler(_clientManager_OnUserSessionSwitchToUs);
             }
         }
         #endregion

@@ -6,11 +6,6 @@ namespace SmartAudio.Core.Client
     using System.Threading;
     using SmartAudio.Core.Interfaces;
 
-    /// <summary>
-    /// Returns true while a type popup is being edited. ShowNextPluggedJack holds the queue while
-    /// this returns true or while no handler is subscribed.
-    /// </summary>
-    public delegate bool IsJackPopupEditingHandler();
 
     /// <summary>
     /// Provides a base implementation for all jack pop ups with respect to simply jack selection. I am calling it generic in the context, that

@@ -1,5 +1,4 @@
 using SmartAudio.Core.Interfaces;
-using SmartAudio.Localization.Helpers;
 using SmartAudio.Localization;
 using System.Windows.Controls;
 using System.Windows;

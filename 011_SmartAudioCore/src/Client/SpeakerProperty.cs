@@ -41,7 +41,9 @@ namespace SmartAudio.Core.Client
             ExternalSpeakers = 2,
             CustomHeadphones = 3,
             CustomSpeakers = 4,
-            Last = 5
+            Last = 5,
+            // No type chosen.
+            None = Unknown
         }
 
         public enum eSpeakerSizes
@@ -82,7 +84,25 @@ namespace SmartAudio.Core.Client
             Skullcandy_Skullcrushers = 14,
             Skullcandy_Smokin_Buds = 15,
             Skullcandy_Uprock = 16,
-            Last = 17
+            Last = 17,
+            // The same models under the names the headphone model selector uses.
+            Pelbenia_50_50 = 0,
+            Pelbenia_Aviator = 1,
+            Pelbenia_Chops_Buds = 2,
+            Pelbenia_Chops_In_Ear = 3,
+            Pelbenia_Fix_Buds = 4,
+            Pelbenia_Fix_In_Ear = 5,
+            Pelbenia_Heavy_Medal = 6,
+            Pelbenia_Hesh = 7,
+            Pelbenia_Icon_2 = 8,
+            Pelbenia_Ink_d = 9,
+            Pelbenia_Lowrider = 10,
+            Pelbenia_Merge = 11,
+            Pelbenia_Mix_Master = 12,
+            Pelbenia_Riff = 13,
+            Pelbenia_Skullcrushers = 14,
+            Pelbenia_Smokin_Buds = 15,
+            Pelbenia_Uprock = 16
         };
 
         #endregion

@@ -5,7 +5,6 @@ using System.Windows;
 
 using CxHDAudioAPILib;
 
-using SmartAudio.Core.Helpers;
 using SmartAudio.Localization;
 using SmartAudio.Localization.Properties;
 using SmartAudio.Core;

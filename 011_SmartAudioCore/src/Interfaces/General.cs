@@ -68,29 +68,6 @@ namespace SmartAudio.Core.Interfaces
         /// </summary>
         ReActivated
     }
-    /// <summary>
-    /// Represents the application window style
-    /// </summary>
-    public enum SmartAudioWindowStyle
-    {
-        /// <summary>
-        /// The window is layered
-        /// </summary>
-        LayeredWindow,
-        /// <summary>
-        /// The window displayed in region mode.
-        /// </summary>
-        RegionWindow,
-
-        /// <summary>
-        /// The window displayed in regular mode.
-        /// </summary>
-        RegularWindow,
-        /// <summary>
-        /// The window displayed in Chrome mode.
-        /// </summary>
-        ChromeWindow,
-    }
 
 
     // delegates and event handlers

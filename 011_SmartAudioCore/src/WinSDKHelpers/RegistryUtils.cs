@@ -49,7 +49,7 @@ namespace SmartAudio.Core.WinSDKHelpers
         /// Unused here, kept beside the other constants.
         /// </summary>
         private const int Int32ByteSize = 4;
-        private const int ERROR_SUCCESS = 0;
+        internal const int ERROR_SUCCESS = 0;
 
         [DllImport(@"advapi32.dll", SetLastError=true)]
         private static extern int RegOpenKeyEx(IntPtr hKey, string subKey, UInt32 options, Int32 samDesired, out IntPtr phkResult);
@@ -225,6 +225,26 @@ namespace SmartAudio.Core.WinSDKHelpers
                 SmartAudioLog.Log("RegistryUtils::KeyExists()", Severity.INFORMATION, ex);
             }
             return exists;
+        }
+
+        /// <summary>
+        /// The names of the subkeys of a key, or null when the key can't be opened.
+        /// </summary>
+        public static string[] ListSubKey(RegistryHive hive, string key)
+        {
+            try
+            {
+                using (RegistryKey baseKey = RegistryKey.OpenBaseKey(hive, RegistryView.Default))
+                using (RegistryKey subKey = baseKey.OpenSubKey(key))
+                {
+                    return subKey == null ? null : subKey.GetSubKeyNames();
+                }
+            }
+            catch (Exception ex)
+            {
+                SmartAudioLog.Log("RegistryUtils::ListSubKey()", Severity.INFORMATION, ex);
+            }
+            return null;
         }
 
         /// <summary>

@@ -1,0 +1,26 @@
+namespace SmartAudio.Core.Interfaces
+{
+    /// <summary>
+    /// Represents the application window style
+    /// </summary>
+    public enum SmartAudioWindowStyle
+    {
+        /// <summary>
+        /// The window is layered
+        /// </summary>
+        LayeredWindow,
+        /// <summary>
+        /// The window displayed in region mode.
+        /// </summary>
+        RegionWindow,
+
+        /// <summary>
+        /// The window displayed in regular mode.
+        /// </summary>
+        RegularWindow,
+        /// <summary>
+        /// The window displayed in Chrome mode.
+        /// </summary>
+        ChromeWindow,
+    }
+}

@@ -1,0 +1,75 @@
+using System.IO;
+using CxHDAudioAPILib;
+using SmartAudio.Core;
+using SmartAudio.Core.Interfaces;
+using Xunit;
+
+namespace SmartAudio.Tests
+{
+    public class SettingsTests
+    {
+        [Fact]
+        public void SavedSettingsAreLoadedBack()
+        {
+            using (TestFolder folder = new TestFolder())
+            {
+                SmartAudioSettings.ApplicationFolder = folder.Path;
+                SmartAudioSettings settings = SmartAudioSettings.CreateSettings();
+                settings.SelectedLocale = "de-DE";
+                settings.ShowJackPopup = false;
+                settings.SelectedEQProfile = 3;
+                Assert.True(settings.Save());
+
+                SmartAudioSettings loaded = SmartAudioSettings.CreateSettings();
+
+                Assert.NotSame(settings, loaded);
+                Assert.Equal("de-DE", loaded.SelectedLocale);
+                Assert.False(loaded.ShowJackPopup);
+                Assert.Equal(3, loaded.SelectedEQProfile);
+            }
+        }
+
+        [Fact]
+        public void AMissingOrCorruptFileGivesTheDefaults()
+        {
+            using (TestFolder folder = new TestFolder())
+            {
+                SmartAudioSettings.ApplicationFolder = folder.Path;
+                SmartAudioSettings settings = SmartAudioSettings.CreateSettings();
+                Assert.True(settings.ShowJackPopup);
+                Assert.Equal(-1, settings.SelectedEQProfile);
+                Assert.True(File.Exists(Path.Combine(folder.Path, "SASettings.xml")));
+
+                folder.Write("SASettings.xml", "<SmartAudioSettings><ShowJackPopup>");
+                Assert.True(SmartAudioSettings.CreateSettings().ShowJackPopup);
+            }
+        }
+
+        [Fact]
+        public void RestoreToDefaultsResetsSavesAndNotifies()
+        {
+            using (TestFolder folder = new TestFolder())
+            {
+                SmartAudioSettings.ApplicationFolder = folder.Path;
+                ClientManager clientManager = new ClientManager(new CxHDAudioFactoryClass());
+                clientManager.Settings = SmartAudioSettings.CreateSettings();
+                clientManager.Settings.RunInSystemTray = true;
+                SmartAudioSettings notified = null;
+                RestoreToDefaultsHandler handler = settings => notified = settings;
+                ClientManager.OnRestoreToDefaults += handler;
+                try
+                {
+                    clientManager.RestoreToDefaults();
+                }
+                finally
+                {
+                    ClientManager.OnRestoreToDefaults -= handler;
+                }
+
+                Assert.Same(clientManager.Settings, notified);
+                Assert.False(notified.RunInSystemTray);
+                Assert.False(SmartAudioSettings.CreateSettings().RunInSystemTray);
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for WPF's PresentationFramework, for the tests under Mono: the types the program's signatures name.
+namespace System.Windows
+{
+    public class Window
+    {
+    }
+}
