@@ -99,6 +99,7 @@ namespace SmartAudio.Core
             AudioFactory = audioFactory;
             Mediator = AudioMediator.Instance;
             CurrentLocale = System.Globalization.CultureInfo.CurrentUICulture.Name;
+            LedUtil = new LedUtil( audioFactory );
             Instance = this;
         }
 
@@ -112,6 +113,11 @@ namespace SmartAudio.Core
         /// before the client manager.
         /// </summary>
         public AudioMediator Mediator { get; set; }
+
+        /// <summary>
+        /// Switches the LEDs of the mute buttons.
+        /// </summary>
+        public LedUtil LedUtil { get; private set; }
 
         /// <summary>
         /// The locale the user interface shows.

@@ -13,6 +13,37 @@ namespace SmartAudio.Core
 
         private const string _previousSBExclusive = "PreviousSBExclusiveFlag";
 
+        private const string _defaultOutputOpMode = "DefaultOutputOpMode";
+
+        /// <summary>
+        /// The operation modes of the output; 0, the value when none is stored, is none of them.
+        /// </summary>
+        public enum OutputOperationModes
+        {
+            SoundMode = 1
+        }
+
+        /// <summary>
+        /// The output operation mode the program starts in, as stored under the run-time
+        /// variables key; 0 when none is stored.
+        /// </summary>
+        public static int DefaultOutputOpMode
+        {
+            get
+            {
+                int value = 0;
+                try
+                {
+                    RegistryUtils.ReadInt32(RegistryHive.LocalMachine, _smartAudioRTV, _defaultOutputOpMode, ref value);
+                }
+                catch (System.Exception ex)
+                {
+                    SmartAudioLog.Log("SmartAudioRTVariables::DefaultOutputOpMode {get}", Severity.FATALERROR, "Failed to read the default output operation mode", ex);
+                }
+                return value;
+            }
+        }
+
         public static string RuntimeVariablesRegistryKey { get { return SmartAudioRTVariables._smartAudioRTV; } }
 
         /// <summary>

@@ -12,13 +12,18 @@ namespace SmartAudio.Tests
             {
                 folder.Write("SAConfiguration.xml",
                     "<SmartAudioConfiguration><ShowSpeakerSetupPage>false</ShowSpeakerSetupPage>"
-                    + "<HideDriverNotFoundMessage>maybe</HideDriverNotFoundMessage><Unknown>1</Unknown></SmartAudioConfiguration>");
+                    + "<HideDriverNotFoundMessage>maybe</HideDriverNotFoundMessage><Unknown>1</Unknown>"
+                    + "<SplitStreamingMode>2</SplitStreamingMode><ApplicationTitle>Audio</ApplicationTitle></SmartAudioConfiguration>");
 
                 SmartAudioConfiguration configuration = SmartAudioConfiguration.CreateConfiguration();
 
                 Assert.False(configuration.ShowSpeakerSetupPage);
                 Assert.False(configuration.HideDriverNotFoundMessage);
                 Assert.True(configuration.ShowLanguageSelectionList);
+                Assert.Equal(2, configuration.SplitStreamingMode);
+                Assert.Equal("Audio", configuration.ApplicationTitle);
+                Assert.Equal("SmartAudio.HP", configuration.DefaultSkin);
+                Assert.Same(configuration, SmartAudioConfiguration.Instance);
             }
         }
 

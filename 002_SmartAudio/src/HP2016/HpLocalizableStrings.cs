@@ -2,7 +2,6 @@ namespace SmartAudio.HP2016
 {
     using SmartAudio.Core;
     using SmartAudio.Localization;
-    using SmartAudio.Localization.Xaml;
     using System;
     using System.Globalization;
     using System.Linq;

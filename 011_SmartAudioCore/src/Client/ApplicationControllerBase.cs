@@ -19,6 +19,18 @@ namespace SmartAudio.Core.Client
             // The controller starts on the main container handler unless a subclass changes
             // Handler.
             Handler = AvailableHandlers.MainContainerHandler;
+
+            // A language chosen on the command line or in a page reaches the controller as
+            // ChangeUiLanguage, with the locale.
+            if (SmartAudio.Core.Mediator.AudioMediator.Instance != null)
+            {
+                SmartAudio.Core.Mediator.AudioMediator.Instance.Register(SmartAudio.Core.Mediator.Messages.ChangeUiLanguage, OnChangeUiLanguage);
+            }
+        }
+
+        private void OnChangeUiLanguage(object locale)
+        {
+            SelectLanguage(locale as string);
         }
 
         //!The Initialize method initializes the entire app

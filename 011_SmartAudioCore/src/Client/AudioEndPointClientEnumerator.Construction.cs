@@ -16,6 +16,32 @@ namespace SmartAudio.Core.Client
             _audioEndpointsMap = new Dictionary<string, AudioEndPointClient>();
         }
 
+        /// <summary>
+        /// True when the codec has a USB playback endpoint.
+        /// </summary>
+        public static bool UsbPlaybackEndpointExists
+        {
+            get
+            {
+                try
+                {
+                    foreach (CxHDAudioEndPoint endpoint in (SmartAudio.Core.ClientManager.Instance.AudioFactory as ICxHDAudioFactory).get_FilteredEndpointEnumerator(true, CxEnumerationFilterFlags.FILTER_PRIMARY))
+                    {
+                        CxHDAudioRenderDevice renderDevice = endpoint as CxHDAudioRenderDevice;
+                        if (renderDevice != null && renderDevice.RenderDeviceType == CxRenderDeviceType.CxRenderDeviceType_USB)
+                        {
+                            return true;
+                        }
+                    }
+                }
+                catch (System.Exception ex)
+                {
+                    SmartAudioLog.Log("AudioEndPointClientEnumerator::UsbPlaybackEndpointExists", Severity.WARNING, ex);
+                }
+                return false;
+            }
+        }
+
         private void OnReEnumerate(string pwstrDeviceId, NewEndPointChange newState)
         {
             OnEndPointStateChangedInternal(pwstrDeviceId, newState);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Globalization;
 using System.Threading;
 using SmartAudio.Core;
@@ -13,10 +14,10 @@ namespace SmartAudio.Localization
 
     /// <summary>
     /// Base of the string tables. Each table registers its one instance; a language switch sets
-    /// the culture the resources are read in and tells the subscribers, which read their strings
-    /// again.
+    /// the culture the resources are read in, refreshes the tables' bound strings and tells the
+    /// subscribers, which read their strings again.
     /// </summary>
-    public class SmartAudioStringTable
+    public class SmartAudioStringTable : INotifyPropertyChanged
     {
         public delegate void UpdateRetaskingStringsDelegate();
 
@@ -38,6 +39,19 @@ namespace SmartAudio.Localization
         public static List<SmartAudioStringTable> StringTables
         {
             get { return _stringTables; }
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Tells the bindings that a string changed; an empty name means all of them.
+        /// </summary>
+        public void RefreshPropery(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
         }
 
         public static void RegisterStringTable(SmartAudioStringTable stringTable)
@@ -64,6 +78,11 @@ namespace SmartAudio.Localization
             {
                 SmartAudioLog.Log("SmartAudioStringTable::ChangeLanguage()", Severity.WARNING, "Unknown locale " + locale, ex);
                 return false;
+            }
+
+            foreach (SmartAudioStringTable stringTable in _stringTables)
+            {
+                stringTable.RefreshPropery(string.Empty);
             }
 
             LanguageChangedHandler languageChanged = OnLanguageChanged;

@@ -1,0 +1,72 @@
+using System;
+using System.Globalization;
+using System.Threading;
+using CxHDAudioAPILib;
+using SmartAudio.Core;
+using SmartAudio.Core.Client;
+using SmartAudio.Localization;
+using Xunit;
+
+namespace SmartAudio.Tests
+{
+    public class LanguageTests
+    {
+        [Fact]
+        public void TheLanguageSwitchReachesTheStringTables()
+        {
+            using (TestFolder folder = new TestFolder())
+            {
+                AudioMediatorReady();
+                SmartAudioSettings.ApplicationFolder = folder.Path;
+                ClientManager clientManager = new ClientManager(new CxHDAudioFactoryClass());
+                clientManager.Settings = SmartAudioSettings.CreateSettings();
+                ApplicationControllerBase controller = new ApplicationControllerBase();
+                SmartAudioLocalizableStrings table = SmartAudioLocalizableStrings.NamedStrings;
+                string refreshed = null;
+                table.PropertyChanged += (sender, e) => refreshed = e.PropertyName;
+                string changedTo = null;
+                ManualResetEvent changed = new ManualResetEvent(false);
+                LanguageChangedHandler handler = locale => { changedTo = (string)locale; changed.Set(); };
+                SmartAudioStringTable.OnLanguageChanged += handler;
+                try
+                {
+                    MediatorThread.Invoke(() => LanguageManager.Instance.SetLanguage("german"));
+
+                    Assert.Equal("de-DE", clientManager.Settings.SelectedLocale);
+                    Assert.True(clientManager.Settings.OverrideCurrentLocale);
+                    Assert.True(changed.WaitOne(0));
+                    Assert.Equal("de-DE", changedTo);
+                    Assert.Equal(string.Empty, refreshed);
+                    Assert.Equal("de-DE", SmartAudio.Localization.Properties.Resources.Culture.Name);
+                }
+                finally
+                {
+                    SmartAudioStringTable.OnLanguageChanged -= handler;
+                    SmartAudio.Localization.Properties.Resources.Culture = CultureInfo.InvariantCulture;
+                }
+                GC.KeepAlive(controller);
+            }
+        }
+
+        [Fact]
+        public void AnUnknownLanguageChangesNothing()
+        {
+            using (TestFolder folder = new TestFolder())
+            {
+                SmartAudioSettings.ApplicationFolder = folder.Path;
+                ClientManager clientManager = new ClientManager(new CxHDAudioFactoryClass());
+                clientManager.Settings = SmartAudioSettings.CreateSettings();
+
+                LanguageManager.Instance.SetLanguage("klingon");
+
+                Assert.Equal(string.Empty, clientManager.Settings.SelectedLocale);
+                Assert.False(clientManager.Settings.OverrideCurrentLocale);
+            }
+        }
+
+        private static void AudioMediatorReady()
+        {
+            Assert.NotNull(MediatorThread.Mediator);
+        }
+    }
+}
