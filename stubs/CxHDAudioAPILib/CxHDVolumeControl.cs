@@ -100,12 +100,20 @@ namespace CxHDAudioAPILib
         }
 
         /// <summary>
-        /// The level, clamped to 0..100.
+        /// The level, 0..100.
         /// </summary>
         public double Volume
         {
             get { return _volume; }
-            set { _volume = Math.Max(MinimumVolume, Math.Min(MaximumVolume, value)); }
+            set
+            {
+                if (value < MinimumVolume || value > MaximumVolume)
+                {
+                    // The driver refuses a level outside its range (E_INVALIDARG).
+                    throw new ArgumentOutOfRangeException("value");
+                }
+                _volume = value;
+            }
         }
 
         /// <summary>

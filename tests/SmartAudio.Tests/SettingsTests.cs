@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using CxHDAudioAPILib;
 using SmartAudio.Core;
 using SmartAudio.Core.Interfaces;
@@ -51,6 +52,9 @@ namespace SmartAudio.Tests
             using (TestFolder folder = new TestFolder())
             {
                 SmartAudioSettings.ApplicationFolder = folder.Path;
+                // The clients of other tests listen too, and answer on the WPF dispatcher: only
+                // this test's subscriber stays.
+                typeof(ClientManager).GetField("onRestoreToDefaults", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
                 ClientManager clientManager = new ClientManager(new CxHDAudioFactoryClass());
                 clientManager.Settings = SmartAudioSettings.CreateSettings();
                 clientManager.Settings.RunInSystemTray = true;

@@ -4,4 +4,8 @@ namespace System.Windows
     public class Window
     {
     }
+
+    public class Style
+    {
+    }
 }

@@ -114,9 +114,8 @@ namespace SmartAudio.Core.Client
         /// </summary>
         private double ExtractDb(uint dbIn)
         {
-            // Divides by 65535 and subtracts 4294967295 rather than 65536 and 2^32, so results are
-            // off by a tiny fraction of a dB.
-            double dbOut = (dbIn >= 0x80000000 ? (double)dbIn - 4294967295.0 : (double)dbIn) / 65535; //int cast is not a direct cast dont use.
+            // The value is a signed 16.16 fixed-point dB level.
+            double dbOut = (dbIn >= 0x80000000 ? (double)dbIn - 4294967296.0 : (double)dbIn) / 65536; //int cast is not a direct cast dont use.
             return dbOut;
         }
     }

@@ -79,7 +79,7 @@ namespace SmartAudio.Core.Client
             {
                 if (SpeakerDevice != null)
                 {
-                    ClientManager.AudioFactory.DeviceIOConfig.SetSpeakerConfig(SpeakerDevice.FriendlyName, speakerConfig);
+                    ClientManager.AudioFactory.DeviceIOConfig.SetSpeakerConfig(SpeakerDevice.EndPoint.FriendlyName, speakerConfig);
 
                     // Blocks the calling thread for 500 ms after the driver write, before the
                     // selector is updated and listeners are notified.
@@ -114,7 +114,7 @@ namespace SmartAudio.Core.Client
                     if (SpeakerDevice != null)
                     {
                         // Stereo remains the result when there is no device or the read throws.
-                        _speakerConfiguration = ClientManager.AudioFactory.DeviceIOConfig.GetSpeakerConfig(SpeakerDevice.FriendlyName);
+                        _speakerConfiguration = ClientManager.AudioFactory.DeviceIOConfig.GetSpeakerConfig(SpeakerDevice.EndPoint.FriendlyName);
                     }
                 }
                 catch (Exception e)
@@ -133,7 +133,7 @@ namespace SmartAudio.Core.Client
                     {
                         // Unlike SetSpeakerConfiguration, this write has no 500 ms wait
                         // afterwards.
-                        ClientManager.AudioFactory.DeviceIOConfig.SetSpeakerConfig(SpeakerDevice.FriendlyName, value);
+                        ClientManager.AudioFactory.DeviceIOConfig.SetSpeakerConfig(SpeakerDevice.EndPoint.FriendlyName, value);
                     }
 
                     // update the bindind manually

@@ -1,0 +1,140 @@
+using System.Collections.Generic;
+using System.Linq;
+using CxHDAudioAPILib;
+using SmartAudio.Core;
+using SmartAudio.Core.Client;
+using SmartAudio.Core.Interfaces;
+using Xunit;
+
+namespace SmartAudio.Tests
+{
+    public class ClientTests
+    {
+        private readonly CxHDAudioFactoryClass _factory = new CxHDAudioFactoryClass();
+
+        [Fact]
+        public void VolumeAndMuteReachTheDeviceAndAnOutOfRangeLevelIsRefused()
+        {
+            AudioEndPointClientEnumerator enumerator = new AudioEndPointClientEnumerator(_factory);
+            AudioEndPointClient speakers = (AudioEndPointClient)enumerator.AvailableRenderEndPoints.First();
+            List<string> changes = new List<string>();
+            speakers.PropertyChanged += (sender, e) => changes.Add(e.PropertyName);
+
+            speakers.Volume = 40;
+            speakers.Mute = true;
+            speakers.Volume = 140;
+
+            ICxHDVolumeControl device = (ICxHDVolumeControl)speakers.EndPoint.MasterVolume;
+            Assert.Equal(40, device.Volume);
+            Assert.True(device.Mute);
+            Assert.Equal(40, speakers.Volume);
+            Assert.Equal(new[] { "Volume", "Mute" }, changes);
+        }
+
+        [Fact]
+        public void TheChosenSpeakerSetupReachesTheDeviceConfiguration()
+        {
+            ClientManager clientManager = new ClientManager(_factory);
+            AudioEndPointClientEnumerator enumerator = new AudioEndPointClientEnumerator(_factory);
+            SpeakerSetupClient setupClient = new SpeakerSetupClient(enumerator, _factory, AvailableClientModules.SpeakerSetupClient);
+            setupClient.ClientManager = clientManager;
+            SpeakerSetupSelector selector = new SpeakerSetupSelector(clientManager, setupClient);
+            setupClient.SpeakerSetupSelector = selector;
+            string speakers = setupClient.SpeakerDevice.EndPoint.FriendlyName;
+            _factory.DeviceIOConfig.SetSpeakerConfig(speakers, CxSpeakerConfigType.QuadraphonicSpeaker);
+
+            selector.SelectedItem = SmartAudio.Localization.Properties.Resources.SA_Stereo;
+
+            Assert.Equal(CxSpeakerConfigType.CxSpeakerConfigType_Stereo, _factory.DeviceIOConfig.GetSpeakerConfig(speakers));
+            Assert.Equal(CxSpeakerConfigType.CxSpeakerConfigType_Stereo, setupClient.SpeakerConfiguration);
+        }
+
+        [Fact]
+        public void MicrophoneBoostOffersTheDeviceStepsAndSetsOnlyThose()
+        {
+            ClientManager clientManager = new ClientManager(_factory);
+            AudioEndPointClientEnumerator enumerator = new AudioEndPointClientEnumerator(_factory);
+            clientManager.RegisterGlobalObject("AudioEndPoints", enumerator, true);
+            AudioEndPointClient microphone = enumerator.AvailableMicrophoneEndPoints.First();
+            MicrophoneBoost boost = new MicrophoneBoost(new MicrophoneLevel(microphone, _factory), clientManager);
+
+            Assert.Equal(new[] { "   0.0 dB", "  +10.0 dB", "  +20.0 dB", "  +30.0 dB" }, boost.AvailableBoostValues);
+
+            boost.BoostValue = "  +20.0 dB";
+            boost.BoostValue = "  +25.0 dB";
+
+            Assert.Equal(20, boost.MicrophoneVolumeControl.Boost);
+            Assert.Equal("  +20.0 dB", boost.BoostValue);
+        }
+
+        [Fact]
+        public void TheDefaultFormatIsShownAndAChosenOneIsParsedForTheDevice()
+        {
+            ClientManager clientManager = new ClientManager(_factory);
+            AudioEndPointClientEnumerator enumerator = new AudioEndPointClientEnumerator(_factory);
+            AudioEndPointClient speakers = (AudioEndPointClient)enumerator.AvailableRenderEndPoints.First();
+            DefaultFormatClient formatClient = new DefaultFormatClient(speakers, _factory, AvailableClientModules.DefaultFormatClient);
+            DefaultFormatSelector selector = new DefaultFormatSelector(clientManager, formatClient);
+            CxBitsPerSample bits;
+            CxSamplesPerSecond rate;
+            uint channels;
+            speakers.EndPoint.GetDefaultPCMFormat(out bits, out rate, out channels);
+            string studio = selector.ItemsCollection.First(item => item.StartsWith("24"));
+
+            Assert.Contains(rate.ToString().Substring("CxSamplesPerSecond_".Length), selector.SelectedItem);
+            selector.SelectedItem = studio;
+
+            speakers.EndPoint.GetDefaultPCMFormat(out bits, out rate, out channels);
+            Assert.Equal(CxBitsPerSample.CxBitsPerSample_24, bits);
+            Assert.Contains(((int)rate).ToString(), studio);
+        }
+
+        [Fact]
+        public void RestoreDefaultsReadsTheDriversFixedPointLevels()
+        {
+            RestoreDefaultsClient restoreDefaults = new RestoreDefaultsClient(_factory);
+            uint master, headphone, waveOutMix, lineIn, microphone, audioSmart, audioSmartSetting;
+            _factory.GetMixerDefaults(out master, out headphone, out waveOutMix, out lineIn, out microphone, out audioSmart, out audioSmartSetting);
+
+            restoreDefaults.GetMixerDefaults();
+
+            Assert.Equal((int)master / 65536.0, restoreDefaults.InitialMasterPlaybackPos);
+            Assert.Equal((int)microphone / 65536.0, restoreDefaults.InitialMicCapturePos);
+            Assert.Equal(System.Math.Min(audioSmart >> 24, (audioSmart >> 8) & 0xFF), RestoreDefaultsClient.DefGainSettings);
+        }
+        private List<AudioJackInformationClient> Jacks(ClientManager clientManager)
+        {
+            clientManager.QueryAssembly(typeof(ClientManager).Assembly);
+            AudioJackEnumerator jackEnumerator = new AudioJackEnumerator(new AudioEndPointClientEnumerator(_factory), _factory, clientManager);
+            return jackEnumerator.AvailableAudioJacks.Cast<AudioJackInformationClient>().ToList();
+        }
+
+        [Fact]
+        public void APluggedJackIsQueuedOnceAndLeavesTheQueueWhenUnplugged()
+        {
+            List<AudioJackInformationClient> jacks = Jacks(new ClientManager(_factory));
+            JackStatusQueue queue = new JackStatusQueue();
+
+            queue.UpdateQueue(jacks[1].AudioJackConfig.PortID, CxJackPluginStatus.Plugged, jacks[1]);
+            queue.UpdateQueue(jacks[1].AudioJackConfig.PortID, CxJackPluginStatus.Plugged, jacks[1]);
+            queue.UpdateQueue(jacks[2].AudioJackConfig.PortID, CxJackPluginStatus.Plugged, jacks[2]);
+            queue.UpdateQueue(jacks[1].AudioJackConfig.PortID, CxJackPluginStatus.Unplugged, jacks[1]);
+
+            Assert.Same(jacks[2], queue.CurrentQueue.Single().AudioJackInformation);
+        }
+
+        [Fact]
+        public void TheTypeChosenForARetaskableJackIsCommittedToTheDevice()
+        {
+            AudioJackInformationClient headphoneJack = Jacks(new ClientManager(_factory)).First(jack => jack.IsJackRetaskable);
+            AudioJackTypeSelector selector = headphoneJack.JackTypeSelector;
+            Assert.Contains(SmartAudio.Localization.Properties.Resources.SA_MISC_Headset, selector.ItemsCollection);
+            Assert.Equal(SmartAudio.Localization.Properties.Resources.SA_CHeadPhones, selector.SelectedItem);
+
+            selector.SelectedItem = SmartAudio.Localization.Properties.Resources.SA_Microphone;
+
+            Assert.Equal(CxIOJackType.Microphone, ((ICxHDAudioJackConfig)headphoneJack.AudioJackConfig).JackType);
+            Assert.Equal(SmartAudio.Localization.Properties.Resources.SA_Microphone, selector.SelectedItem);
+        }
+    }
+}
