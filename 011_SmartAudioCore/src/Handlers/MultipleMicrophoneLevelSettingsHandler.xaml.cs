@@ -5,8 +5,6 @@ using SmartAudio.Core.Client;
 using CxHDAudioAPILib;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using SmartAudio.Core.Services;
-using SmartAudio.Core.Constants;
 using SmartAudio.Core.Interfaces;
 using SmartAudio.Core.Handlers;
 
@@ -45,7 +43,7 @@ namespace SmartAudio.Core.Handlers
                 {
                    // The handler is never detached here, so connecting twice to the same
                    // enumerator makes each endpoint refresh rebuild the list twice.
-                   _microphoneLevelSettings.AudioEndPointClientEnumerator.OnRefreshEndpoints += new RefreshEndPointsHandler(AudioEndPointClientEnumerator_OnRefreshEndpoints); 
+                   _microphoneLevelSettings.AudioEndPointClientEnumerator.OnRefreshEndpoints += new DeviceChangeHandler(AudioEndPointClientEnumerator_OnRefreshEndpoints); 
                 }
 
                 Refresh();

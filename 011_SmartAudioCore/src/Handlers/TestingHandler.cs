@@ -8,9 +8,7 @@ using SmartAudio.Core.Client;
 using SmartAudio.Core.WinSDKHelpers;
 
 using Microsoft.Win32;
-using HW;
 
-using HDAudioAPIWrapper;
 
 namespace SmartAudio.Core.Handlers
 {

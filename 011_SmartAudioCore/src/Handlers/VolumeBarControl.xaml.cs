@@ -1,6 +1,5 @@
 using CxHDAudioAPILib;
 using SmartAudio.Core.Client;
-using SmartAudio.Core.Client.Events;
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -75,6 +74,35 @@ namespace SmartAudio.Core.Handlers
         public CxHDMasterVolumeControl MasteVolumeControl
         {
             get { return _masterVolumeControl; }
+            set
+            {
+                _masterVolumeControl = value;
+                VolumeControl = value as ICxHDVolumeControl;
+                OnVolumeChange();
+                OnMuteChange();
+            }
+        }
+
+        /// <summary>
+        /// Shows the device's mute state.
+        /// </summary>
+        private void OnMuteChange()
+        {
+            if (_masterVolumeControl != null)
+            {
+                _mute.IsChecked = _masterVolumeControl.Mute;
+            }
+        }
+
+        /// <summary>
+        /// Shows the device's level.
+        /// </summary>
+        private void OnVolumeChange()
+        {
+            if (_masterVolumeControl != null)
+            {
+                _volumeSlider.Value = _masterVolumeControl.Volume;
+            }
         }
 
         void _masterVolumeControl_OnMuted(int bValue, string context)

@@ -12,7 +12,7 @@ namespace SmartAudio.Core.WinSDKHelpers
     public class AutoWindowSizer
     {
         static ScalingResolutionChangedHandler cc;
-        public static event ScalingResolutionChangedHandler OnSclaingResolutionChanged
+        public static event ScalingResolutionChangedHandler OnScalingResolutionChanged
         {
             add { cc += value; }
             remove { cc -= value; }

@@ -75,7 +75,7 @@ namespace SmartAudio.Core.Handlers.Containers
 
             // Perform the hit test against a given portion of the visual object tree.
             HitTestResult result = VisualTreeHelper.HitTest(this._titleBar, point);
-            if (result != null && OnDragWindow != null)
+            if (EnableDragging && result != null && OnDragWindow != null)
             {
                 OnDragWindow(this);
             }
@@ -203,6 +203,18 @@ namespace SmartAudio.Core.Handlers.Containers
         public event SmartAudio.Core.Interfaces.TitleBarDragHandler OnDragWindow;
         public event SmartAudio.Core.Interfaces.MinimizeHandler OnMinimizeWindow;
         public event SmartAudio.Core.Interfaces.CloseHandler OnCloseWindow;
+
+        private bool _enableDragging = true;
+
+        /// <summary>
+        /// Whether a press on the title bar drags the window; a page turns it off while it drags
+        /// something of its own.
+        /// </summary>
+        public bool EnableDragging
+        {
+            get { return _enableDragging; }
+            set { _enableDragging = value; }
+        }
 
 
         /// <summary>

@@ -11,9 +11,6 @@ using System.Windows.Media.Animation;
 
 using CxHDAudioAPILib;
 using SmartAudio.Core.Client;
-using SmartAudio.Core.Commands;
-using SmartAudio.Core.CxAPI;
-using SmartAudio.Core.Exceptions;
 using SmartAudio.Localization;
 using SmartAudio.Core.Interfaces;
 

@@ -14,7 +14,7 @@ namespace SmartAudio.Core.Handlers.Containers
     /// <summary>
     /// Interaction logic for StackContainer.xaml
     /// </summary>
-    public partial class StackContainer : Handler, IHandlerContainer<Handler>
+    public partial class StackContainer : Handler, IHandlerContainer<Handler>, IAddChild
     {
         /// <summary>
         /// Handles IAddChild content, such as children declared in XAML, for this container.
