@@ -11,7 +11,7 @@ using SmartAudio.HP.Client.ListeningExperience;
 using SmartAudio.HP.Client.MixerPage;
 using SmartAudio.HP.Client.RecordingExperience;
 using SmartAudio.HP.Client.JackHandling;
-using SmartAudio.HP.Core.Resources.Themes.Templates.Controls;
+using SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls;
 
 namespace SmartAudio.HP
 {

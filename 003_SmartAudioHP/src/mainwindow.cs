@@ -15,7 +15,7 @@ using SmartAudio.Core.Controls;
 using SmartAudio.Core.Interfaces;
 using SmartAudio.HP.Client;
 using SmartAudio.HP.Client.ListeningExperience;
-using SmartAudio.HP.Core.Resources.Themes.Templates.Controls;
+using SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls;
 
 #endregion
 
