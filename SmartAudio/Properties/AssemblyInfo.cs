@@ -26,3 +26,6 @@ using SmartAudio.Core;
 [assembly: RegisterHandler("SmartAudio.Core.Handlers.Containers.TabContainer", AvailableHandlers.TabContainerHandler, AvailableClientModules.RenderClient, AvailableClientModules.AudioAdvancedClientCollection)]
 [assembly: RegisterHandler("SmartAudio.Core.Handlers.Containers.ScrollContainer", AvailableHandlers.ScrollContainerHandler, AvailableClientModules.AudioMicrophoneClient)]
 [assembly: RegisterHandler("SmartAudio.Core.Handlers.Containers.StackContainer", AvailableHandlers.StackContainerHandler, AvailableClientModules.AudioMainClient)]
+
+// The application the program runs: the HP one.
+[assembly: RegisterApplicationClient("SmartAudio.HP.ApplicationController", "HP Audio")]

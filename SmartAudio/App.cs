@@ -1,0 +1,215 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Markup;
+using CxHDAudioAPILib;
+using SmartAudio.Core;
+using SmartAudio.Core.Client;
+using SmartAudio.Core.Interfaces;
+using SmartAudio.Core.Mediator;
+
+namespace SmartAudio3
+{
+    /// <summary>
+    /// The model half of the start: the mediator, the driver, the client manager with its
+    /// registrations, and the application controller with its configuration, settings and
+    /// feature tree. It names no WPF type, so it also runs where WPF does not.
+    /// </summary>
+    public static class SmartAudioStart
+    {
+        public static ClientManager CreateClientManager(string[] args)
+        {
+            // The mediator binds to the thread that creates it: the UI thread.
+            if (AudioMediator.Instance == null)
+            {
+                new AudioMediator();
+            }
+
+            CxHDAudioFactoryClass audioFactory = new CxHDAudioFactoryClass();
+            ClientManager clientManager = new ClientManager(audioFactory);
+            clientManager.CmdLine = new CommandLine();
+
+            clientManager.QueryAssembly(typeof(SmartAudioStart).Assembly);
+            string wavesAssembly = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SmartAudio.Waves.dll");
+            if (File.Exists(wavesAssembly))
+            {
+                clientManager.QueryAssembly(Assembly.LoadFrom(wavesAssembly));
+            }
+
+            IApplicationController controller = clientManager.ApplicationDescriptor == null ? null : clientManager.ApplicationDescriptor.CreateInstance() as IApplicationController;
+            if (controller == null)
+            {
+                SmartAudioLog.Log("SmartAudioStart::CreateClientManager()", Severity.FATALERROR, "No application is registered");
+                return null;
+            }
+            clientManager.ApplicationController = controller;
+            controller.LoadConfiguration(audioFactory, clientManager);
+            controller.LoadSettings(audioFactory, clientManager);
+
+            // Parsed once the mediator and the settings exist, so that the switches acting through
+            // them take effect.
+            clientManager.CmdLine.Parse(args);
+            if (clientManager.Settings.OverrideCurrentLocale)
+            {
+                controller.SelectLanguage(clientManager.Settings.SelectedLocale);
+            }
+
+            clientManager.CreateAvailableFeatureFactories();
+            controller.Initialize(audioFactory, clientManager);
+            return clientManager;
+        }
+    }
+
+    /// <summary>
+    /// The program: builds the main window from the feature tree and runs it.
+    /// </summary>
+    public class SmartAudioApp : Application
+    {
+        private ClientManager _clientManager;
+        private string[] _args;
+
+        public bool IsDemoMode { get; set; }
+
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            SmartAudioApp app = new SmartAudioApp();
+            app._args = args;
+            app._clientManager = SmartAudioStart.CreateClientManager(args);
+            if (app._clientManager == null)
+            {
+                return 1;
+            }
+            CommandLine cmdLine = app._clientManager.CmdLine;
+            app.IsDemoMode = cmdLine.IsDemoMode;
+
+            bool runInTray = app._clientManager.Settings.RunInSystemTray;
+            if (cmdLine.ExitIfShouldNotRunInNotificationArea && !runInTray)
+            {
+                return 0;
+            }
+
+            Window window = app.CreateMainWindow();
+            if (window == null)
+            {
+                return 1;
+            }
+
+            bool hidden = cmdLine.HideMainWindowOnStartup
+                          || ((cmdLine.ForceRunInNotificationAreaOnStartup || runInTray) && !cmdLine.ShortcutLaunch);
+            if (!hidden)
+            {
+                window.Show();
+            }
+
+            app.ShutdownMode = ShutdownMode.OnExplicitShutdown;
+            return app.Run();
+        }
+
+        /// <summary>
+        /// The handler of the controller's Handler, connected to the feature tree, with a handler
+        /// for every client below it added to its parent's handler.
+        /// </summary>
+        private Window CreateMainWindow()
+        {
+            IApplicationController controller = _clientManager.ApplicationController;
+            HandlerDescriptor descriptor = _clientManager.GetHandler(controller.FeatureEnumerator.UniqueID, controller.Handler);
+            Window window = descriptor == null ? null : descriptor.CreateInstance() as Window;
+            if (window == null)
+            {
+                SmartAudioLog.Log("SmartAudioApp::CreateMainWindow()", Severity.FATALERROR, "No main window for " + controller.Handler);
+                return null;
+            }
+
+            MainWindow = window;
+            _clientManager.MainWindow = window;
+            window.Title = controller.ApplicationName;
+            ((IHandler)window).Connect(controller.FeatureEnumerator);
+            AddChildHandlers(window, controller.FeatureEnumerator);
+
+            IApplicationTitleBar titleBar = window as IApplicationTitleBar;
+            if (titleBar != null)
+            {
+                titleBar.OnMinimizeWindow += OnMinimizeWindow;
+                titleBar.OnCloseWindow += OnCloseWindow;
+                titleBar.OnDragWindow += sender => window.DragMove();
+            }
+            window.Closed += (sender, e) => Shutdown();
+            _clientManager.OnActivateMainWindow += OnActivateMainWindow;
+            _clientManager.OnRestartApplication += OnRestartApplication;
+            return window;
+        }
+
+        private void AddChildHandlers(object parentHandler, AudioClient parentClient)
+        {
+            foreach (AudioClient client in parentClient.ChildItemObjects)
+            {
+                try
+                {
+                    HandlerDescriptor descriptor = _clientManager.GetHandler(client.UniqueID, client.Handler);
+                    IHandler handler = descriptor == null ? null : descriptor.CreateInstance() as IHandler;
+                    if (handler == null)
+                    {
+                        SmartAudioLog.Log("SmartAudioApp::AddChildHandlers()", Severity.WARNING, "No handler for " + client.UniqueID);
+                        continue;
+                    }
+
+                    handler.Connect(client);
+                    IAddChild parent = parentHandler as IAddChild;
+                    if (parent != null)
+                    {
+                        parent.AddChild(handler);
+                    }
+                    AddChildHandlers(handler, client);
+                }
+                catch (Exception ex)
+                {
+                    SmartAudioLog.Log("SmartAudioApp::AddChildHandlers()", Severity.FATALERROR, "Failed to show " + client.UniqueID, ex);
+                }
+            }
+        }
+
+        private void OnMinimizeWindow(object window)
+        {
+            if (_clientManager.Settings.RunInSystemTray)
+            {
+                MainWindow.Hide();
+                _clientManager.WindowState = SmartAudioWindowState.MinimizedToTray;
+            }
+            else
+            {
+                MainWindow.WindowState = WindowState.Minimized;
+                _clientManager.WindowState = SmartAudioWindowState.Minimized;
+            }
+        }
+
+        private void OnCloseWindow(object window)
+        {
+            if (_clientManager.Settings.RunInSystemTray)
+            {
+                MainWindow.Hide();
+                _clientManager.WindowState = SmartAudioWindowState.MinimizedToTray;
+            }
+            else
+            {
+                Shutdown();
+            }
+        }
+
+        private void OnActivateMainWindow()
+        {
+            MainWindow.Show();
+            MainWindow.WindowState = WindowState.Normal;
+            MainWindow.Activate();
+            _clientManager.WindowState = SmartAudioWindowState.ReActivated;
+        }
+
+        private void OnRestartApplication()
+        {
+            Process.Start(Assembly.GetEntryAssembly().Location, string.Join(" ", _args));
+            Shutdown();
+        }
+    }
+}
