@@ -1,5 +1,5 @@
 using System.Windows;
-using SmartAudio.Core.Controls;
+using SmartAudio.Core.Handlers.Containers;
 
 namespace SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls
 {

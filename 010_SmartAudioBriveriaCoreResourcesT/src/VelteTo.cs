@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using SmartAudio.Core;
+using Mediator = SmartAudio.Core.Mediator;
 
 namespace SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls
 {

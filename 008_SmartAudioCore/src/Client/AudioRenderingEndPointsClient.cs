@@ -330,16 +330,6 @@ namespace SmartAudio.Core.Client
         /// These labels start empty and are filled from outside; until then JackTypeName returns an
         /// empty string for the mapped types.
         /// </summary>
-        public static string HeadPhoneJackString = string.Empty;
-        public static string HeadsetJackString = string.Empty;
-        public static string MicophoneJackString = string.Empty;
-        public static string FrontSpeakersString = string.Empty;
-        public static string CenterSpeakersString = string.Empty;
-        public static string RearSpeakersString = string.Empty;
-        public static string LineINString = string.Empty;
-        public static string LineOutString = string.Empty;
-        public static string PoweredSpeakersString = string.Empty;
-        public static string EmptyString = string.Empty;
         #endregion
 
         #region Fields

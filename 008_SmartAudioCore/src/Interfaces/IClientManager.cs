@@ -30,7 +30,11 @@ namespace SmartAudio.Core.Interfaces
         SessionLoggedOff = 6,
         SessionLoggedOn = 7,
         RunInTheBackground = 8,
-        ReActivated = 9
+        ReActivated = 9,
+        /// <summary>
+        /// The window was shown.
+        /// </summary>
+        Shown = 10
     }
     #endregion
 

@@ -131,6 +131,18 @@ namespace SmartAudio.Briveria.Client.JackHandling
             _audioJackPopupClient.ShowNextPluggedJack();
         }
 
+        /// <summary>
+        /// Shows the popup for the jack just plugged in, with its retasking choices.
+        /// </summary>
+        void _audioJackPopupClient_OnShowJackPopupHandler(IAudioJackInformation audioJackInfo, CxJackPluginStatus newStatus)
+        {
+            _audioJackInfo = audioJackInfo;
+            UpdateDataContext(audioJackInfo);
+            ReflashToSaveSetting();
+            Visibility = Visibility.Visible;
+            Show();
+        }
+
         bool _audioJackPopupClient_OnIsJackPopupEditing()
         {
             if (this.Visibility != System.Windows.Visibility.Hidden)

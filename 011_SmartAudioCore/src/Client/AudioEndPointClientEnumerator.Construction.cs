@@ -42,6 +42,14 @@ namespace SmartAudio.Core.Client
             }
         }
 
+        /// <summary>
+        /// Rebuilds the endpoint lists at once, on the calling thread.
+        /// </summary>
+        public void RefreshEndPointsSynchronous()
+        {
+            RefreshEndPointsInternal();
+        }
+
         private void OnReEnumerate(string pwstrDeviceId, NewEndPointChange newState)
         {
             OnEndPointStateChangedInternal(pwstrDeviceId, newState);

@@ -9,20 +9,21 @@ namespace SmartAudio.Core.Client
     public class AudioJackPopupClient : AudioClient
     {
         #region Event Delegates
-        public delegate void ShowNextJackHandler(IAudioJackInformation audioJackInfo, CxJackPluginStatus newStatus);
         public event ShowNextJackHandler OnShowNextJackHandler;
 
-        public delegate bool IsJackPopupActiveHandler(IAudioJackInformation audioJackInfo, CxJackPluginStatus newStatus);
         public event IsJackPopupActiveHandler OnIsJackPopupActive;
 
-        public delegate void ShowJackPopupHandler(IAudioJackInformation audioJackInfo, CxJackPluginStatus newStatus);
         public event ShowJackPopupHandler OnShowJackPopupHandler;
 
-        public delegate void DismissPopupHandler(IAudioJackInformation audioJackInfo, CxJackPluginStatus newStatus);
         public event DismissPopupHandler OnDismissPopupHandler;
 
-        public delegate bool IsJackPopupEditingHandler();
         public event IsJackPopupEditingHandler OnIsJackPopupEditing;
+
+        /// <summary>
+        /// Restores the popup's own defaults when the user restores the defaults.
+        /// </summary>
+        public delegate void AudioJackPopupDefaults();
+        public AudioJackPopupDefaults RestoreDefaults { get; set; }
         #endregion
 
         #region Private Fields
@@ -175,6 +176,15 @@ namespace SmartAudio.Core.Client
         #endregion
 
         #region Private Methods       
+
+        public override bool OnRestoreToDefaults(SmartAudioSettings smartAudioSettings)
+        {
+            if (RestoreDefaults != null)
+            {
+                RestoreDefaults();
+            }
+            return base.OnRestoreToDefaults(smartAudioSettings);
+        }
 
         public override bool OnLanguageChanged(object reserved)
         {

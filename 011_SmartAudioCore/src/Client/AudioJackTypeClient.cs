@@ -14,6 +14,19 @@ namespace SmartAudio.Core.Client
 
         CxIOJackType _jackType;
 
+        // The labels an application may give the jack types; set by the jack popup of the Briveria
+        // pages.
+        public static string HeadPhoneJackString = string.Empty;
+        public static string HeadsetJackString = string.Empty;
+        public static string MicophoneJackString = string.Empty;
+        public static string FrontSpeakersString = string.Empty;
+        public static string CenterSpeakersString = string.Empty;
+        public static string RearSpeakersString = string.Empty;
+        public static string LineINString = string.Empty;
+        public static string LineOutString = string.Empty;
+        public static string PoweredSpeakersString = string.Empty;
+        public static string EmptyString = string.Empty;
+
         #endregion
 
         public AudioJackTypeClient(CxHDAudioFactory audioFactory, CxIOJackType ioJackType)
