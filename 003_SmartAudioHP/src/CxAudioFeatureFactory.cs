@@ -4,7 +4,6 @@ using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Client.GalmerexRender;
 using SmartAudio.Core.Audio.Endpoints;
-using SmartAudio.Core.MWare.Mixer;
 using SmartAudio.Core.Interfaces;
 
 namespace SmartAudio.HP

@@ -21,6 +21,11 @@ namespace SmartAudio.Core.Client
         public bool _isMuteSupported = true;
 
         /// <summary>
+        /// Whether a microphone boost is offered on this endpoint when it is a USB microphone.
+        /// </summary>
+        public bool _usbMicSupport = false;
+
+        /// <summary>
         /// The name and identifier are copied from the device once here; later changes on the
         /// device do not update them unless they are set again.
         /// </summary>
@@ -34,6 +39,15 @@ namespace SmartAudio.Core.Client
             UniqueIdentifier = _audioEndpoint.UniqueIdentifier;
         }
 
+
+        /// <summary>
+        /// As the two-argument form, also recording whether boost is allowed on a USB microphone.
+        /// </summary>
+        public AudioEndPointClient(CxHDAudioEndPoint audioEndPoint, CxHDAudioFactory audioFactory, bool usbMicSupport)
+            : this(audioEndPoint, audioFactory)
+        {
+            _usbMicSupport = usbMicSupport;
+        }
 
         ~AudioEndPointClient()
         {

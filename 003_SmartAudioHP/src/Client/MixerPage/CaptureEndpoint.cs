@@ -1,6 +1,7 @@
 using SmartAudio.Core;
 using SmartAudio.Core.Audio.Endpoints;
 using SmartAudio.Core.Client;
+using MicrophoneBoost = SmartAudio.Core.Audio.Endpoints.MicrophoneBoost;
 
 namespace SmartAudio.HP.Client.MixerPage
 {

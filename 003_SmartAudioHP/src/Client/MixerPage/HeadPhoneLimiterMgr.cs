@@ -1,7 +1,6 @@
 using SmartAudio.Core;
 using SmartAudio.Core.Shared;
 using SmartAudio.HP.Client.MixerPage;
-using SmartAudio.Localization.LocalizedResources;
 using SmartAudio.Localization.Properties;
 using System.Windows;
 

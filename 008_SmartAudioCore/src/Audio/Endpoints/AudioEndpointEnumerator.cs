@@ -1,0 +1,78 @@
+using System;
+using CxHDAudioAPILib;
+using SmartAudio.Core.Client;
+using SmartAudio.Core.Interfaces;
+
+namespace SmartAudio.Core.Audio.Endpoints
+{
+    /// <summary>
+    /// The core endpoint enumerator of the audio layer: Initialize builds the endpoint lists, and
+    /// a change of an endpoint's default format is reported through OnDeviceFormatChanged rather
+    /// than as a refresh.
+    /// </summary>
+    public class AudioEndpointEnumerator : AudioEndPointClientEnumerator
+    {
+        /// <summary>
+        /// Raised with the endpoint whose default format changed.
+        /// </summary>
+        public event DeviceFormatChangedHandler OnDeviceFormatChanged;
+
+        public AudioEndpointEnumerator(CxHDAudioFactory audioFactory)
+            : base(audioFactory)
+        {
+        }
+
+        /// <summary>
+        /// Refreshes the driver's list and reads it, so the endpoint lists and the map exist
+        /// before any handler connects. Returns false, after logging, when that fails.
+        /// </summary>
+        public override bool Initialize()
+        {
+            try
+            {
+                Refresh();
+                SmartAudioLog.Log("AudioEndpointEnumerator::Initialize()", Severity.INFORMATION,
+                    AvailableEndPoints.Count + " endpoints found");
+            }
+            catch (Exception ex)
+            {
+                SmartAudioLog.Log("AudioEndpointEnumerator::Initialize()", Severity.FATALERROR, "Failed to enumerate endpoints", ex);
+                return false;
+            }
+
+            return base.Initialize();
+        }
+
+        /// <summary>
+        /// A default-format change goes to OnDeviceFormatChanged with the endpoint it names; an
+        /// unknown device ID raises nothing. Every other change is handled by the core enumerator.
+        /// </summary>
+        public override void OnEndPointStateChangedInternal(string pwstrDeviceId, NewEndPointChange newState)
+        {
+            if (newState != NewEndPointChange.NewEndPointChange_OnDefaultDeviceFormatChange)
+            {
+                base.OnEndPointStateChangedInternal(pwstrDeviceId, newState);
+                return;
+            }
+
+            try
+            {
+                foreach (AudioEndPointClient endPoint in AvailableEndPoints)
+                {
+                    if (endPoint.UniqueIdentifier == pwstrDeviceId)
+                    {
+                        if (OnDeviceFormatChanged != null)
+                        {
+                            OnDeviceFormatChanged(endPoint);
+                        }
+                        break;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                SmartAudioLog.Log("AudioEndpointEnumerator::OnEndPointStateChangedInternal()", Severity.FATALERROR, ex);
+            }
+        }
+    }
+}
