@@ -6,7 +6,6 @@ using CxHDAudioAPILib;
 using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Interfaces;
-using SmartAudio.Core.StringTables;
 
 using SmartAudio.ZALMETOR;
 using SmartAudio.ZALMETOR.Client;
