@@ -1,19 +1,10 @@
 using CxHDAudioAPILib;
-using SmartAudio.Callario.XPDSP;
 using SmartAudio.Core.Audio;
+using SmartAudio.HP;
 using SmartAudio.Core.Audio.Endpoints;
-using SmartAudio.Core.Audio.Microphone;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Client.GalmerexRender;
-using SmartAudio.DTS;
-using SmartAudio.DTS.Client;
-using SmartAudio.DTS.Client.Experiences.Common;
-using SmartAudio.DTS.Client.Experiences.ListeningExperience;
 using SmartAudio.Localization.Properties;
-using SmartAudio.SoundResearch;
-using SmartAudio.SoundResearch.Client;
-using SmartAudio.SoundResearch.Client.ATMOS;
-using SmartAudio.SoundResearch.Interface;
 
 
 namespace SmartAudio.ZALMETOR.Client.AdvancedSettings

@@ -45,7 +45,7 @@ namespace SmartAudio.Core.Client.GalmerexRender
             return "Callario";
           case ClientType.GalmerexRenderEqualizerPage:
 
-            return Localization.GalmerexRenderLocalizableStrings.NamedStrings.Equalizer;
+            return GalmerexRenderLocalizableStrings.NamedStrings.Equalizer;
         }
         return "";
       }
