@@ -2,11 +2,15 @@ using System;
 using System.Windows;
 using System.Windows.Media.Animation;
 using SmartAudio.Core;
+using WinSDKHelpers = SmartAudio.Core.WinSDKHelpers;
 using SmartAudio.Core.Audio;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Interfaces;
 using SmartAudio.Core.Client.GalmerexRender;
-using SmartAudio.HP.Client.AdvancedSettings;
+using SmartAudio.ZALMETOR.Client.AdvancedSettings;
+using SmartAudio.ZALMETOR.Client.JackHandling;
+using SmartAudio.Briveria.Client.JackHandling;
+using SmartAudio.Torritix.Handlers;
 using SmartAudio.HP.Client.ListeningExperience;
 using SmartAudio.HP.Client.MixerPage;
 using SmartAudio.HP.Client.RecordingExperience;
@@ -126,7 +130,7 @@ namespace SmartAudio.HP
             this.Handler = AvailableHandlers.MainHandler;
             this._smartAudioSettings = clientManager.Settings;
 
-            SliderHP.LoadSliderImages(ClientManager.Configuration.DefaultSkin, ClientManager.Configuration.UseSkinTheme2ForSliders);
+            SliderHP.LoadSliderImages(ClientManager.Configuration.DefaultSkin);
 
             // Must be set before the clients below are added under MainAudioCategory.
             AudioFeatureCategoryEnumerator.MainAudioCategory = new MainCategory(_hdAudioFactory);

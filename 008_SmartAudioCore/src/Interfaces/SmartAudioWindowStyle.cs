@@ -22,5 +22,9 @@ namespace SmartAudio.Core.Interfaces
         /// The window displayed in Chrome mode.
         /// </summary>
         ChromeWindow,
+        /// <summary>
+        /// The window displayed with the standard frame of the system.
+        /// </summary>
+        Standard,
     }
 }

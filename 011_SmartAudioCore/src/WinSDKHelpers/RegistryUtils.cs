@@ -228,6 +228,15 @@ namespace SmartAudio.Core.WinSDKHelpers
         }
 
         /// <summary>
+        /// Stores the culture the driver names the endpoints in, under the program's key; the
+        /// driver reads it when asked to refresh the localized endpoint names.
+        /// </summary>
+        public static bool SetLocalizedEP(string cultureName)
+        {
+            return WriteString(RegistryHive.LocalMachine, GlobalDefinitions.CallarioRegistryKey, "LocalizedEP", cultureName);
+        }
+
+        /// <summary>
         /// The names of the subkeys of a key, or null when the key can't be opened.
         /// </summary>
         public static string[] ListSubKey(RegistryHive hive, string key)

@@ -1,11 +1,7 @@
 using SmartAudio.Core;
 using SmartAudio.Core.Audio;
-using SmartAudio.Core.Client.Callario;
 using SmartAudio.Core.Client.GalmerexRender;
-using SmartAudio.Core.Client.GalmerexRender.GalmerexRenderPresetAPO;
-using SmartAudio.Core.Client.SRS;
 using SmartAudio.Core.Interfaces;
-using SmartAudio.DTS;
 
 namespace SmartAudio.HP.Client.ListeningExperience
 {
