@@ -9,3 +9,10 @@ namespace System.Windows
     {
     }
 }
+
+namespace System.Windows.Controls
+{
+    public class UserControl
+    {
+    }
+}
