@@ -4,9 +4,7 @@ using SmartAudio.Core.Client;
 using CxHDAudioAPILib;
 using SmartAudio.Core;
 using System.Windows.Interop;
-using SmartAudio.HP.Core.Native;
 using System.Windows.Media.Animation;
-using SmartAudio.HP.Resources.Themes.Animations;
 
 namespace SmartAudio.HP.Client.MixerPage
 {

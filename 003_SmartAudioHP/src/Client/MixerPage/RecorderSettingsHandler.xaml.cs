@@ -4,8 +4,6 @@ using SmartAudio.Core.Client;
 using SmartAudio.Core.Interfaces;
 using SmartAudio.Core.Mediator;
 using SmartAudio.Core.WinSDKHelpers;
-using SmartAudio.Localization.LocalizedResources;
-using SmartAudio.Localization.LocalizedResources.SoundSettings;
 using System;
 using System.Windows;
 using System.Windows.Controls;
