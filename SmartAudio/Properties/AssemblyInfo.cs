@@ -29,3 +29,23 @@ using SmartAudio.Core;
 
 // The application the program runs: the HP one.
 [assembly: RegisterApplicationClient("SmartAudio.HP.ApplicationController", "HP Audio")]
+
+// The string tables of the program.
+[assembly: RegisterLocalizableStringTable("SmartAudio.Core.SmartAudioLocalizableStrings", "SmartAudio")]
+[assembly: RegisterLocalizableStringTable("SmartAudio.Core.AboutLocalizableStrings", "About")]
+[assembly: RegisterLocalizableStringTable("SmartAudio.Core.Client.GalmerexRender.GalmerexRenderLocalizableStrings", "GalmerexRender")]
+[assembly: RegisterLocalizableStringTable("SmartAudio.HP.HpLocalizableStrings", "HP")]
+[assembly: RegisterLocalizableStringTable("SmartAudio.HP2016.HpLocalizableStrings", "HP2016")]
+[assembly: RegisterLocalizableStringTable("SmartAudio.HPDyson.HpLocalizableStrings", "HPDyson")]
+[assembly: RegisterLocalizableStringTable("SmartAudio.WELDETOR.HpLocalizableStrings", "WELDETOR")]
+[assembly: RegisterLocalizableStringTable("SmartAudio.Briveria.BriveriaLocalizableStrings", "Briveria")]
+[assembly: RegisterLocalizableStringTable("SmartAudio.Torritix.TorritixLocalizableStrings", "Torritix")]
+[assembly: RegisterLocalizableStringTable("SmartAudio.Creative.CreativeLocalizableStrings", "Creative")]
+[assembly: RegisterLocalizableStringTable("SmartAudio.SRS.SRSLocalizableStrings", "SRS")]
+
+// HP's client modules.
+[assembly: RegisterClientModule("SmartAudio.HP.Client.MixerPage.MixerPageClient", SmartAudio.HP.AvailableClientModules.AudioMixerPageClient)]
+[assembly: RegisterClientModule("SmartAudio.HP.Client.ListeningExperience.ListeningExperienceClient", SmartAudio.HP.AvailableClientModules.ListeningExperienceClient)]
+[assembly: RegisterClientModule("SmartAudio.HP.Client.RecordingExperience.RecordingExperienceClient", SmartAudio.HP.AvailableClientModules.RecordingExperienceClient)]
+[assembly: RegisterClientModule("SmartAudio.ZALMETOR.Client.AdvancedSettings.AdvancedSettingsClient", SmartAudio.HP.AvailableClientModules.AdvancedSettingsClient)]
+[assembly: RegisterClientModule("SmartAudio.ZALMETOR.Client.JackHandling.HPSpeakerSetupClient", SmartAudio.HP.AvailableClientModules.SpeakerSetupClient)]
