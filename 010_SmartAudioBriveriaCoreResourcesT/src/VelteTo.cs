@@ -1,8 +1,12 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Input;
 using SmartAudio.Core;
 using Mediator = SmartAudio.Core.Mediator;
+using MasterVolumeMute = SmartAudio.Core.GlobalDefinitions.MasterVolumeMute;
+using MixerSlider = SmartAudio.ZALMETOR.Client.MixerPage.Slider;
 
 namespace SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls
 {
@@ -33,6 +37,32 @@ namespace SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls
 
         // Range selection to be displayed
         private RepeatButton _rangeSelection;
+
+        // The master volume of playback and of recording, in percent, as the master sliders last
+        // set them; shared by all sliders.
+        public static double _masterPlaybackVolume;
+        public static double _masterCaptureVolume;
+
+        // True while the next step of the playback (recording) master slider starts a new move:
+        // the endpoint sliders then take their share of the master afresh, and the endpoint
+        // panels their level. Cleared by the first step, set again when the move ends.
+        public static bool _updatePlaybackPosition = true;
+        public static bool _updateCapturePosition = true;
+
+        // The share of the playback (recording) master's moves an endpoint slider follows: its
+        // level over the master's when the move started, or 1 when the master was at 0.
+        public double _changeRatioPlayback = 1.0;
+        public double _changeRatioCapture = 1.0;
+
+        // What this slider stands for in the mixer (a MixerSlider value)
+        private int _endpointSlider = (int)MixerSlider.None;
+
+        // The master message an endpoint slider listens to, and its registered callback
+        private Mediator.Messages _masterSliderMessage;
+        private Action<object> _mediatorMasterSliderChanged;
+
+        // True while the user moves the slider with the mouse or the keyboard
+        private bool _isUserMove;
         #endregion
 
         #region Setters/Getters
@@ -77,6 +107,38 @@ namespace SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls
             set { _toolTipFormat = value; }
         }
 
+        /// <summary>
+        /// Gets or sets what the slider stands for in the mixer, a MixerSlider value. An endpoint
+        /// slider (playback or recording) follows the moves of its master; a master slider passes
+        /// the user's moves on to the endpoints. Any other value, the default, leaves the slider
+        /// out of the mixer.
+        /// </summary>
+        public int EndpointSlider
+        {
+            get { return _endpointSlider; }
+            set
+            {
+                UnregisterFromMaster();
+                _endpointSlider = value;
+                if (value == (int)MixerSlider.SliderPlayback || value == (int)MixerSlider.SliderCapture)
+                {
+                    RegisterWithMaster(value == (int)MixerSlider.SliderPlayback);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether this slider is the playback or the recording master
+        /// </summary>
+        private bool IsMasterSlider
+        {
+            get
+            {
+                return (_endpointSlider == (int)MixerSlider.SliderPlaybackMaster)
+                    || (_endpointSlider == (int)MixerSlider.SliderCaptureMaster);
+            }
+        }
+
 
         #endregion
 
@@ -107,6 +169,185 @@ namespace SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls
             {
                 ClientManager.Instance.Mediator.NotifyColleagues(Mediator.Messages.GeneralAudioEffectParametersChangedForEqualizer);
             }
+        }
+
+        /// <summary>
+        /// Stops following the master, as the panel holding the slider does when it is taken off
+        /// the page. Safe to call more than once.
+        /// </summary>
+        public void Disconnect()
+        {
+            UnregisterFromMaster();
+            _isUserMove = false;
+        }
+
+        /// <summary>
+        /// An endpoint slider listens to the moves of its master. It registers when it gets its
+        /// kind, before the panel holding it registers in Connect, so its share of the master is
+        /// up to date when the panel reads it.
+        /// </summary>
+        private void RegisterWithMaster(bool isPlayback)
+        {
+            try
+            {
+                _masterSliderMessage = isPlayback ? Mediator.Messages.MasterPlaybackSliderChanged : Mediator.Messages.MasterCaptureSliderChanged;
+                _mediatorMasterSliderChanged = param => OnMasterSliderChanged(isPlayback, (MasterVolumeMute)param);
+                ClientManager.Instance.Mediator.Register(_masterSliderMessage, _mediatorMasterSliderChanged);
+            }
+            catch (Exception ex)
+            {
+                _mediatorMasterSliderChanged = null;
+                SmartAudioLog.Log("SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls.VelteTo.RegisterWithMaster()", Severity.Error, ex);
+            }
+        }
+
+        private void UnregisterFromMaster()
+        {
+            if (_mediatorMasterSliderChanged == null)
+            {
+                return;
+            }
+            try
+            {
+                ClientManager.Instance.Mediator.Unregister(_masterSliderMessage, _mediatorMasterSliderChanged);
+            }
+            catch (Exception ex)
+            {
+                SmartAudioLog.Log("SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls.VelteTo.UnregisterFromMaster()", Severity.Error, ex);
+            }
+            _mediatorMasterSliderChanged = null;
+        }
+
+        /// <summary>
+        /// On the first step of a master move, the endpoint slider takes its share of the master
+        /// from its own level and the master's level before the step. For example, an endpoint at
+        /// 40 under a master at 80 follows half of each step, so it reaches 20 when the master
+        /// reaches 40.
+        /// </summary>
+        private void OnMasterSliderChanged(bool isPlayback, MasterVolumeMute master)
+        {
+            if (isPlayback ? !_updatePlaybackPosition : !_updateCapturePosition)
+            {
+                return;
+            }
+            double masterBefore = master.volume - master.changeLength;
+            double ratio = (masterBefore > 0.0) ? (Value / masterBefore) : 1.0;
+            if (isPlayback)
+            {
+                _changeRatioPlayback = ratio;
+            }
+            else
+            {
+                _changeRatioCapture = ratio;
+            }
+        }
+
+        /// <summary>
+        /// A master slider keeps the shared master volume, and passes each move the user makes on
+        /// to the endpoints, with the new volume and the step. A move made from code, such as the
+        /// panel following its endpoints, is not passed on.
+        /// </summary>
+        protected override void OnValueChanged(double oldValue, double newValue)
+        {
+            base.OnValueChanged(oldValue, newValue);
+            if (!IsMasterSlider)
+            {
+                return;
+            }
+
+            bool isPlayback = (_endpointSlider == (int)MixerSlider.SliderPlaybackMaster);
+            if (isPlayback)
+            {
+                _masterPlaybackVolume = newValue;
+            }
+            else
+            {
+                _masterCaptureVolume = newValue;
+            }
+            if (!_isUserMove)
+            {
+                return;
+            }
+
+            try
+            {
+                MasterVolumeMute master = new MasterVolumeMute
+                {
+                    volume = newValue,
+                    changeLength = newValue - oldValue,
+                    isInitialized = true
+                };
+                ClientManager.Instance.Mediator.NotifyColleagues(isPlayback ? Mediator.Messages.MasterPlaybackSliderChanged : Mediator.Messages.MasterCaptureSliderChanged, master);
+            }
+            catch (Exception ex)
+            {
+                SmartAudioLog.Log("SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls.VelteTo.OnValueChanged()", Severity.Error, ex);
+            }
+            finally
+            {
+                // The following steps of the same move keep the shares taken on this one.
+                if (isPlayback)
+                {
+                    _updatePlaybackPosition = false;
+                }
+                else
+                {
+                    _updateCapturePosition = false;
+                }
+            }
+        }
+
+        /// <summary>
+        /// A press starts a user move before the slider moves, as a click on the track moves it
+        /// at once.
+        /// </summary>
+        protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            _isUserMove = true;
+            base.OnPreviewMouseLeftButtonDown(e);
+        }
+
+        protected override void OnPreviewMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            base.OnPreviewMouseLeftButtonUp(e);
+            EndUserMove();
+        }
+
+        protected override void OnLostMouseCapture(MouseEventArgs e)
+        {
+            base.OnLostMouseCapture(e);
+            EndUserMove();
+        }
+
+        protected override void OnPreviewKeyDown(KeyEventArgs e)
+        {
+            _isUserMove = true;
+            base.OnPreviewKeyDown(e);
+        }
+
+        protected override void OnPreviewKeyUp(KeyEventArgs e)
+        {
+            base.OnPreviewKeyUp(e);
+            EndUserMove();
+        }
+
+        /// <summary>
+        /// When a move of a master slider ends, its next move starts afresh.
+        /// </summary>
+        private void EndUserMove()
+        {
+            if (_isUserMove && IsMasterSlider)
+            {
+                if (_endpointSlider == (int)MixerSlider.SliderPlaybackMaster)
+                {
+                    _updatePlaybackPosition = true;
+                }
+                else
+                {
+                    _updateCapturePosition = true;
+                }
+            }
+            _isUserMove = false;
         }
 
         /// <summary>

@@ -5,6 +5,8 @@ using System.Windows.Controls;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Interfaces;
 using CxHDAudioAPILib;
+using Microsoft.Win32;
+using SmartAudio.Core.WinSDKHelpers;
 using Log = SmartAudio.Core.SmartAudioLog;
 
 namespace SmartAudio.Core.Client
@@ -85,6 +87,18 @@ namespace SmartAudio.Core.Client
         public event DevicePluggedHandler OnDevicePlugged;
         public event VolumeChangedHandler OnVolumeChanged;
 
+        /// <summary>
+        /// Raised after a write through Mute has changed the mute state of the device, with 1 for
+        /// muted and 0 for unmuted. Writing the state the device already has raises nothing.
+        /// </summary>
+        public event MutedHandler OnMuted;
+
+        /// <summary>
+        /// Raised when the endpoint gets another master volume control, as happens when EndPoint
+        /// is set to another device.
+        /// </summary>
+        public event MasterVolumeControlCahngedHandler OnMasterVolumeControlChanged;
+
         #endregion
         // Properties
         #region Properties
@@ -131,7 +145,12 @@ namespace SmartAudio.Core.Client
             }
             set
             {
+                bool isChanged = (this._masterVolumeControl != value);
                 this._masterVolumeControl = value;
+                if (isChanged && OnMasterVolumeControlChanged != null)
+                {
+                    OnMasterVolumeControlChanged(value);
+                }
             }
         }
 
@@ -257,9 +276,15 @@ namespace SmartAudio.Core.Client
                     }
                     
                     // As with Volume, "Mute" is announced only after a successful write to the
-                    // device.
+                    // device. OnMuted is raised only for a real change, so a listener that writes
+                    // the state back does not loop.
+                    bool isChanged = (MasterVolumeControl.Mute != value);
                     MasterVolumeControl.Mute = value;
                     FirePropertyChanged("Mute");
+                    if (isChanged && OnMuted != null)
+                    {
+                        OnMuted(value ? 1 : 0, "Mute");
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -327,6 +352,79 @@ namespace SmartAudio.Core.Client
         public bool IsMixerEndPoint
         {
             get { return false; }
+        }
+
+        /// <summary>
+        /// The short name of the device, such as "Speakers", where DisplayName holds the long one;
+        /// empty when no device is assigned.
+        /// </summary>
+        public virtual string EndPointName
+        {
+            get
+            {
+                return (_audioEndpoint != null) ? _audioEndpoint.ShortName : String.Empty;
+            }
+        }
+
+        /// <summary>
+        /// True for a USB device, playback or recording.
+        /// </summary>
+        public bool IsUsbEndPoint
+        {
+            get
+            {
+                return (CaptureDeviceType == CxCaptureDeviceType.CxCaptureDeviceType_USB)
+                    || (RenderDeviceType == CxRenderDeviceType.CxRenderDeviceType_USB);
+            }
+        }
+
+        /// <summary>
+        /// True for a recording device of this codec whose input goes through the speech
+        /// processing (SSP): a built-in, array or generic microphone. USB, Bluetooth, line,
+        /// S/PDIF and mixing inputs, and devices of another audio stack, are not SSP endpoints.
+        /// </summary>
+        public bool IsSspEndPoint
+        {
+            get
+            {
+                CxHDAudioCaptureDevice captureDevice = CaptureDevice;
+                if (captureDevice == null || captureDevice.IsIntel)
+                {
+                    return false;
+                }
+                switch (captureDevice.CaptureDeviceType)
+                {
+                    case CxCaptureDeviceType.CxCaptureDeviceType_Microphone:
+                    case CxCaptureDeviceType.CxCaptureDeviceType_CommonMixArrayMicrophone:
+                    case CxCaptureDeviceType.CxCaptureDeviceType_GenericMicrophone:
+                        return true;
+                    default:
+                        return false;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Keeps the volume the user chose under the mixer key, one value per device ID, so the
+        /// device can be brought back to that level rather than to a jump that clicks. The value
+        /// is written as text, so no fraction is lost. Errors are logged and swallowed.
+        /// </summary>
+        public void UpdateVolumeRegistry(double volume)
+        {
+            try
+            {
+                if (String.IsNullOrEmpty(UniqueIdentifier))
+                {
+                    Log.Log("AudioEndPointClient::UpdateVolumeRegistry()", Severity.WARNING, "No device ID for " + DisplayName);
+                    return;
+                }
+                RegistryUtils.WriteString(RegistryHive.LocalMachine, GlobalDefinitions.AppMixerKey, UniqueIdentifier,
+                    volume.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
+            }
+            catch (Exception ex)
+            {
+                Log.Log("AudioEndPointClient::UpdateVolumeRegistry()", Severity.FATALERROR, ex);
+            }
         }
 
 

@@ -306,6 +306,53 @@ namespace SmartAudio.Core.Client
                 return capture;
             }
         }
+        /// <summary>
+        /// The number of playback devices enabled in the operating system, plugged in or not; read
+        /// afresh from the device on every call.
+        /// </summary>
+        public int RenderEndpointsEnabled
+        {
+            get
+            {
+                return CountEnabled(AvailableRenderEndPoints);
+            }
+        }
+
+        /// <summary>
+        /// The number of recording devices enabled in the operating system, plugged in or not; read
+        /// afresh from the device on every call.
+        /// </summary>
+        public int CaptureEndpointsEnabled
+        {
+            get
+            {
+                return CountEnabled(AvailableCaptureEndPoints);
+            }
+        }
+
+        /// <summary>
+        /// An endpoint whose state cannot be read is logged and not counted.
+        /// </summary>
+        private static int CountEnabled(List<IAudioEndPoint> endPoints)
+        {
+            int enabled = 0;
+            foreach (IAudioEndPoint endPoint in endPoints)
+            {
+                try
+                {
+                    if (endPoint.IsEndPointEnabled)
+                    {
+                        enabled++;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    SmartAudioLog.Log("AudioEndPointClientEnumerator::CountEnabled()", Severity.WARNING, "Failed to read the state of " + endPoint.DisplayName, ex);
+                }
+            }
+            return enabled;
+        }
+
         public virtual List<IAudioEndPoint> AvailableMixerEndPoints
         {
             get

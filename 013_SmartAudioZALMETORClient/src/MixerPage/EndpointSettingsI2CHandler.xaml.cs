@@ -8,8 +8,10 @@ using SmartAudio.Core;
 using SmartAudio.Core.Audio;
 using SmartAudio.Core.Audio.Endpoints;
 using SmartAudio.Core.Client;
-using SmartAudio.Core.CxHDAudioAPIHandlers;
+using static SmartAudio.Core.CxHDAudioAPIHandlers;
 using SmartAudio.Core.Mediator;
+using SmartAudio.HP.Client.MixerPage;
+using MicrophoneBoost = SmartAudio.Core.Audio.Endpoints.MicrophoneBoost;
 
 namespace SmartAudio.ZALMETOR.Client.MixerPage
 {

@@ -6,7 +6,10 @@ namespace SmartAudio.ZALMETOR.Client.MixerPage
     using SmartAudio.Core.Client;
     using SmartAudio.Core.Interfaces;
     using SmartAudio.Core.Utilities;
-    using SmartAudio.ZALMETOR.Core.Resources.Themes.Templates.Controls;
+    using SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls;
+    using SmartAudio.HP.Client.MixerPage;
+    using MicrophoneBoost = SmartAudio.Core.Audio.Endpoints.MicrophoneBoost;
+    using Mediator = SmartAudio.Core.Mediator;
     using System;
     using System.Windows;
     using System.Windows.Controls;
@@ -47,7 +50,7 @@ namespace SmartAudio.ZALMETOR.Client.MixerPage
                 InitializeComponent();
                 this.AlternateColor = 3;
 
-                _volumeSlider.EndpointSlider = IsPlaybackEndpoint ? GlobalDefinitions.MasterVolumeMute.endpointslider.Playback : GlobalDefinitions.MasterVolumeMute.endpointslider.Capture;
+                _volumeSlider.EndpointSlider = (int)(IsPlaybackEndpoint ? GlobalDefinitions.MasterVolumeMute.endpointslider.Playback : GlobalDefinitions.MasterVolumeMute.endpointslider.Capture);
             }
             catch (Exception ex)
             {
@@ -427,7 +430,7 @@ namespace SmartAudio.ZALMETOR.Client.MixerPage
             // The master control can change on a non-UI thread; the swap is posted to the
             // dispatcher because the setter touches WPF controls.
             Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal,
-                                                       new Action(() => this.MasterVolumeControl = masterVolumeControl));
+                                                       new System.Action(() => this.MasterVolumeControl = masterVolumeControl));
         }
 
         /// <summary>

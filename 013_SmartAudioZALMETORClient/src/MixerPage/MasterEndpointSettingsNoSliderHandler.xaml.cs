@@ -6,10 +6,11 @@ using System.Windows.Interop;
 using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Interfaces;
-using SmartAudio.Core.Resources.Language;
-using SmartAudio.ZALMETOR.Core.Resources.Themes.Templates.Controls;
+using SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls;
 using Microsoft.Win32;
 using SmartAudio.Core.WinSDKHelpers;
+using SmartAudio.HP.Client.MixerPage;
+using Mediator = SmartAudio.Core.Mediator;
 
 namespace SmartAudio.ZALMETOR.Client.MixerPage
 {

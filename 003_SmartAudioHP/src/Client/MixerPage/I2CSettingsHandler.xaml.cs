@@ -4,11 +4,11 @@ using System.Windows;
 using System.Windows.Controls;
 using SmartAudio.Core;
 using SmartAudio.Core.Client;
-using SmartAudio.HP.Core;
-using SmartAudio.HP.Core.Controls;
+using SmartAudio.ZALMETOR.Client.MixerPage;
 using System.Windows.Media.Animation;
 using CxHDAudioAPILib;
 using System.Windows.Threading;
+using Mediator = SmartAudio.Core.Mediator;
 
 namespace SmartAudio.HP.Client.MixerPage
 {
@@ -304,7 +304,7 @@ namespace SmartAudio.HP.Client.MixerPage
                 // Trigger an action when CXD persisted resolved.
                 Application.Current.Dispatcher.BeginInvoke(
                     DispatcherPriority.ApplicationIdle,
-                    new Action(() =>
+                    new System.Action(() =>
                     {
                         bool resolvedSetting = _mixerPageClient.HDAudioConfig.AudioSmartClassD;
                         

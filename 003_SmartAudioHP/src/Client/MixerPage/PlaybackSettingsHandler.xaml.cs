@@ -4,12 +4,14 @@ using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Interfaces;
 using SmartAudio.Core.WinSDKHelpers;
+using SmartAudio.ZALMETOR.Client.MixerPage;
 using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using Mediator = SmartAudio.Core.Mediator;
 
 namespace SmartAudio.HP.Client.MixerPage
 {
@@ -76,7 +78,7 @@ namespace SmartAudio.HP.Client.MixerPage
                     try
                     {
                         // The last argument is true only when no render endpoints are enabled.
-                        var masterEndpointSettingsHandler = new MasterEndpointSettingsHandler(_mixerPageClient, true, (_mixerPageClient.MixerSettings.EndPointEnumeratorCore.RenderEndpointsEnabled == 0));
+                        var masterEndpointSettingsHandler = new MasterEndpointSettingsNoSliderHandler(_mixerPageClient, true, (_mixerPageClient.MixerSettings.EndPointEnumeratorCore.RenderEndpointsEnabled == 0));
                         masterEndpointSettingsHandler.Connect(null);
                         _endPointsContainer.Children.Add(masterEndpointSettingsHandler);
                         SmartAudioLog.Log("SmartAudio.HP.Client.MixerPage.PlaybackSettingsHandler.RefreshEndPoints()", Severity.Info, "Playback master slider was initialized");
@@ -96,7 +98,7 @@ namespace SmartAudio.HP.Client.MixerPage
                     {
                         // The last argument is true when fewer than two render endpoints are
                         // enabled.
-                        EndpointSettingsHandler endPointSettingHandler = new EndpointSettingsHandler(_mixerPageClient, true, (_mixerPageClient.MixerSettings.EndPointEnumeratorCore.RenderEndpointsEnabled < 2));
+                        EndpointSettingsNoSliderHandler endPointSettingHandler = new EndpointSettingsNoSliderHandler(_mixerPageClient, true, (_mixerPageClient.MixerSettings.EndPointEnumeratorCore.RenderEndpointsEnabled < 2));
                         endPointSettingHandler.Connect(endPointClient);
                         // Every endpoint is connected, but only enabled ones are added to the
                         // panel. Unplugged ones are shown greyed out.
@@ -204,7 +206,7 @@ namespace SmartAudio.HP.Client.MixerPage
                     bool defaltPlaybackMuteEventSingal = _defaltPlaybackMuteEvent.WaitOne(2000);
                     // Endpoint clients and mediator colleagues are used on the UI thread. This
                     // worker thread only waits and then hands the work to the dispatcher.
-                    Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)(delegate ()
+                    Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (System.Action)(delegate ()
                     {
                         bool otherAllEndpointMuted = true;
                         bool defaultEndpointMute = false;

@@ -4,6 +4,7 @@ using SmartAudio.Core.Client;
 using SmartAudio.Core.Interfaces;
 using SmartAudio.Core.Mediator;
 using SmartAudio.Core.WinSDKHelpers;
+using SmartAudio.ZALMETOR.Client.MixerPage;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -94,7 +95,7 @@ namespace SmartAudio.HP.Client.MixerPage
                     {
                         // The master slider is disabled when no capture endpoint is enabled, i.e.
                         // CaptureEndpointsEnabled is 0.
-                        MasterEndpointSettingsHandler masterEndpoint = new MasterEndpointSettingsHandler(_mixerPageClient, false, _mixerPageClient.MixerSettings.EndPointEnumeratorCore.CaptureEndpointsEnabled == 0);
+                        MasterEndpointSettingsNoSliderHandler masterEndpoint = new MasterEndpointSettingsNoSliderHandler(_mixerPageClient, false, _mixerPageClient.MixerSettings.EndPointEnumeratorCore.CaptureEndpointsEnabled == 0);
 
                         masterEndpoint.Connect(null);
 
@@ -122,7 +123,7 @@ namespace SmartAudio.HP.Client.MixerPage
                     {
                         // Per-endpoint controls are flagged when fewer than two capture endpoints
                         // are enabled.
-                        EndpointSettingsHandler endpointHandler = new EndpointSettingsHandler(_mixerPageClient, false, _mixerPageClient.MixerSettings.EndPointEnumeratorCore.CaptureEndpointsEnabled < 2);
+                        EndpointSettingsNoSliderHandler endpointHandler = new EndpointSettingsNoSliderHandler(_mixerPageClient, false, _mixerPageClient.MixerSettings.EndPointEnumeratorCore.CaptureEndpointsEnabled < 2);
 
                         if (audioEndpoint.IsEndPointEnabled)
                         {
@@ -247,7 +248,7 @@ namespace SmartAudio.HP.Client.MixerPage
             {
                 // Registry notifications arrive off the UI thread, so the mute broadcast is
                 // marshalled to the dispatcher before touching UI-bound colleagues.
-                Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
+                Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (System.Action)(() =>
                 {
                     // Only the low bit of the registry value counts: odd values mean muted, even
                     // values unmuted.
