@@ -12,10 +12,14 @@ using System.Windows.Media;
 
 using SmartAudio.Core;
 using SmartAudio.Core.Controls;
+using SmartAudio.Core.Handlers.Containers;
 using SmartAudio.Core.Interfaces;
 using SmartAudio.HP.Client;
 using SmartAudio.HP.Client.ListeningExperience;
 using SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls;
+using SmartAudio.ZALMETOR.Client.ListeningExperience;
+
+using Mediator = SmartAudio.Core.Mediator;
 
 #endregion
 
@@ -104,7 +108,7 @@ namespace SmartAudio.HP
                 // at indices 1 and 2. Otherwise they sit at 2 and 3. A missing tab throws and is
                 // logged, and the headers set before it stay changed.
                 int index = 2;
-                if (EnhancementPlugin.PluginType == PluginType.Hp)
+                if (EnhancementPlugin.PluginType == EnhancementPlugin.EnhancementType.None)
                 {
                     index = 1;
                 } 

@@ -3,6 +3,7 @@ namespace SmartAudio.SoundResearch
 	using System;
 	using Core;
 	using Core.Client;
+	using Mediator = SmartAudio.Core.Mediator;
 
 	/// <summary>
 	/// This is the concrete implementation of the SoundResearch slider. 

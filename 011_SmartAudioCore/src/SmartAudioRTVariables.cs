@@ -15,6 +15,8 @@ namespace SmartAudio.Core
 
         private const string _defaultOutputOpMode = "DefaultOutputOpMode";
 
+        private const string _previousNoiseCancelSetting = "PreviousNoiseCancelSetting";
+
         /// <summary>
         /// The operation modes of the output; 0, the value when none is stored, is none of them.
         /// </summary>
@@ -41,6 +43,39 @@ namespace SmartAudio.Core
                     SmartAudioLog.Log("SmartAudioRTVariables::DefaultOutputOpMode {get}", Severity.FATALERROR, "Failed to read the default output operation mode", ex);
                 }
                 return value;
+            }
+        }
+
+        /// <summary>
+        /// The microphone noise suppression mode (a CxAudioSmartSSPStatus value) the user had
+        /// before turning suppression off, kept under the run-time variables key so the recording
+        /// page can show it while suppression is off; 0 when none is stored.
+        /// </summary>
+        public static int PreviousNoiseCancelSetting
+        {
+            get
+            {
+                int value = 0;
+                try
+                {
+                    RegistryUtils.ReadInt32(RegistryHive.LocalMachine, _smartAudioRTV, _previousNoiseCancelSetting, ref value);
+                }
+                catch (System.Exception ex)
+                {
+                    SmartAudioLog.Log("SmartAudioRTVariables::PreviousNoiseCancelSetting {get}", Severity.FATALERROR, "Failed to read the previous noise cancel setting", ex);
+                }
+                return value;
+            }
+            set
+            {
+                try
+                {
+                    RegistryUtils.WriteInt32(RegistryHive.LocalMachine, _smartAudioRTV, _previousNoiseCancelSetting, value);
+                }
+                catch (System.Exception ex)
+                {
+                    SmartAudioLog.Log("SmartAudioRTVariables::PreviousNoiseCancelSetting {set}", Severity.FATALERROR, "Failed to write the previous noise cancel setting", ex);
+                }
             }
         }
 

@@ -49,3 +49,8 @@ using SmartAudio.Core;
 [assembly: RegisterClientModule("SmartAudio.HP.Client.RecordingExperience.RecordingExperienceClient", SmartAudio.HP.AvailableClientModules.RecordingExperienceClient)]
 [assembly: RegisterClientModule("SmartAudio.ZALMETOR.Client.AdvancedSettings.AdvancedSettingsClient", SmartAudio.HP.AvailableClientModules.AdvancedSettingsClient)]
 [assembly: RegisterClientModule("SmartAudio.ZALMETOR.Client.JackHandling.HPSpeakerSetupClient", SmartAudio.HP.AvailableClientModules.SpeakerSetupClient)]
+[assembly: RegisterLocalizableStringTable("IXVEVO.LocalizableStrings", "IXVEVO")]
+
+// HP's handlers.
+[assembly: RegisterHandler("SmartAudio.HP.MainWindow", SmartAudio.HP.AvailableHandlers.MainHandler, AvailableClientModules.AudioFeaturesEnum)]
+[assembly: RegisterHandler("SmartAudio.HP.Client.RecordingExperience.RecordingExperienceClientHandler", SmartAudio.HP.AvailableHandlers.RecordingExperiencePage, SmartAudio.HP.AvailableClientModules.RecordingExperienceClient)]

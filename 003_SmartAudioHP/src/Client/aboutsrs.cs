@@ -9,7 +9,6 @@ namespace SmartAudio.HP.Client
     using System.Windows.Navigation;
     using SmartAudio.Core;
     using SmartAudio.Core.Client;
-    using SmartAudio.HP.Native;
     
 
     #endregion

@@ -405,5 +405,33 @@ namespace SmartAudio.Core.Client
                 return micEndPointClientList;
             }
         }
+
+        /// <summary>
+        /// How many of the microphone endpoints (AvailableMicrophoneEndPoints) are not line-in
+        /// ones. With fewer than two, the recording pages look at the jacks to tell whether the
+        /// microphone in use is an external one.
+        /// </summary>
+        public int MicCountNoLineIn
+        {
+            get
+            {
+                int count = 0;
+                try
+                {
+                    foreach (AudioEndPointClient microphone in AvailableMicrophoneEndPoints)
+                    {
+                        if (microphone.CaptureDeviceType != CxCaptureDeviceType.CxCaptureDeviceType_LineIn)
+                        {
+                            count++;
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    SmartAudioLog.Log("AudioEndPointClientEnumerator::MicCountNoLineIn {get}", Severity.FATALERROR, "Failed to count the microphones", ex);
+                }
+                return count;
+            }
+        }
     }
 }

@@ -2,6 +2,8 @@ using CxHDAudioAPILib;
 using SmartAudio.Core;
 using SmartAudio.Core.Audio;
 using SmartAudio.Core.Client.GalmerexRender;
+using SmartAudio.HP;
+using SmartAudio.HP.Client.ListeningExperience;
 
 namespace SmartAudio.ZALMETOR.Client.ListeningExperience
 {

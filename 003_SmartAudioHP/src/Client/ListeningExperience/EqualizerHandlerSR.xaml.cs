@@ -1,13 +1,15 @@
 using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Client.GalmerexRender;
-using SmartAudio.HP.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
+
+using Action = System.Action;
+using Mediator = SmartAudio.Core.Mediator;
 
 namespace SmartAudio.HP.Client.ListeningExperience {
     /// <summary>
@@ -232,9 +234,9 @@ namespace SmartAudio.HP.Client.ListeningExperience {
             } else {
                 EQEqualizerClient eq = null;
                 if (AudioEnhancement._isHeadphone) {
-                    eq = new EQEqualizerClient((uint)15);
+                    eq = new EQEqualizerClient(15);
                 } else {
-                    eq = new EQEqualizerClient((uint)14);
+                    eq = new EQEqualizerClient(14);
                 }
                 _equalizerClient._audioEqualizer._sliderBand1.SetVolume(eq._Eq[0]);
                 _equalizerClient._audioEqualizer._sliderBand2.SetVolume(eq._Eq[1]);

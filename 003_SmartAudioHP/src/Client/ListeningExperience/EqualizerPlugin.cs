@@ -3,6 +3,7 @@ using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.DTS;
 using SmartAudio.SoundResearch;
+using SmartAudio.ZALMETOR.Client.ListeningExperience;
 
 namespace SmartAudio.HP.Client.ListeningExperience
 {
@@ -73,7 +74,7 @@ namespace SmartAudio.HP.Client.ListeningExperience
 
             // This is checked on its own, not as an else. Setting up SR after DTS means SR
             // overrides whatever the DTS block built.
-            if (EnhancementPlugin._enhancementType == EnhancementPlugin.EnhancementType.SR)
+            if (EnhancementPlugin.PluginType == EnhancementPlugin.EnhancementType.SR)
             {
                 try
                 {
@@ -197,7 +198,7 @@ namespace SmartAudio.HP.Client.ListeningExperience
             /// <summary>
             /// With null metadata the default value is 0.
             /// </summary>
-            public static readonly System.Windows.DependencyProperty SliderValueProperty = System.Windows.DependencyProperty.Register("SliderValue", typeof(Int32), typeof(SmartAudio.HP.Client.ListeningExperience.EqualizerHandlerDts), null);
+            public static readonly System.Windows.DependencyProperty SliderValueProperty = System.Windows.DependencyProperty.Register("SliderValue", typeof(Int32), typeof(SliderBinding), null);
 
             /// <summary>
             /// gets or sets the Position of the PopupSlider.
@@ -208,7 +209,7 @@ namespace SmartAudio.HP.Client.ListeningExperience
 
             #region Dependency Property Minimum
 
-            public static readonly System.Windows.DependencyProperty SliderMinimumProperty = System.Windows.DependencyProperty.Register("SliderMinimum", typeof(Int32), typeof(SmartAudio.HP.Client.ListeningExperience.EqualizerHandlerDts), null);
+            public static readonly System.Windows.DependencyProperty SliderMinimumProperty = System.Windows.DependencyProperty.Register("SliderMinimum", typeof(Int32), typeof(SliderBinding), null);
 
             /// <summary>
             /// gets or sets the Minimum of the PopupSlider.
@@ -230,7 +231,7 @@ namespace SmartAudio.HP.Client.ListeningExperience
 
             #region Dependency Property Maximum
 
-            public static readonly System.Windows.DependencyProperty SliderMaximumProperty = System.Windows.DependencyProperty.Register("SliderMaximum", typeof(Int32), typeof(SmartAudio.HP.Client.ListeningExperience.EqualizerHandlerDts), null);
+            public static readonly System.Windows.DependencyProperty SliderMaximumProperty = System.Windows.DependencyProperty.Register("SliderMaximum", typeof(Int32), typeof(SliderBinding), null);
 
             /// <summary>
             /// gets or sets the Maximum of the PopupSlider.
@@ -372,7 +373,7 @@ namespace SmartAudio.HP.Client.ListeningExperience
                 DTSClient.Singleton._cntlEnum2.GetControlFromName(_controlName).Value = value;//set the value to the dts control
 
                 //save the control value to the registry
-                DtsEqualizerClient.WriteSliderRegKey(value, _band, DTSClient.Singleton._intelDspApo == null);
+                EQEqualizerClient.WriteSliderRegKey(value, _band, DTSClient.Singleton._intelDspApo == null);
 
                 if (DTSClient.Singleton._intelDspApo != null)
                 {

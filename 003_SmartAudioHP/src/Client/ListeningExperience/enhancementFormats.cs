@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using SmartAudio.Core;
 using SmartAudio.DTS;
+using SmartAudio.ZALMETOR.Client.ListeningExperience;
 
 namespace SmartAudio.HP.Client.ListeningExperience
 {

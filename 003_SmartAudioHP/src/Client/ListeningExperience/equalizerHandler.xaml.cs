@@ -7,6 +7,8 @@ using System.Windows.Threading;
 using SmartAudio.Core;
 using SmartAudio.Core.Client.GalmerexRender;
 
+using Mediator = SmartAudio.Core.Mediator;
+
 namespace SmartAudio.HP.Client.ListeningExperience
 {
     /// <summary>

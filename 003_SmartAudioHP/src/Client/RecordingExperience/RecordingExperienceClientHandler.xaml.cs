@@ -11,13 +11,14 @@ namespace SmartAudio.HP.Client.RecordingExperience
     using SmartAudio.Core;
     using SmartAudio.Core.Audio.Controls;
     using SmartAudio.Core.Client;
-    using SmartAudio.Core.Client.AudioEnhancement;
+    using static SmartAudio.Core.Client.AudioEnhancement;
     using SmartAudio.Core.Mediator;
     using SmartAudio.Core.Utilities;
     using SmartAudio.Core.WinSDKHelpers;
     using SmartAudio.HP.Client.ListeningExperience;
     using SmartAudio.Localization;
 
+    using Action = System.Action;
     using GlobalDefinitions = SmartAudio.Core.GlobalDefinitions;
 
     using Microsoft.Win32;
