@@ -53,4 +53,7 @@ using SmartAudio.Core;
 
 // HP's handlers.
 [assembly: RegisterHandler("SmartAudio.HP.MainWindow", SmartAudio.HP.AvailableHandlers.MainHandler, AvailableClientModules.AudioFeaturesEnum)]
+[assembly: RegisterHandler("SmartAudio.Briveria.Client.MixerPage.MixerPageHandler", SmartAudio.HP.AvailableHandlers.MixerPage, SmartAudio.HP.AvailableClientModules.AudioMixerPageClient)]
+[assembly: RegisterHandler("SmartAudio.ZALMETOR.Client.ListeningExperience.ListeningExperienceClientHandler", SmartAudio.HP.AvailableHandlers.ListeningExperiencePage, SmartAudio.HP.AvailableClientModules.ListeningExperienceClient)]
 [assembly: RegisterHandler("SmartAudio.HP.Client.RecordingExperience.RecordingExperienceClientHandler", SmartAudio.HP.AvailableHandlers.RecordingExperiencePage, SmartAudio.HP.AvailableClientModules.RecordingExperienceClient)]
+[assembly: RegisterHandler("SmartAudio.Briveria.Client.AdvancedSettings.AdvancedSettingsClientHandler", SmartAudio.HP.AvailableHandlers.AdvancedSettingsPage, SmartAudio.HP.AvailableClientModules.AdvancedSettingsClient)]

@@ -136,5 +136,24 @@ namespace SmartAudio.Tests
             Assert.Equal(CxIOJackType.Microphone, ((ICxHDAudioJackConfig)headphoneJack.AudioJackConfig).JackType);
             Assert.Equal(SmartAudio.Localization.Properties.Resources.SA_Microphone, selector.SelectedItem);
         }
+
+        [Fact]
+        public void TheRetaskingButtonShowsTheJackPopupOnlyWhileNoneIsBeingEdited()
+        {
+            ClientManager clientManager = new ClientManager(_factory);
+            clientManager.QueryAssembly(typeof(ClientManager).Assembly);
+            AudioJackPopupClient popupClient = new AudioJackPopupClient(_factory, new AudioJackEnumerator(new AudioEndPointClientEnumerator(_factory), _factory, clientManager));
+            List<IAudioJackInformation> shown = new List<IAudioJackInformation>();
+            bool editing = true;
+            popupClient.OnShowJackPopupHandler += (jack, status) => shown.Add(jack);
+            popupClient.OnIsJackPopupEditing += () => editing;
+
+            popupClient.ShowPopupFromButton();
+            Assert.Empty(shown);
+
+            editing = false;
+            popupClient.ShowPopupFromButton();
+            Assert.True(Assert.Single(shown).IsJackRetaskable);
+        }
     }
 }

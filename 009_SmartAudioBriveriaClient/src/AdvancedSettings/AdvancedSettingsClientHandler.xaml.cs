@@ -17,6 +17,9 @@ namespace SmartAudio.Briveria.Client.AdvancedSettings
     using SmartAudio.Core.WinSDKHelpers;
     using SmartAudio.Core.Audio.Controls;
     using SmartAudio.Localization;
+    using SmartAudio.HP;
+    using SmartAudio.ZALMETOR.Client.AdvancedSettings;
+    using Action = System.Action;
 
     /// <summary>
     /// AdvancedSettingsClientHandler
@@ -258,7 +261,7 @@ namespace SmartAudio.Briveria.Client.AdvancedSettings
 
                 // The language drop-down is shown only when the command line carries this testing
                 // bit. Otherwise the whole panel is collapsed.
-                if ((_advancedSettingsClient.ClientManager.CmdLine.TestingOptions & TestingOptions.AdvancedSettings_ShowLanguageDropDown) != 0)
+                if ((_advancedSettingsClient.ClientManager.CmdLine.TestingOptions & CommandLine.TestingLanguage) != 0)
                 {
                     BuildLanguageLists();
                     for (int i = 0; i < _languages.Count; i++)

@@ -1,21 +1,16 @@
 using System;
 using System.Windows.Controls;
-using SmartAudio.Briveria.Client.MixerPage.Controls;
-using SmartAudio.Briveria.Client.MixerSetting.Controls;
-using SmartAudio.Briveria.Controls;
-using SmartAudio.Briveria.Controls.Animations;
 using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Audio.Controls;
 using SmartAudio.Core.Mediator;
-using SmartAudio.Core.Audio.Repository;
-using SmartAudio.Core.Audio.Controls.Player;
 using SmartAudio.Core.Audio;
 using SmartAudio.Core.Controls;
 using System.Windows;
 using System.Windows.Input;
 using CxHDAudioAPILib;
 using SmartAudio.Core.Interfaces;
+using SmartAudio.HP.Client.MixerPage;
 
 namespace SmartAudio.Briveria.Client.MixerPage
 {

@@ -106,6 +106,49 @@ namespace SmartAudio.Core.Client
                 SmartAudioLog.Log("AudioJackPopupClient::ListenToJackSenseEvents()", Severity.FATALERROR, ex);
             }
         }
+
+        /// <summary>
+        /// Shows the popup on request, from the jack retasking button: for the first retaskable
+        /// jack that is plugged in, or the first retaskable one when none is, whether or not its
+        /// popup is turned off. Nothing is shown while a popup is being edited or when no popup
+        /// view is attached.
+        /// </summary>
+        public void ShowPopupFromButton()
+        {
+            try
+            {
+                if (OnShowJackPopupHandler == null || (OnIsJackPopupEditing != null && OnIsJackPopupEditing()))
+                {
+                    return;
+                }
+
+                IAudioJackInformation jackToPopup = null;
+                foreach (IAudioJackInformation jackInfo in AudioJackEnumerator.AvailableAudioJacks)
+                {
+                    if (jackInfo.IsJackRetaskable)
+                    {
+                        if (jackInfo.IsJackPluggedIn)
+                        {
+                            jackToPopup = jackInfo;
+                            break;
+                        }
+                        if (jackToPopup == null)
+                        {
+                            jackToPopup = jackInfo;
+                        }
+                    }
+                }
+
+                if (jackToPopup != null)
+                {
+                    OnShowJackPopupHandler(jackToPopup, jackToPopup.IsJackPluggedIn ? CxJackPluginStatus.Plugged : CxJackPluginStatus.Unplugged);
+                }
+            }
+            catch (Exception ex)
+            {
+                SmartAudioLog.Log("AudioJackPopupClient::ShowPopupFromButton()", Severity.FATALERROR, ex);
+            }
+        }
         #endregion
 
         #region Event Handlers

@@ -8,7 +8,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
 {
     public partial class ListeningExperienceClientHandler : TabHandler
 	{
-		private ListeningExperienceClient _listeningExperienceClient;
+		private SmartAudio.HP.Client.ListeningExperience.ListeningExperienceClient _listeningExperienceClient;
 
 		public ListeningExperienceClientHandler()
             : base("Listening Experience Page")
@@ -33,7 +33,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
 		{
 			try
 			{
-                _listeningExperienceClient = objectToConnect as ListeningExperienceClient;
+                _listeningExperienceClient = objectToConnect as SmartAudio.HP.Client.ListeningExperience.ListeningExperienceClient;
 				if (_listeningExperienceClient == null)
 				{
 					return false;
