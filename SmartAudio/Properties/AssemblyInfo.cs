@@ -57,3 +57,6 @@ using SmartAudio.Core;
 [assembly: RegisterHandler("SmartAudio.ZALMETOR.Client.ListeningExperience.ListeningExperienceClientHandler", SmartAudio.HP.AvailableHandlers.ListeningExperiencePage, SmartAudio.HP.AvailableClientModules.ListeningExperienceClient)]
 [assembly: RegisterHandler("SmartAudio.HP.Client.RecordingExperience.RecordingExperienceClientHandler", SmartAudio.HP.AvailableHandlers.RecordingExperiencePage, SmartAudio.HP.AvailableClientModules.RecordingExperienceClient)]
 [assembly: RegisterHandler("SmartAudio.Briveria.Client.AdvancedSettings.AdvancedSettingsClientHandler", SmartAudio.HP.AvailableHandlers.AdvancedSettingsPage, SmartAudio.HP.AvailableClientModules.AdvancedSettingsClient)]
+
+// The feature factories, created by ClientManager.CreateAvailableFeatureFactories.
+[assembly: RegisterFeatureFactory("SmartAudio.Core.Client.GalmerexRender.GalmerexRenderClientFactory", "GalmerexRender")]

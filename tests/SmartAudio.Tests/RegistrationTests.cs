@@ -36,6 +36,7 @@ namespace SmartAudio.Tests
                 .Concat(program.GetCustomAttributes(typeof(RegisterClientModuleAttribute), false).Cast<RegisterClientModuleAttribute>().Select(a => a.TypeName))
                 .Concat(program.GetCustomAttributes(typeof(RegisterLocalizableStringTableAttribute), false).Cast<RegisterLocalizableStringTableAttribute>().Select(a => a.TypeName))
                 .Concat(program.GetCustomAttributes(typeof(RegisterApplicationClientAttribute), false).Cast<RegisterApplicationClientAttribute>().Select(a => a.TypeName))
+                .Concat(program.GetCustomAttributes(typeof(RegisterFeatureFactoryAttribute), false).Cast<RegisterFeatureFactoryAttribute>().Select(a => a.TypeName))
                 .ToArray();
 
             Assert.NotEmpty(names);
