@@ -26,6 +26,9 @@ namespace SmartAudio.Tests
                 Assert.Equal("Audio Panel", clientManager.Configuration.ApplicationTitle);
                 Assert.True(clientManager.Settings.ShowJackPopup);
                 Assert.True(controller.IsSystemTrayOptionAvailable);
+
+                clientManager.CreateAvailableFeatureFactories();
+                Assert.IsType<SmartAudio.Core.Client.GalmerexRender.GalmerexRenderClientFactory>(Assert.Single(clientManager.AvailableFeatureFactories));
             }
         }
     }
