@@ -60,3 +60,8 @@ using SmartAudio.Core;
 
 // The feature factories, created by ClientManager.CreateAvailableFeatureFactories.
 [assembly: RegisterFeatureFactory("SmartAudio.Core.Client.GalmerexRender.GalmerexRenderClientFactory", "GalmerexRender")]
+
+// The jack handlers HP shows.
+[assembly: RegisterHandler("SmartAudio.Torritix.Handlers.JackEnumeratorHandler", AvailableHandlers.JackEnumerationHandler, AvailableClientModules.AudioJackEnumeratorClient)]
+[assembly: RegisterHandler("SmartAudio.Torritix.Handlers.JackInformationHandler", AvailableHandlers.JackInformationHandler, AvailableClientModules.AudioJackInformationClient)]
+[assembly: RegisterHandler("SmartAudio.Briveria.Client.JackHandling.HPJackPopupHandler", AvailableHandlers.JackPopupHandler, AvailableClientModules.AudioJackPopupClient)]
