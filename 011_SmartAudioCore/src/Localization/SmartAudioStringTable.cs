@@ -33,14 +33,6 @@ namespace SmartAudio.Localization
         /// </summary>
         public static UpdateRetaskingStringsDelegate UpdateRetaskingStrings { get; set; }
 
-        /// <summary>
-        /// The registered tables, in the order they registered.
-        /// </summary>
-        public static List<SmartAudioStringTable> StringTables
-        {
-            get { return _stringTables; }
-        }
-
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
