@@ -60,6 +60,30 @@ namespace SmartAudio3
             controller.Initialize(audioFactory, clientManager);
             return clientManager;
         }
+
+        /// <summary>
+        /// The handler registered for the client, created and connected to it. The page handlers'
+        /// Connect don't call the base, so the handler is given its client here.
+        /// </summary>
+        public static IHandler CreateHandler(ClientManager clientManager, AudioClient client)
+        {
+            HandlerDescriptor descriptor = clientManager.GetHandler(client.UniqueID, client.Handler);
+            IHandler handler = descriptor == null ? null : descriptor.CreateInstance() as IHandler;
+            if (handler != null)
+            {
+                handler.Connect(client);
+                handler.AudioClient = client;
+            }
+            return handler;
+        }
+
+        /// <summary>
+        /// What the application does when it exits: the user's settings are saved.
+        /// </summary>
+        public static void Exit(ClientManager clientManager)
+        {
+            clientManager.Settings.Save();
+        }
     }
 
     /// <summary>
@@ -69,6 +93,7 @@ namespace SmartAudio3
     {
         private ClientManager _clientManager;
         private string[] _args;
+        private System.Windows.Forms.NotifyIcon _notifyIcon;
 
         public bool IsDemoMode { get; set; }
 
@@ -96,6 +121,12 @@ namespace SmartAudio3
             {
                 return 1;
             }
+
+            if (app._clientManager.Settings.ShowSystemTrayIcon)
+            {
+                app.ShowNotifyIcon();
+            }
+            app.Exit += (sender, e) => app.OnExit();
 
             bool hidden = cmdLine.HideMainWindowOnStartup
                           || ((cmdLine.ForceRunInNotificationAreaOnStartup || runInTray) && !cmdLine.ShortcutLaunch);
@@ -148,15 +179,13 @@ namespace SmartAudio3
             {
                 try
                 {
-                    HandlerDescriptor descriptor = _clientManager.GetHandler(client.UniqueID, client.Handler);
-                    IHandler handler = descriptor == null ? null : descriptor.CreateInstance() as IHandler;
+                    IHandler handler = SmartAudioStart.CreateHandler(_clientManager, client);
                     if (handler == null)
                     {
                         SmartAudioLog.Log("SmartAudioApp::AddChildHandlers()", Severity.WARNING, "No handler for " + client.UniqueID);
                         continue;
                     }
 
-                    handler.Connect(client);
                     IAddChild parent = parentHandler as IAddChild;
                     if (parent != null)
                     {
@@ -169,6 +198,28 @@ namespace SmartAudio3
                     SmartAudioLog.Log("SmartAudioApp::AddChildHandlers()", Severity.FATALERROR, "Failed to show " + client.UniqueID, ex);
                 }
             }
+        }
+
+        /// <summary>
+        /// The notification-area icon, with the controller's tooltip; a double-click brings the
+        /// window back.
+        /// </summary>
+        private void ShowNotifyIcon()
+        {
+            _notifyIcon = new System.Windows.Forms.NotifyIcon();
+            _notifyIcon.Icon = System.Drawing.Icon.ExtractAssociatedIcon(Assembly.GetEntryAssembly().Location);
+            _notifyIcon.Text = _clientManager.ApplicationController.ApplicationTooltip;
+            _notifyIcon.DoubleClick += (sender, e) => OnActivateMainWindow();
+            _notifyIcon.Visible = true;
+        }
+
+        private void OnExit()
+        {
+            if (_notifyIcon != null)
+            {
+                _notifyIcon.Dispose();
+            }
+            SmartAudioStart.Exit(_clientManager);
         }
 
         private void OnMinimizeWindow(object window)

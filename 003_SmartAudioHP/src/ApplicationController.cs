@@ -123,6 +123,9 @@ namespace SmartAudio.HP
             // factory's creation.
             _jackEnumerator = new AudioJackEnumerator(_audioFeatureFactory.MixerSettings.EndPointEnumeratorCore, hdAudioFactory, ClientManager);
             ClientManager.AudioJackEnumerator = _jackEnumerator;
+            // The jack popup, the advanced and recording pages and the microphone boost look the
+            // endpoints up under "AudioEndPoints".
+            this.ClientManager.RegisterGlobalObject("AudioEndPoints", _audioFeatureFactory.MixerSettings.EndPointEnumeratorCore, true);
             // The render client factory must be assigned before CreateObjects is called on it.
             ApplicationController._audioFeatureFactory.RenderClientFactory = new GalmerexRenderClientFactory();
             ApplicationController._audioFeatureFactory.RenderClientFactory.CreateObjects(this.ClientManager);

@@ -47,8 +47,8 @@ namespace SmartAudio.Core
 
         /// <summary>
         /// Loads the shipped defaults and the user's saved settings; when the saved file is
-        /// missing or unreadable the defaults (or, failing those, a new instance) are saved as the
-        /// user's settings.
+        /// missing or unreadable a copy of the defaults (or, failing those, a new instance) is
+        /// saved as the user's settings.
         /// </summary>
         public static SmartAudioSettings CreateSettings()
         {
@@ -58,11 +58,8 @@ namespace SmartAudio.Core
                 _savedSettings = LoadSettings(SavedSettingsPath);
                 if (_savedSettings == null)
                 {
-                    _savedSettings = _defaultSettings ?? new SmartAudioSettings();
-                    if (_defaultSettings == null)
-                    {
-                        _defaultSettings = _savedSettings;
-                    }
+                    // A copy of its own, so that the defaults stay as shipped.
+                    _savedSettings = LoadSettings(DefaultSettingsPath) ?? new SmartAudioSettings();
                     _savedSettings.Save();
                 }
             }

@@ -333,11 +333,13 @@ namespace CxHDAudioAPILib
         }
 
         /// <summary>
-        /// False: the simulated codec is an HD audio codec, not an I2S one.
+        /// Whether the codec's I2S link runs; the simulated codec's does.
         /// </summary>
+        public bool I2SCodecRunning { get; set; } = true;
+
         public bool IsI2SCodecRunning()
         {
-            return false;
+            return I2SCodecRunning;
         }
 
         /// <summary>

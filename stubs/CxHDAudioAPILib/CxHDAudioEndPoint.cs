@@ -225,7 +225,7 @@ namespace CxHDAudioAPILib
         private readonly CxIOJackLocation _jackLocation;
         private readonly CxIOJackColors _jackColor;
         private readonly CxIOJackType[] _supportedJackTypes;
-        private readonly CxJackPluginStatus _jackStatus = CxJackPluginStatus.CX_JACK_STATUS_PLUGGEDIN;
+        private CxJackPluginStatus _jackStatus = CxJackPluginStatus.CX_JACK_STATUS_PLUGGEDIN;
         private CxIOJackType _jackType;
         private bool _isDefault;
         private bool _isDefaultComm;
@@ -481,11 +481,12 @@ namespace CxHDAudioAPILib
         }
 
         /// <summary>
-        /// Every simulated jack is plugged in.
+        /// Whether the jack is plugged in; each jack starts plugged in.
         /// </summary>
         public CxJackPluginStatus JackStatus
         {
             get { return _jackStatus; }
+            internal set { _jackStatus = value; }
         }
 
         /// <summary>

@@ -27,10 +27,20 @@ namespace CxHDAudioAPILib
     }
 
     /// <summary>
+    /// Raised when a jack on the codec's port is plugged in or pulled out.
+    /// </summary>
+    public delegate void _ICxHDAudioFactoryEvents_OnPortChangedEventHandler(int port, CxJackPluginStatus newStatus);
+
+    /// <summary>
     /// The name the program uses for the root object.
     /// </summary>
     public interface CxHDAudioFactory : ICxHDAudioFactory
     {
+        /// <summary>
+        /// Raised when a jack is plugged in or pulled out.
+        /// </summary>
+        event _ICxHDAudioFactoryEvents_OnPortChangedEventHandler OnPortChanged;
+
         /// <summary>
         /// Device-wide settings (speaker setup, recording effects, versions).
         /// </summary>
@@ -98,7 +108,7 @@ namespace CxHDAudioAPILib
 
         /// <summary>
         /// The factory mixer levels: dB values as signed 16.16 fixed point, the default boost packed as
-        /// (maximum &lt;&lt; 24) | (value &lt;&lt; 8), and the default recording-effect setting.
+        /// (maximum &lt;&lt; 24) | (value &lt;&lt; 8) (by a running I2S codec: value &lt;&lt; 16), and the default recording-effect setting.
         /// </summary>
         void GetMixerDefaults(out uint masterPlayback, out uint headphone, out uint waveOutMixCapture, out uint lineInCapture,
             out uint micCapture, out uint defaultAudioSmart, out uint audioSmartSetting);
@@ -117,7 +127,7 @@ namespace CxHDAudioAPILib
     /// <summary>
     /// The creatable class of the root object: one simulated codec.
     /// It has two render endpoints (Speakers, Headphones) and two capture endpoints (Microphone, Line In), each on its
-    /// own plugged-in jack. Nothing changes the device on its own, so no event is ever raised.
+    /// own jack, plugged in until SetJackStatus pulls it out; a change raises OnPortChanged.
     /// </summary>
     public class CxHDAudioFactoryClass : CxHDAudioFactory
     {
@@ -298,10 +308,30 @@ namespace CxHDAudioAPILib
         }
 
         /// <summary>
-        /// The simulated jacks never change on their own, so there is no change to report.
+        /// SetJackStatus reports each change as it is made, so there is nothing left to report.
         /// </summary>
         public void CheckJackStatusChanged()
         {
+        }
+
+        public event _ICxHDAudioFactoryEvents_OnPortChangedEventHandler OnPortChanged;
+
+        /// <summary>
+        /// Plugs a device into the jacks on the port, or pulls it out, and raises OnPortChanged.
+        /// </summary>
+        public void SetJackStatus(int port, CxJackPluginStatus newStatus)
+        {
+            foreach (CxHDAudioEndPointClass endPoint in _endPoints)
+            {
+                if (endPoint.PortID == port)
+                {
+                    endPoint.JackStatus = newStatus;
+                }
+            }
+            if (OnPortChanged != null)
+            {
+                OnPortChanged(port, newStatus);
+            }
         }
 
         /// <summary>
@@ -338,7 +368,8 @@ namespace CxHDAudioAPILib
             waveOutMixCapture = _mixerDefaults[2];
             lineInCapture = _mixerDefaults[3];
             micCapture = _mixerDefaults[4];
-            defaultAudioSmart = _mixerDefaults[5];
+            // A running I2S codec reports the default gain in the upper 16 bits.
+            defaultAudioSmart = _deviceIOConfig.IsI2SCodecRunning() ? ((_mixerDefaults[5] >> 8) & 0xFF) << 16 : _mixerDefaults[5];
             audioSmartSetting = _mixerDefaults[6];
         }
 

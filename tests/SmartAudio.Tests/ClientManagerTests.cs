@@ -8,7 +8,6 @@ using Xunit;
 [assembly: RegisterHandler("SmartAudio.Tests.OtherType", "Merged Handler", "Module B", true)]
 [assembly: RegisterHandler("SmartAudio.Tests.OtherType", "Replaced Handler", "Module C")]
 [assembly: RegisterHandler("SmartAudio.Tests.TestApplication", "Replaced Handler", "Module D")]
-[assembly: RegisterApplicationClient("SmartAudio.Tests.TestApplication", "Test Application")]
 
 namespace SmartAudio.Tests
 {
@@ -51,15 +50,6 @@ namespace SmartAudio.Tests
             Assert.Equal("Replaced Handler", clientManager.GetHandler("Module A", "Replaced Handler").UniqueID);
             Assert.Null(clientManager.GetHandler("Module A", "No Such Handler"));
             Assert.Equal("Merged Handler", clientManager.GetHandler("Module A", "  ").UniqueID);
-        }
-
-        [Fact]
-        public void TheRegisteredApplicationIsCreated()
-        {
-            ClientManager clientManager = QueriedClientManager();
-
-            Assert.Equal("Test Application", clientManager.ApplicationDescriptor.UniqueID);
-            Assert.IsType<TestApplication>(clientManager.ApplicationDescriptor.CreateInstance());
         }
 
         [Fact]

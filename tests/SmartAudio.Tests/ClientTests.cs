@@ -92,6 +92,8 @@ namespace SmartAudio.Tests
         [Fact]
         public void RestoreDefaultsReadsTheDriversFixedPointLevels()
         {
+            // The program's device: its I2S codec runs.
+            new ClientManager(_factory);
             RestoreDefaultsClient restoreDefaults = new RestoreDefaultsClient(_factory);
             uint master, headphone, waveOutMix, lineIn, microphone, audioSmart, audioSmartSetting;
             _factory.GetMixerDefaults(out master, out headphone, out waveOutMix, out lineIn, out microphone, out audioSmart, out audioSmartSetting);
@@ -100,7 +102,7 @@ namespace SmartAudio.Tests
 
             Assert.Equal((int)master / 65536.0, restoreDefaults.InitialMasterPlaybackPos);
             Assert.Equal((int)microphone / 65536.0, restoreDefaults.InitialMicCapturePos);
-            Assert.Equal(System.Math.Min(audioSmart >> 24, (audioSmart >> 8) & 0xFF), RestoreDefaultsClient.DefGainSettings);
+            Assert.Equal(audioSmart >> 16, RestoreDefaultsClient.DefGainSettings);
         }
         private List<AudioJackInformationClient> Jacks(ClientManager clientManager)
         {
@@ -135,6 +137,35 @@ namespace SmartAudio.Tests
 
             Assert.Equal(CxIOJackType.Microphone, ((ICxHDAudioJackConfig)headphoneJack.AudioJackConfig).JackType);
             Assert.Equal(SmartAudio.Localization.Properties.Resources.SA_Microphone, selector.SelectedItem);
+        }
+
+        [Fact]
+        public void APluggedHeadphoneReachesTheJackPopupUnlessTheUserTurnedItOff()
+        {
+            using (TestFolder folder = new TestFolder())
+            {
+                SmartAudioSettings.ApplicationFolder = folder.Path;
+                ClientManager clientManager = new ClientManager(_factory);
+                clientManager.Settings = SmartAudioSettings.CreateSettings();
+                AudioJackEnumerator jackEnumerator = new AudioJackEnumerator(new AudioEndPointClientEnumerator(_factory), _factory, clientManager);
+                AudioJackPopupClient popupClient = new AudioJackPopupClient(_factory, jackEnumerator);
+                popupClient.ClientManager = clientManager;
+                List<IAudioJackInformation> shown = new List<IAudioJackInformation>();
+                popupClient.OnShowJackPopupHandler += (jack, status) => shown.Add(jack);
+                popupClient.OnIsJackPopupActive += (jack, status) => false;
+                popupClient.OnIsJackPopupEditing += () => false;
+                AudioJackInformationClient headphoneJack = jackEnumerator.AvailableAudioJacks.Cast<AudioJackInformationClient>().First(jack => jack.IsJackRetaskable);
+                int port = headphoneJack.AudioJackConfig.PortID;
+
+                // What the UI thread runs when the driver reports the port change.
+                jackEnumerator.OnPortStatusChangedHandler(port, CxJackPluginStatus.Plugged);
+                Assert.Same(headphoneJack, Assert.Single(shown));
+
+                clientManager.Settings.ShowJackPopup = false;
+                jackEnumerator.OnPortStatusChangedHandler(port, CxJackPluginStatus.Unplugged);
+                jackEnumerator.OnPortStatusChangedHandler(port, CxJackPluginStatus.Plugged);
+                Assert.Single(shown);
+            }
         }
 
         [Fact]

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using CxHDAudioAPILib;
 using SmartAudio.Core;
 using SmartAudio.Core.Client;
+using SmartAudio.Core.Mediator;
 using SmartAudio.Localization;
 using Xunit;
 
@@ -62,6 +64,36 @@ namespace SmartAudio.Tests
                 Assert.Equal(string.Empty, clientManager.Settings.SelectedLocale);
                 Assert.False(clientManager.Settings.OverrideCurrentLocale);
             }
+        }
+
+        [Fact]
+        public void ALanguageChosenOnTheAdvancedPageSwitchesItAndTellsTheWindowAndThePages()
+        {
+            AudioMediatorReady();
+            SmartAudio.HP.ApplicationController controller = new SmartAudio.HP.ApplicationController();
+            List<string> received = new List<string>();
+            Action<object> onWindow = locale => received.Add("window " + locale);
+            Action<object> onPages = locale => received.Add("pages " + locale);
+            try
+            {
+                MediatorThread.Invoke(() =>
+                {
+                    MediatorThread.Mediator.Register(Messages.UpdateLanguageInItem, onWindow);
+                    MediatorThread.Mediator.Register(Messages.LocalizationUpdated, onPages);
+                    MediatorThread.Mediator.NotifyColleagues(Messages.ChangeUiLanguage, "zh-Hans");
+                    MediatorThread.Mediator.Unregister(Messages.UpdateLanguageInItem, onWindow);
+                    MediatorThread.Mediator.Unregister(Messages.LocalizationUpdated, onPages);
+                });
+
+                Assert.Equal("zh-Hans", SmartAudio.Localization.Properties.Resources.Culture.Name);
+                Assert.Contains("window zh-Hans", received);
+                Assert.Contains("pages zh-Hans", received);
+            }
+            finally
+            {
+                SmartAudio.Localization.Properties.Resources.Culture = CultureInfo.InvariantCulture;
+            }
+            GC.KeepAlive(controller);
         }
 
         private static void AudioMediatorReady()

@@ -31,6 +31,31 @@ namespace SmartAudio.Tests
         }
 
         [Fact]
+        public void OnAFirstRunRestoreToDefaultsGivesTheShippedDefaults()
+        {
+            string shipped = File.ReadAllText(SmartAudioSettings.DefaultSettingsPath);
+            try
+            {
+                File.WriteAllText(SmartAudioSettings.DefaultSettingsPath, "<SmartAudioSettings><RunInSystemTray>true</RunInSystemTray></SmartAudioSettings>");
+                using (TestFolder folder = new TestFolder())
+                {
+                    SmartAudioSettings.ApplicationFolder = folder.Path;
+                    SmartAudioSettings settings = SmartAudioSettings.CreateSettings();
+                    Assert.True(settings.RunInSystemTray);
+                    settings.RunInSystemTray = false;
+
+                    settings.RestoreToDefaults();
+
+                    Assert.True(settings.RunInSystemTray);
+                }
+            }
+            finally
+            {
+                File.WriteAllText(SmartAudioSettings.DefaultSettingsPath, shipped);
+            }
+        }
+
+        [Fact]
         public void AMissingOrCorruptFileGivesTheDefaults()
         {
             using (TestFolder folder = new TestFolder())

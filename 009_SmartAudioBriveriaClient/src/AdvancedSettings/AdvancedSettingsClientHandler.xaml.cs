@@ -285,7 +285,7 @@ namespace SmartAudio.Briveria.Client.AdvancedSettings
                     }
 
                     // This goes through the SelectedItem setter, so opening the page with the
-                    // testing option writes the locale back to HKLM and broadcasts SysLocChanged.
+                    // testing option writes the locale back to HKLM and broadcasts ChangeUiLanguage.
                     SelectedItem = _languages[_selection];
 
                     comboLangs.DataContext = this;
@@ -363,7 +363,7 @@ namespace SmartAudio.Briveria.Client.AdvancedSettings
                 _selection = _languages.IndexOf(value);
                 string locale = _locales[_selection];
                 RegistryUtils.WriteString(RegistryHive.LocalMachine, languageRegistryKey, languageName, locale);
-                _advancedSettingsClient._clientManager.Mediator.NotifyColleagues(Messages.SysLocChanged, locale);
+                _advancedSettingsClient._clientManager.Mediator.NotifyColleagues(Messages.ChangeUiLanguage, locale);
                 _advancedSettingsClient._clientManager.Settings.SelectedLocale = locale;
                 _advancedSettingsClient._clientManager.Settings.OverrideCurrentLocale = true;
             }

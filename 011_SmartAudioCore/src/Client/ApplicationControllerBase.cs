@@ -211,7 +211,7 @@ namespace SmartAudio.Core.Client
         public event LanguagechangedHandler OnLanguageChanged;
         public event DeviceChangeHandler OnDeviceChanged;
 
-        //! SelectLanguage asks the subscribers, switches the string tables to the locale and tells the subscribers it changed.
+        //! SelectLanguage asks the subscribers, switches the string tables to the locale and tells the subscribers and the mediator's colleagues it changed.
         public virtual bool SelectLanguage(string language)
         {
             if (OnSelectLanguage != null && !OnSelectLanguage(language))
@@ -227,6 +227,13 @@ namespace SmartAudio.Core.Client
             if (OnLanguageChanged != null)
             {
                 OnLanguageChanged(language);
+            }
+
+            // The main window and the pages take their strings again.
+            if (SmartAudio.Core.Mediator.AudioMediator.Instance != null)
+            {
+                SmartAudio.Core.Mediator.AudioMediator.Instance.NotifyColleagues(SmartAudio.Core.Mediator.Messages.UpdateLanguageInItem, language);
+                SmartAudio.Core.Mediator.AudioMediator.Instance.NotifyColleagues(SmartAudio.Core.Mediator.Messages.LocalizationUpdated, language);
             }
             return true;
         }

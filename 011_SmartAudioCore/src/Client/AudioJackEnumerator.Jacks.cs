@@ -23,6 +23,7 @@ namespace SmartAudio.Core.Client
             _endPointEnumerator = endPointEnumerator;
             _cxHDAudioconfig = audioFactory.DeviceIOConfig;
             base.ClientManager = clientManager;
+            audioFactory.OnPortChanged += AudioFactory_OnPortChanged;
 
             if (clientManager != null)
             {

@@ -268,21 +268,17 @@ namespace SmartAudio.Core.Client
         }
 
         /// <summary>
-        /// The stored setting is inverted: ShowJackPopup here is true when Settings.ShowJackPopup
-        /// is false, and the setter writes the negation back. For example, setting this to true
-        /// stores false.
+        /// Whether the popup shows for a plugged jack: the user's ShowJackPopup setting.
         /// </summary>
         public virtual bool ShowJackPopup
         {
             get
             {
-                if (ClientManager.Settings.ShowJackPopup == false)
-                    return true;
-                return false;
+                return ClientManager.Settings.ShowJackPopup;
             }
             set
             {
-                ClientManager.Settings.ShowJackPopup = !value;
+                ClientManager.Settings.ShowJackPopup = value;
             }
         }
 

@@ -18,6 +18,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
 			try
 			{
 				InitializeComponent();
+				this.DisplayName = SmartAudio.HP.HpLocalizableStrings.NamedStrings.ListeningExperience;
 			}
             catch (Exception ex)
             {
