@@ -42,8 +42,8 @@ namespace SmartAudio.HP
         private int _defaultWindowWidth = 776;
         private int _defaultWindowHeight = 560;
 
-        private MixerPageClient _mixerPageclient;
-        private ListeningExperienceClient _listeningExperienceClient;
+        public static MixerPageClient _mixerPageclient;
+        private ZALMETOR.Client.ListeningExperience.ListeningExperienceClient _listeningExperienceClient;
         private RecordingExperienceClient _recordingExperienceClient;
         private AdvancedSettingsClient _advancedSettingsClient;
         private HPSpeakerSetupClient _speakerSetupClient;
@@ -136,7 +136,7 @@ namespace SmartAudio.HP
             AudioFeatureCategoryEnumerator.MainAudioCategory = new MainCategory(_hdAudioFactory);
             this.FeatureEnumerator = new HPFeatureEnumerator(_hdAudioFactory);
             _mixerPageclient = new MixerPageClient(_audioFeatureFactory);
-            _listeningExperienceClient = new ListeningExperienceClient( _audioFeatureFactory, ClientManager);
+            _listeningExperienceClient = new ZALMETOR.Client.ListeningExperience.ListeningExperienceClient(_audioFeatureFactory);
             _recordingExperienceClient = new RecordingExperienceClient(_audioFeatureFactory);
             _advancedSettingsClient = new AdvancedSettingsClient(_audioFeatureFactory);
             _speakerProperty = new SpeakerProperty(_hdAudioFactory);

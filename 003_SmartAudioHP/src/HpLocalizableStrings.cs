@@ -38,6 +38,7 @@ namespace SmartAudio.HP
         public string OK { get { return SmartAudio.Localization.Properties.Resources.SA_OK; } }
         public string Cancel { get { return SmartAudio.Localization.Properties.Resources.SA_CANCEL; } }
         public string Close { get { return SmartAudio.Localization.Properties.Resources.SA_XAML_Close; } }
+        public string DefaultEqProfileName { get { return SmartAudio.Localization.Properties.Resources.SA_BTNEQUALIZER; } }
         public string Minimize { get { return SmartAudio.Localization.Properties.Resources.SA_XAML_Minimize; } }
 
         // Jack Handling

@@ -1,13 +1,14 @@
 namespace SmartAudio.SoundResearch
 {
 	using System;
-	using System.Collections.Generic;
 	using Core;
 	using Core.Client;
+	using SoundResearchAPO;
 
 	/// <summary>
-	/// The SoundResearch audio enhancement engine client: the engine's bass, center and focus
-	/// sliders, and the gains of its equalizer bands.
+	/// The SoundResearch audio enhancement engine client: the engine's switch and operating mode,
+	/// its bass, center and focus sliders, and the gains of its equalizer bands, all handed to
+	/// the engine.
 	/// </summary>
 	public class SoundResearchClient : AudioEnhancement
 	{
@@ -27,10 +28,7 @@ namespace SmartAudio.SoundResearch
 		/// </summary>
 		private static SoundResearchClient _singleton;
 
-		/// <summary>
-		/// The gain of each equalizer band the engine was given, by band control name.
-		/// </summary>
-		private readonly Dictionary<string, int> _eqBandGains = new Dictionary<string, int>();
+		private readonly SoundResearchApoControl _engine = new SoundResearchApoControl();
 
 		public SoundResearchClient()
 		{
@@ -60,22 +58,48 @@ namespace SmartAudio.SoundResearch
 		}
 
 		/// <summary>
-		/// Whether the SoundResearch engine is installed. Its library is not part of this program,
-		/// so it is never found.
+		/// Whether the SoundResearch engine is installed on the machine.
 		/// </summary>
 		public static bool IsSoundResearchInstalled()
 		{
-			return false;
+			return SoundResearchApoControl.IsInstalled;
 		}
 
 		/// <summary>
-		/// Gives the equalizer band named controlName the gain given.
+		/// Whether the engine's equalizer is licensed for this system.
+		/// </summary>
+		public static bool IsEqualizerLicensed
+		{
+			get { return new SoundResearchApoControl().IsEqualizerLicensed; }
+		}
+
+		protected override bool EngineEnabled
+		{
+			get { return _engine.Enabled; }
+			set { _engine.Enabled = value; }
+		}
+
+		/// <summary>
+		/// The engine keeps the mode's number; 0, the value before any is set, is music.
+		/// </summary>
+		protected override OpModes EngineMode
+		{
+			get { return _engine.Mode == (int)OpModes.OFF ? OpModes.MUSIC : (OpModes)_engine.Mode; }
+			set { _engine.Mode = (int)value; }
+		}
+
+		/// <summary>
+		/// Gives the equalizer band named controlName the gain given; the engine refuses it while
+		/// its equalizer is not licensed.
 		/// </summary>
 		public void UpdateEqSliderValue(int value, string controlName)
 		{
 			try
 			{
-				_eqBandGains[controlName] = value;
+				if (!_engine.SetEqualizerGain(controlName, value))
+				{
+					SmartAudioLog.Log("SmartAudio.SoundResearch::SoundResearchClient:UpdateEqSliderValue()", Severity.Warning, "The SoundResearch engine refused the EQ band " + controlName);
+				}
 			}
 			catch (Exception ex)
 			{

@@ -30,6 +30,7 @@ namespace SmartAudio.SoundResearch
 
 		public SoundResearchEqualizer()
 		{
+			_srEqStatus = SoundResearchClient.IsEqualizerLicensed ? SRWavesStatus.Unknown : SRWavesStatus.NotLicensedForThisOS;
 			_sliderBand1 = new SoundResearchEqSlider("Band1 Gain");
 			_sliderBand2 = new SoundResearchEqSlider("Band2 Gain");
 			_sliderBand3 = new SoundResearchEqSlider("Band3 Gain");

@@ -17,6 +17,8 @@ namespace SmartAudio.Core
 
         private const string _previousNoiseCancelSetting = "PreviousNoiseCancelSetting";
 
+        private const string _previousPlaybackEnhancementsValue = "PreviousPlaybackEnhancementsValue";
+
         /// <summary>
         /// The operation modes of the output; 0, the value when none is stored, is none of them.
         /// </summary>
@@ -75,6 +77,38 @@ namespace SmartAudio.Core
                 catch (System.Exception ex)
                 {
                     SmartAudioLog.Log("SmartAudioRTVariables::PreviousNoiseCancelSetting {set}", Severity.FATALERROR, "Failed to write the previous noise cancel setting", ex);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether the user had the playback enhancements on before headphones turned them off,
+        /// kept under the run-time variables key; false when none is stored.
+        /// </summary>
+        public static bool PreviousPlaybackEnhancementsValue
+        {
+            get
+            {
+                int value = 0;
+                try
+                {
+                    RegistryUtils.ReadInt32(RegistryHive.LocalMachine, _smartAudioRTV, _previousPlaybackEnhancementsValue, ref value);
+                }
+                catch (System.Exception ex)
+                {
+                    SmartAudioLog.Log("SmartAudioRTVariables::PreviousPlaybackEnhancementsValue {get}", Severity.FATALERROR, "Failed to read the previous playback enhancements value", ex);
+                }
+                return value != 0;
+            }
+            set
+            {
+                try
+                {
+                    RegistryUtils.WriteInt32(RegistryHive.LocalMachine, _smartAudioRTV, _previousPlaybackEnhancementsValue, value ? 1 : 0);
+                }
+                catch (System.Exception ex)
+                {
+                    SmartAudioLog.Log("SmartAudioRTVariables::PreviousPlaybackEnhancementsValue {set}", Severity.FATALERROR, "Failed to write the previous playback enhancements value", ex);
                 }
             }
         }

@@ -45,7 +45,7 @@ using SmartAudio.Core;
 
 // HP's client modules.
 [assembly: RegisterClientModule("SmartAudio.HP.Client.MixerPage.MixerPageClient", SmartAudio.HP.AvailableClientModules.AudioMixerPageClient)]
-[assembly: RegisterClientModule("SmartAudio.HP.Client.ListeningExperience.ListeningExperienceClient", SmartAudio.HP.AvailableClientModules.ListeningExperienceClient)]
+[assembly: RegisterClientModule("SmartAudio.ZALMETOR.Client.ListeningExperience.ListeningExperienceClient", SmartAudio.HP.AvailableClientModules.ListeningExperienceClient)]
 [assembly: RegisterClientModule("SmartAudio.HP.Client.RecordingExperience.RecordingExperienceClient", SmartAudio.HP.AvailableClientModules.RecordingExperienceClient)]
 [assembly: RegisterClientModule("SmartAudio.ZALMETOR.Client.AdvancedSettings.AdvancedSettingsClient", SmartAudio.HP.AvailableClientModules.AdvancedSettingsClient)]
 [assembly: RegisterClientModule("SmartAudio.ZALMETOR.Client.JackHandling.HPSpeakerSetupClient", SmartAudio.HP.AvailableClientModules.SpeakerSetupClient)]

@@ -1,8 +1,10 @@
-// Stand-in for CxHDAudioAPILib, the HD audio driver's COM type library: equalizer profiles and bands, kept in memory.
+// Stand-in for CxHDAudioAPILib, the HD audio driver's COM type library: equalizer profiles and bands, kept in memory; the
+// custom profiles the program saves under the user's equalizer key (Software\Callario\SAEQ\1\<id>) are read from there.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using Microsoft.Win32;
 
 namespace CxHDAudioAPILib
 {
@@ -54,24 +56,39 @@ namespace CxHDAudioAPILib
     }
 
     /// <summary>
-    /// One equalizer band; the program uses no member of it.
+    /// One equalizer band.
     /// </summary>
     public interface CxEQBand
     {
+        /// <summary>
+        /// The band's gain, 0 at start.
+        /// </summary>
+        int Gain { get; set; }
     }
 
     /// <summary>
-    /// The class of an equalizer: five factory profiles (IDs 0-4) and five bands, "None" selected at start.
+    /// The class of an equalizer: five factory profiles (IDs 0-4), the custom profiles saved under the user's equalizer
+    /// key, and ten bands, "None" selected at start.
     /// </summary>
     public class CxHDAudioEqualizerClass : CxHDAudioEqualizer
     {
+        /// <summary>
+        /// Where the program saves custom profiles, one subkey per profile ID, under the current user.
+        /// </summary>
+        private const string CustomProfilesKey = @"Software\Callario\SAEQ\1";
+
+        /// <summary>
+        /// Custom profiles have IDs from here on.
+        /// </summary>
+        private const uint FirstCustomProfileID = 100;
+
         private readonly List<KeyValuePair<uint, string>> _profiles = new List<KeyValuePair<uint, string>>();
         private readonly ReadOnlyCollection<CxEQBand> _bands;
         private ushort _profileId;
         private double _endPointType;
 
         /// <summary>
-        /// An equalizer with the factory profiles and five bands.
+        /// An equalizer with the factory profiles, the saved custom ones and ten bands.
         /// </summary>
         public CxHDAudioEqualizerClass()
         {
@@ -80,10 +97,13 @@ namespace CxHDAudioAPILib
             {
                 _profiles.Add(new KeyValuePair<uint, string>((uint)i, names[i]));
             }
-            _bands = new ReadOnlyCollection<CxEQBand>(new CxEQBand[]
+            CxEQBand[] bands = new CxEQBand[10];
+            for (int i = 0; i < bands.Length; i++)
             {
-                new CxEQBandClass(), new CxEQBandClass(), new CxEQBandClass(), new CxEQBandClass(), new CxEQBandClass()
-            });
+                bands[i] = new CxEQBandClass();
+            }
+            _bands = new ReadOnlyCollection<CxEQBand>(bands);
+            UpdateEQProfiles();
         }
 
         /// <summary>
@@ -113,7 +133,7 @@ namespace CxHDAudioAPILib
         }
 
         /// <summary>
-        /// The five bands.
+        /// The ten bands.
         /// </summary>
         public IEnumerable EQBands
         {
@@ -134,18 +154,44 @@ namespace CxHDAudioAPILib
         }
 
         /// <summary>
-        /// Removes the profile with this name and ID; nothing happens when there is none.
+        /// Removes the profile with this name and ID, and the saved custom profile's key; nothing happens when there is
+        /// none.
         /// </summary>
         public void DeleteCustomEQ(string name, ushort id)
         {
-            _profiles.RemoveAll(profile => profile.Key == id && profile.Value == name);
+            if (_profiles.RemoveAll(profile => profile.Key == id && profile.Value == name) > 0 && id >= FirstCustomProfileID)
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(CustomProfilesKey + "\\" + id, false);
+            }
         }
 
         /// <summary>
-        /// The simulated list is always current, so there is nothing to read again.
+        /// Reads the custom profiles again from the user's equalizer key: each subkey with a ProfileID from 100 on and a
+        /// ProfileName is one; the factory profiles stay.
         /// </summary>
         public void UpdateEQProfiles()
         {
+            _profiles.RemoveAll(profile => profile.Key >= FirstCustomProfileID);
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(CustomProfilesKey))
+            {
+                if (key == null)
+                {
+                    return;
+                }
+                foreach (string subKeyName in key.GetSubKeyNames())
+                {
+                    using (RegistryKey profile = key.OpenSubKey(subKeyName))
+                    {
+                        object id = profile.GetValue("ProfileID");
+                        string name = profile.GetValue("ProfileName") as string;
+                        if (id is int && (uint)(int)id >= FirstCustomProfileID && name != null)
+                        {
+                            _profiles.Add(new KeyValuePair<uint, string>((uint)(int)id, name));
+                        }
+                    }
+                }
+            }
+            _profiles.Sort((a, b) => a.Key.CompareTo(b.Key));
         }
     }
 
@@ -154,5 +200,6 @@ namespace CxHDAudioAPILib
     /// </summary>
     internal sealed class CxEQBandClass : CxEQBand
     {
+        public int Gain { get; set; }
     }
 }

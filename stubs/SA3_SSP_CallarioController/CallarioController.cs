@@ -1,6 +1,5 @@
 // Stand-in for SA3_SSP_CallarioController, the Callario SSP controller library: the driver-side enhancement engine of the
-// simulated machine, installed there, its state (on/off, operating mode, slider values) kept in memory for the process.
-using System.Collections.Generic;
+// simulated machine, installed there, its state (on/off, operating mode) kept in memory for the process.
 using SA3_SSP_CallarioController.Objects;
 
 namespace SA3_SSP_CallarioController
@@ -14,10 +13,9 @@ namespace SA3_SSP_CallarioController
         private static bool _installed = true;
         private static bool _enabled;
         private static CallarioOperatingMode _mode = CallarioOperatingMode.Music;
-        private static readonly Dictionary<CallarioControl, int> _controls = new Dictionary<CallarioControl, int>();
 
         /// <summary>
-        /// Whether the engine is installed on the machine.
+        /// Whether the engine is installed on the machine; it is, unless a test takes it away.
         /// </summary>
         public static bool IsInstalled
         {
@@ -41,29 +39,6 @@ namespace SA3_SSP_CallarioController
         {
             get { lock (_lock) { return _mode; } }
             set { lock (_lock) { _mode = value; } }
-        }
-
-        /// <summary>
-        /// The value of a control, 0 until one is set.
-        /// </summary>
-        public int GetControl(CallarioControl control)
-        {
-            lock (_lock)
-            {
-                int value;
-                return _controls.TryGetValue(control, out value) ? value : 0;
-            }
-        }
-
-        /// <summary>
-        /// Sets the value of a control.
-        /// </summary>
-        public void SetControl(CallarioControl control, int value)
-        {
-            lock (_lock)
-            {
-                _controls[control] = value;
-            }
         }
     }
 }

@@ -11,14 +11,4 @@ namespace SA3_SSP_CallarioController.Objects
         Speech,
         Voip
     }
-
-    /// <summary>
-    /// The controls of the Callario engine that have a value.
-    /// </summary>
-    public enum CallarioControl
-    {
-        Bass,
-        Center,
-        Focus
-    }
 }

@@ -405,6 +405,29 @@ namespace SmartAudio.Core.Client
         }
 
         /// <summary>
+        /// True for a USB microphone of the Nebula device, whose speech processing is switched
+        /// through its HID interface.
+        /// </summary>
+        public bool IsNebulaSSPEndPoint
+        {
+            get { return IsCaptureEndPoint && IsUsbEndPoint && HidLibrary.IsNebulaDevice; }
+        }
+
+        /// <summary>
+        /// True for a headphone playback device.
+        /// </summary>
+        public bool IsHeadphone
+        {
+            get { return RenderDeviceType == CxRenderDeviceType.CxRenderDeviceType_Headphone; }
+        }
+
+        /// <summary>
+        /// The name the pages show instead of the device's own where the configuration asks for
+        /// fixed endpoint names; set by the mixer page.
+        /// </summary>
+        public string DisplayNameAlternate { get; set; }
+
+        /// <summary>
         /// Keeps the volume the user chose under the mixer key, one value per device ID, so the
         /// device can be brought back to that level rather than to a jump that clicks. The value
         /// is written as text, so no fraction is lost. Errors are logged and swallowed.

@@ -17,6 +17,10 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
     using System.Windows.Controls;
     using System.Windows.Media.Animation;
     using System.Windows.Media.Imaging;
+    using Action = System.Action;
+    using ApplicationController = SmartAudio.HP.ApplicationController;
+    using HpLocalizableStrings = SmartAudio.HP.HpLocalizableStrings;
+    using Mediator = SmartAudio.Core.Mediator;
 
     public partial class AudioEnhancementHandler : Handler
     {
@@ -52,6 +56,12 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
         private bool _flowUpdate;
 
         public EnhancementPlugin _enhancementClient;
+
+        /// <summary>
+        /// True while the output enhancement runs a voice mode (speech or VoIP); the recording
+        /// page then switches it between the two as the microphone noise suppression mode changes.
+        /// </summary>
+        public static bool _isOutputVoice;
 
         public bool ExternalMicIsActive
         {
@@ -306,6 +316,9 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
                 {
                     this._enhancementClient._audioEnhancement.ChangeOperatingMode(mode);
                 }
+
+                AudioEnhancement.OpModes current = this._enhancementClient._audioEnhancement.GetCurrentOpMode();
+                _isOutputVoice = current == AudioEnhancement.OpModes.SPEECH || current == AudioEnhancement.OpModes.VOIP;
             }
             catch (Exception exception)
             {
@@ -313,6 +326,22 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
             }
 
             Mouse.OverrideCursor = null;
+        }
+
+        /// <summary>
+        /// Asks the output enhancement to switch its voice processing to the mode given: sends
+        /// UpdateOperatingMode with the mode to the page that shows the output enhancement.
+        /// </summary>
+        public static void ChangeOutputMode(AudioEnhancement.OpModes mode)
+        {
+            try
+            {
+                ClientManager.Instance.Mediator.NotifyColleagues(Mediator.Messages.UpdateOperatingMode, mode);
+            }
+            catch (Exception exception)
+            {
+                SmartAudioLog.Log("SmartAudio.ZALMETOR.Client.ListeningExperience.AudioEnhancementHandler.ChangeOutputMode()", Severity.Error, exception);
+            }
         }
 
         private void _musicSetting_Checked(object sender, RoutedEventArgs e)
@@ -446,7 +475,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
                                             {
                                                 if (flag)
                                                 {
-                                                    addComboName = Localization.Properties.Resources.SA_CHeadPhones;
+                                                    addComboName = global::SmartAudio.Localization.Properties.Resources.SA_CHeadPhones;
                                                 }
                                             }
                                         }

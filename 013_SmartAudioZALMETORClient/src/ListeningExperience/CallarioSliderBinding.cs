@@ -1,6 +1,6 @@
 using SmartAudio.Core;
 using SmartAudio.Core.Client.GalmerexRender;
-using SmartAudio.ZALMETOR.Client.EnhancementFormats;
+using static SmartAudio.ZALMETOR.Client.ListeningExperience.EnhancementFormats;
 
 namespace SmartAudio.ZALMETOR.Client.ListeningExperience
 {

@@ -1,7 +1,7 @@
 using SmartAudio.Core;
 using SmartAudio.DTS;
 using SRS_APO2011_ControllerLib_NET35;
-using SmartAudio.ZALMETOR.Client.EnhancementFormats;
+using static SmartAudio.ZALMETOR.Client.ListeningExperience.EnhancementFormats;
 
 namespace SmartAudio.ZALMETOR.Client.ListeningExperience
 {

@@ -1,6 +1,7 @@
 namespace SmartAudio.ZALMETOR.Client.ListeningExperience
 {
     using SmartAudio.Core;
+    using HpLocalizableStrings = SmartAudio.HP.HpLocalizableStrings;
     using SmartAudio.Core.Mediator;
     using System;
     using System.Collections.Generic;

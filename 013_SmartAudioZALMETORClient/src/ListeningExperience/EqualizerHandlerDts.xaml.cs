@@ -10,9 +10,10 @@ using SmartAudio.Core.Mediator;
 using SmartAudio.Core.WinSDKHelpers;
 
 using SmartAudio.Core.Client.GalmerexRender;
-using SmartAudio.ZALMETOR.Core.Resources.Themes.Templates.Controls;
-using HpLocalizableStrings = SmartAudio.ZALMETOR.Localization.LocalizableStrings;
+using SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls;
+using HpLocalizableStrings = SmartAudio.HP.HpLocalizableStrings;
 using SmartAudio.DTS;
+using Action = System.Action;
 
 
 namespace SmartAudio.ZALMETOR.Client.ListeningExperience

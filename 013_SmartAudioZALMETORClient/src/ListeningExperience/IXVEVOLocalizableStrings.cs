@@ -20,5 +20,6 @@ namespace IXVEVO
         }
 
         public string OutputPage { get { return SmartAudio.Localization.Properties.Resources.SA_OutputPage; } }
+        public string InputPage { get { return SmartAudio.Localization.Properties.Resources.SA_InputPage; } }
     }
 }

@@ -8,7 +8,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
 {
     public partial class ListeningExperienceClientHandler : TabHandler
 	{
-		private SmartAudio.HP.Client.ListeningExperience.ListeningExperienceClient _listeningExperienceClient;
+		private ListeningExperienceClient _listeningExperienceClient;
 
 		public ListeningExperienceClientHandler()
             : base("Listening Experience Page")
@@ -33,7 +33,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
 		{
 			try
 			{
-                _listeningExperienceClient = objectToConnect as SmartAudio.HP.Client.ListeningExperience.ListeningExperienceClient;
+                _listeningExperienceClient = objectToConnect as ListeningExperienceClient;
 				if (_listeningExperienceClient == null)
 				{
 					return false;
@@ -41,6 +41,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
                 // The nested enhancement handler is connected with the same client, so it is bound
                 // only after the cast succeeds.
                 _audioEnhancements.Connect(_listeningExperienceClient);
+                _equalizer.Connect(_listeningExperienceClient);
 			}
 			catch (Exception ex)
 			{

@@ -3,6 +3,7 @@ using CxHDAudioAPILib;
 using SmartAudio.Core;
 using SmartAudio.Core.Interfaces;
 using SmartAudio.Core.Client;
+using SmartAudio.HP;
 using HpLocalizableStrings = IXVEVO.LocalizableStrings;
 
 namespace SmartAudio.ZALMETOR.Client.ListeningExperience

@@ -1,6 +1,7 @@
 namespace SmartAudio.ZALMETOR.Client.ListeningExperience
 {
     using SmartAudio.Core;
+    using HpLocalizableStrings = SmartAudio.HP.HpLocalizableStrings;
     using SmartAudio.Core.Client.GalmerexRender;
     using System.Windows;
     using System.Windows.Controls;

@@ -1,3 +1,4 @@
+using SmartAudio.Core;
 using SmartAudio.Core.Client;
 
 namespace SmartAudio.DTS
@@ -8,6 +9,14 @@ namespace SmartAudio.DTS
     /// </summary>
     public class DTSEqualizer : AudioEqualizer
     {
+        /// <summary>
+        /// The state of the DTS equalizer: -1 when the DTS APO is not installed, else 0.
+        /// </summary>
+        public static int _dtsEqStatus
+        {
+            get { return DTSClient.IsDtsinstalled(GlobalDefinitions.IsI2SCodecEnabled) != 0 ? 0 : -1; }
+        }
+
         public DTSEqualizer()
         {
             _slider100Hz = new EqualizerSlider("SS3D-GEQ 100Hz Gain");

@@ -19,7 +19,7 @@ namespace SmartAudio.HP.Client.ListeningExperience {
         /// <summary>
         /// Listening Experience Client
         /// </summary>
-        private ListeningExperienceClient _listeningExperienceClient;
+        private ZALMETOR.Client.ListeningExperience.ListeningExperienceClient _listeningExperienceClient;
 
         /// <summary>
         /// SR Presets
@@ -54,7 +54,7 @@ namespace SmartAudio.HP.Client.ListeningExperience {
         public override bool Connect(object objectToConnect) {
             try {
                 try {
-                    _listeningExperienceClient = objectToConnect as ListeningExperienceClient;
+                    _listeningExperienceClient = objectToConnect as ZALMETOR.Client.ListeningExperience.ListeningExperienceClient;
                     this.DataContext = _listeningExperienceClient;
                 } catch (Exception ex) {
                     SmartAudioLog.Log("SmartAudio.HP.Client.ListeningExperience.EqualizerHandlerSR::Connect()", Severity.Error, "Failed to initialize handler", ex);
@@ -62,8 +62,8 @@ namespace SmartAudio.HP.Client.ListeningExperience {
                 // The plugin is created before the alternate color is set and SetSliderContext is
                 // called; both read its slider bindings.
                 _equalizerClient = new EqualizerPlugin();
-                _listeningExperienceClient = objectToConnect as ListeningExperienceClient;
-                _listeningExperienceClient.RestoreEqDefaults = new ListeningExperienceClient.ListeningExperienceEqualizerDefaults(ResetDefaults);
+                _listeningExperienceClient = objectToConnect as ZALMETOR.Client.ListeningExperience.ListeningExperienceClient;
+                _listeningExperienceClient.RestoreEqDefaults = new ZALMETOR.Client.ListeningExperience.ListeningExperienceClient.ListeningExperienceEqualizerDefaults(ResetDefaults);
                 ClientManager.Instance.Mediator.Register(Mediator.Messages.ChangeEqPreset, param => { ChangeEqPreset((bool)param); });
                 ClientManager.Instance.Mediator.Register(Mediator.Messages.GalmerexRenderEndpointChanged, param => { UpdateForEndpointChange(); });
                 ClientManager.Instance.Mediator.Register(Mediator.Messages.UpdateEqPresetsDropdown, param => { UpdateEqProfilesDropdown(); });

@@ -16,7 +16,7 @@ namespace SmartAudio.HP.Client.ListeningExperience
     /// </summary>
     public partial class EqualizerHandler : Handler
     {
-        private ListeningExperienceClient _listeningExperienceClient;
+        private ZALMETOR.Client.ListeningExperience.ListeningExperienceClient _listeningExperienceClient;
 
         /// <summary>
         /// This field has three states. Null means the code itself is selecting Custom and
@@ -53,9 +53,9 @@ namespace SmartAudio.HP.Client.ListeningExperience
         {
             try
             {
-                this._listeningExperienceClient = objectToConnect as ListeningExperienceClient;
+                this._listeningExperienceClient = objectToConnect as ZALMETOR.Client.ListeningExperience.ListeningExperienceClient;
 
-                this._listeningExperienceClient.RestoreEqDefaults = new ListeningExperienceClient.ListeningExperienceEqualizerDefaults(this.ResetDefaults);
+                this._listeningExperienceClient.RestoreEqDefaults = new ZALMETOR.Client.ListeningExperience.ListeningExperienceClient.ListeningExperienceEqualizerDefaults(this.ResetDefaults);
 
                 //Register controls that the enhancementClient controls/owns. 
                 this._listeningExperienceClient.ClientManager.Mediator.Register(Mediator.Messages.ChangeEqPreset, (param) =>

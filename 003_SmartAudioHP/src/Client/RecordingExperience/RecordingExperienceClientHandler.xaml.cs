@@ -19,6 +19,7 @@ namespace SmartAudio.HP.Client.RecordingExperience
     using SmartAudio.Localization;
 
     using Action = System.Action;
+    using AudioEnhancementHandler = SmartAudio.ZALMETOR.Client.ListeningExperience.AudioEnhancementHandler;
     using GlobalDefinitions = SmartAudio.Core.GlobalDefinitions;
 
     using Microsoft.Win32;

@@ -44,6 +44,27 @@ namespace SmartAudio.Core.Client.GalmerexRender
         }
 
         /// <summary>
+        /// The band's gain, as its slider shows it; setting it moves the driver band and tells the
+        /// page (OnSliderValueChanged) that the user moved the slider.
+        /// </summary>
+        public int Gain
+        {
+            get
+            {
+                return _band.Gain;
+            }
+            set
+            {
+                if (_band.Gain != value)
+                {
+                    _band.Gain = value;
+                    FirePropertyChanged("Gain");
+                    SmartAudio.Core.ClientManager.Instance.Mediator.NotifyColleagues(Mediator.Messages.OnSliderValueChanged, _bandIndex);
+                }
+            }
+        }
+
+        /// <summary>
         /// Colour scheme of the band slider; the equalizer pages set it to 1 on every band.
         /// </summary>
         public int AlternateColor
