@@ -15,4 +15,33 @@ namespace System.Windows.Controls
     public class UserControl
     {
     }
+
+    // The named elements of the listening page's enhancement handler, whose type the enhancement sliders name.
+    public class Grid
+    {
+    }
+
+    public class StackPanel
+    {
+    }
+
+    public class CheckBox
+    {
+    }
+
+    public class RadioButton
+    {
+    }
+
+    public class ComboBox
+    {
+    }
+
+    public class TextBlock
+    {
+    }
+
+    public class Image
+    {
+    }
 }

@@ -1,0 +1,192 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using CxHDAudioAPILib;
+using Microsoft.Win32;
+using SA3_SSP_CallarioController;
+using SA3_SSP_CallarioController.Objects;
+using SmartAudio.Callario;
+using SmartAudio.Core;
+using SmartAudio.Core.Client;
+using SmartAudio.Core.Client.GalmerexRender;
+using SmartAudio.DTS;
+using SmartAudio.SoundResearch;
+using SmartAudio.ZALMETOR.Client.ListeningExperience;
+using SRS_APO2011_ControllerLib_NET35;
+using Xunit;
+
+namespace SmartAudio.Tests
+{
+    public class ListeningTests
+    {
+        private readonly CxHDAudioFactoryClass _factory = new CxHDAudioFactoryClass();
+
+        [Fact]
+        public void TheEnhancementPageDrivesTheInstalledEngine()
+        {
+            new ClientManager(_factory);
+            AudioEnhancement enhancement = NewPlugin()._audioEnhancement;
+            CallarioController engine = new CallarioController();
+
+            enhancement.ToggleEnhancements(true);
+            enhancement.ChangeOperatingMode(AudioEnhancement.OpModes.MOVIE);
+
+            Assert.Equal(EnhancementPlugin.EnhancementType.Callario, EnhancementPlugin.PluginType);
+            Assert.True(engine.Enabled);
+            Assert.Equal(CallarioOperatingMode.Movie, engine.OperatingMode);
+            Assert.Equal(AudioEnhancement.OpModes.MOVIE, enhancement.GetCurrentOpMode());
+
+            enhancement.ToggleEnhancements(false);
+            enhancement.ChangeOperatingMode(AudioEnhancement.OpModes.OFF);
+            Assert.False(engine.Enabled);
+            Assert.Equal(AudioEnhancement.OpModes.OFF, enhancement.GetCurrentOpMode());
+            Assert.True(enhancement.IsMovieMode);
+        }
+
+        [Fact]
+        public void ThePluginIsCallarioElseDtsElseSoundResearchElseNone()
+        {
+            new ClientManager(_factory);
+            try
+            {
+                CallarioController.IsInstalled = false;
+                Assert.IsType<DTSClient>(NewPlugin()._audioEnhancement);
+                Assert.Equal(EnhancementPlugin.EnhancementType.DTS, EnhancementPlugin.PluginType);
+
+                SRSAPOControlEnum2Class.IsInstalled = false;
+                Assert.IsType<SoundResearchClient>(NewPlugin()._audioEnhancement);
+                Assert.Equal(EnhancementPlugin.EnhancementType.SR, EnhancementPlugin.PluginType);
+
+                SoundResearchAPO.SoundResearchApoControl.IsInstalled = false;
+                Assert.Null(NewPlugin()._audioEnhancement);
+                Assert.Equal(EnhancementPlugin.EnhancementType.None, EnhancementPlugin.PluginType);
+            }
+            finally
+            {
+                CallarioController.IsInstalled = true;
+                SRSAPOControlEnum2Class.IsInstalled = true;
+                SoundResearchAPO.SoundResearchApoControl.IsInstalled = true;
+            }
+        }
+
+        [Fact]
+        public void TheDtsModeAndSwitchReachTheApoControls()
+        {
+            new ClientManager(_factory);
+            DTSClient dts = new DTSClient();
+
+            dts.ChangeOperatingMode(AudioEnhancement.OpModes.VOIP);
+            dts.ToggleEnhancements(true);
+
+            Assert.Equal((int)AudioEnhancement.OpModes.VOIP, new SRSAPOControlEnum2Class().GetControlFromName("SS3D-Mode").Value);
+            Assert.True(dts.IsVoiceMode);
+            dts.SetAllDefaults();
+            Assert.True(dts.IsMusicMode);
+            Assert.True(dts.IsEnhancementsEnabled);
+        }
+
+        [Fact]
+        public void ABandGainReachesTheDeviceBandAndTellsThePage()
+        {
+            ClientManager clientManager = new ClientManager(_factory);
+            GalmerexRenderClient renderClient = new GalmerexRenderClient(clientManager);
+            List<object> moved = new List<object>();
+            MediatorThread.Invoke(() =>
+            {
+                clientManager.Mediator = MediatorThread.Mediator;
+                clientManager.Mediator.Register(SmartAudio.Core.Mediator.Messages.OnSliderValueChanged, moved.Add);
+            });
+
+            EqualizerBandClient band = renderClient._GalmerexEqualizerClient.ExistingBands[9];
+            MediatorThread.Invoke(() => band.Gain = 6);
+
+            CxEQBand deviceBand = _factory.EQProfile.EQBands.Cast<CxEQBand>().ElementAt(9);
+            Assert.Equal(10, renderClient._GalmerexEqualizerClient.ExistingBands.Count);
+            Assert.Equal(6, deviceBand.Gain);
+            Assert.Equal(9, Assert.Single(moved));
+        }
+
+        [Fact]
+        public void ASavedProfileIsListedAndADeletedOneLeavesTheList()
+        {
+            ClientManager clientManager = new ClientManager(_factory);
+            GalmerexRenderClient renderClient = new GalmerexRenderClient(clientManager);
+            GalmerexRenderEQProfileSelector selector = renderClient._GalmerexRenderEQProfileSelector;
+            const string name = "Test profile 4711";
+
+            try
+            {
+                // The key RegistryUtils.AddCustomEQ saves a profile under (Mono's registry takes a
+                // DWORD only as an int, so the saving itself is not run here).
+                using (RegistryKey saved = Registry.CurrentUser.CreateSubKey(@"Software\Callario\SAEQ\1\4711\"))
+                {
+                    saved.SetValue("ProfileID", 4711, RegistryValueKind.DWord);
+                    saved.SetValue("ProfileName", name);
+                }
+
+                _factory.EQProfile.UpdateEQProfiles();
+                selector.RefreshProfiles();
+                Assert.Equal(4711, renderClient._EQUserProfileMap[name]);
+                Assert.Contains(name, selector.ItemsCollection);
+
+                _factory.EQProfile.DeleteCustomEQ(name, 4711);
+                _factory.EQProfile.UpdateEQProfiles();
+                selector.RefreshProfiles();
+                Assert.DoesNotContain(name, selector.ItemsCollection);
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(@"Software\Callario\SAEQ\1\4711", false);
+            }
+        }
+
+        [Fact]
+        public void FactoryProfilesAreThoseUnderOneHundredAndAreNotDeleted()
+        {
+            ClientManager clientManager = new ClientManager(_factory);
+            GalmerexRenderClient renderClient = new GalmerexRenderClient(clientManager);
+            GalmerexRenderEQProfileSelector selector = renderClient._GalmerexRenderEQProfileSelector;
+
+            Assert.True(selector.IsFactoryEQProfile(99));
+            Assert.False(selector.IsFactoryEQProfile(100));
+            Assert.Equal(1, selector.FindEQPRofileIDBasedOnEQPRofileName(GalmerexRenderLocalizableStrings.NamedStrings.FlatLabel));
+            Assert.Equal(5u, _factory.EQProfile.NumberOfEQs);
+        }
+
+        [Fact]
+        public void TheSoundResearchEqualizerIsRefusedWhileNotLicensed()
+        {
+            new ClientManager(_factory);
+            new SoundResearchEqualizer();
+
+            Assert.Equal(SRWavesStatus.NotLicensedForThisOS, SoundResearchEqualizer._srEqStatus);
+            Assert.False(SoundResearchClient.IsEqualizerLicensed);
+        }
+
+        [Fact]
+        public void TheDefaultEndpointsAreTheDevicesDefaultsOfTheRegisteredEnumerator()
+        {
+            ClientManager clientManager = new ClientManager(_factory);
+            Assert.Null(AudioEndPointClientEnumerator.DefaultRenderEndpoint);
+
+            clientManager.RegisterGlobalObject("AudioEndPoints", new AudioEndPointClientEnumerator(_factory), true);
+
+            Assert.True(AudioEndPointClientEnumerator.DefaultRenderEndpoint.EndPoint.DefaultEndPoint);
+            Assert.True(AudioEndPointClientEnumerator.DefaultRenderEndpoint.IsRenderEndPoint);
+            Assert.True(AudioEndPointClientEnumerator.DefaultCaptureEndpoint.IsCaptureEndPoint);
+            Assert.False(AudioEndPointClientEnumerator.DefaultRenderEndpoint.IsHeadphone);
+        }
+
+        /// <summary>
+        /// The enhancement page's plug-in as a new program would choose it: the choice is kept for
+        /// the process, so it is cleared first.
+        /// </summary>
+        private static EnhancementPlugin NewPlugin()
+        {
+            const BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
+            typeof(EnhancementPlugin).GetField("_singleton", statics).SetValue(null, null);
+            typeof(EnhancementPlugin).GetField("_enhancementType", statics).SetValue(null, EnhancementPlugin.EnhancementType.None);
+            return new EnhancementPlugin(ClientManager.Instance);
+        }
+    }
+}
