@@ -4,6 +4,8 @@ using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Client.GalmerexRender;
 using SmartAudio.Core.Audio.Endpoints;
+using SmartAudio.Core.Audio.Output;
+using SmartAudio.Core.Audio.VoiceProcessing;
 using SmartAudio.Core.Interfaces;
 
 namespace SmartAudio.HP
@@ -23,6 +25,10 @@ namespace SmartAudio.HP
             // CreateObjects runs before the constructor returns, so callers never see a render
             // client factory that has not been given the client manager.
             this.RenderClientFactory.CreateObjects(clientManager);
+
+            // The USB headset's models (Talledex), over the native effects library.
+            this.VoiceProcessingSettings = new VoiceProcessingSettings(this);
+            this.VirtualizationSettings = new VirtualizationSettings(this);
         }
 
         /// <summary>
@@ -31,6 +37,10 @@ namespace SmartAudio.HP
         public GalmerexRenderClientFactory RenderClientFactory { get; set; }
 
         public SmartAudio.Core.Audio.Endpoints.MixerSettings MixerSettings { get; private set; }
+
+        public VoiceProcessingSettings VoiceProcessingSettings { get; private set; }
+
+        public VirtualizationSettings VirtualizationSettings { get; private set; }
 
         #endregion
 

@@ -4,7 +4,8 @@ namespace SmartAudio.Talledex
     using Localization;
     using SmartAudio.Core;
     using SmartAudio.Core.Audio;
-    using SmartAudio.Core.Audio.AudioDriverAPI;
+    using SmartAudio.HP;
+    using SmartAudio.Core.AudioDriverAPI;
     using SmartAudio.Core.Client;
     using SmartAudio.Core.Interfaces;
     using SmartAudio.Talledex.Client.EffectsPage;
@@ -300,7 +301,7 @@ namespace SmartAudio.Talledex
         {
             get
             {
-                return SmartAudioWindowStyle.WithChrome;
+                return SmartAudioWindowStyle.ChromeWindow;
             }
         }
 

@@ -7,6 +7,7 @@ namespace SmartAudio.Core.Audio.Effects
 
     using SmartAudio.Core.AudioDriverAPI;
     using SmartAudio.Core.AudioDriverAPI.Types;
+    using SmartAudio.HP;
 
     #endregion
 

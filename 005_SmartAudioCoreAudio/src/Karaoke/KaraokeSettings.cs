@@ -1,6 +1,7 @@
 using System;
 
 using SmartAudio.Core.AudioDriverAPI;
+using SmartAudio.HP;
 
 namespace SmartAudio.Core.Audio.Karaoke
 {

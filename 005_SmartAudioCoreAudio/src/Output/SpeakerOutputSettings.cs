@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using SmartAudio.Core.AudioDriverAPI;
+using SmartAudio.HP;
+using Types = SmartAudio.Core.AudioDriverAPI.Types;
 
 namespace SmartAudio.Core.Audio.Output
 {

@@ -2,7 +2,8 @@ using System;
 using System.Runtime.InteropServices;
 
 using SmartAudio.Core.AudioDriverAPI;
-using SmartAudio.Core.Lite;
+using SmartAudio.HP;
+using Types = SmartAudio.Core.AudioDriverAPI.Types;
 
 namespace SmartAudio.Core.Audio.Output
 {

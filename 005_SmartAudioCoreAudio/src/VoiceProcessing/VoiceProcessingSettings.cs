@@ -1,5 +1,6 @@
 using System;
 using SmartAudio.Core.AudioDriverAPI;
+using SmartAudio.HP;
 
 namespace SmartAudio.Core.Audio.VoiceProcessing
 {

@@ -26,7 +26,12 @@ namespace SmartAudio.Core.AudioDriverAPI
             Unknown = -1,
             Initialize = 0,
             Arrival,
-            Removal
+            Removal,
+            /// <summary>
+            /// The headset's online states as the driver reports them (GetCurrentOnlineStatus).
+            /// </summary>
+            PLUG_IN = Arrival,
+            UNPLUG_OUT = Removal
         }
 
         /// <summary>
@@ -194,10 +199,42 @@ namespace SmartAudio.Core.AudioDriverAPI
         public static extern int releaseLibrary();
 
         /// <summary>
+        /// The headset's link state: (int)eDeviceStatus.PLUG_IN while it is online.
+        /// </summary>
+        [DllImport(DriverAPI.AudioAPIDLLName, CallingConvention = CallingConvention.Cdecl)]
+        public static extern int GetCurrentOnlineStatus();
+
+        [DllImport(DriverAPI.AudioAPIDLLName, CallingConvention = CallingConvention.Cdecl)]
+        public static extern int GetPidVid(ref int pid, ref int vid);
+
+        /// <summary>
+        /// Waits for the headset's next HID report and returns its subtype (1: the
+        /// virtualization button was pressed), 0 when none came.
+        /// </summary>
+        [DllImport(DriverAPI.AudioAPIDLLName, CallingConvention = CallingConvention.Cdecl)]
+        public static extern int ReceiveVirtualizationReport();
+
+        /// <summary>
+        /// Sets the headset's equalizer LED: 0 Normal, 1 LOL, 2 CF.
+        /// </summary>
+        [DllImport(DriverAPI.AudioAPIDLLName, CallingConvention = CallingConvention.Cdecl)]
+        public static extern int setLEDStatus(int status);
+
+        /// <summary>
+        /// True while a channel switch that the program started is pending; its device event is
+        /// then not passed on.
+        /// </summary>
+        [DllImport(DriverAPI.AudioAPIDLLName, CallingConvention = CallingConvention.Cdecl)]
+        public static extern bool GetSwitchChannelAction();
+
+        [DllImport(DriverAPI.AudioAPIDLLName, CallingConvention = CallingConvention.Cdecl)]
+        public static extern int SetSwtichChannelStatus(bool status);
+
+        /// <summary>
         /// Tri-state cache: -1 means not yet queried, 0 absent, 1 present.
         /// </summary>
         private static int _areCallarioDevicesPresent = -1;
-        private static int _areTargetCallarioDevicesPresent = -1;
+        public static int _areTargetCallarioDevicesPresent = -1;
         private static eDeviceStatus lastStatus = eDeviceStatus.Unknown;
 
         /// <summary>

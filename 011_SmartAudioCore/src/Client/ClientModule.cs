@@ -109,9 +109,10 @@ namespace SmartAudio.Core.Client
         #region " INotifyPropertyChanged Members "
         public event PropertyChangedEventHandler PropertyChanged = null;
         /// <summary>
-        /// Raises PropertyChanged only when at least one handler is attached.
+        /// Raises PropertyChanged only when at least one handler is attached. Called without a name,
+        /// it names the calling property.
         /// </summary>
-        public void FirePropertyChanged(string propertyName)
+        public void FirePropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             if (PropertyChanged != null)
             {

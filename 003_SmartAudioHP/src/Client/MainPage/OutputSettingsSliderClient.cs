@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Media;
 using CxHDAudioAPILib;
 using SmartAudio.Core;
+using SmartAudio.Core.Audio;
 using SmartAudio.Core.Audio.Endpoints;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Interfaces;
@@ -22,10 +23,10 @@ namespace SmartAudio.HP.Client.MainPage
         /// </summary>
         private int _speakerConfig = 2;
         private DoubleCollection _Ticks;
-        private MixerPageClient _mixer;
+        private AudioFeatureClientModule _mixer;
         private bool _showWarningonXP;
 
-        public OutputSettingsSliderClient(CxHDAudioFactory audioFactory, MixerPageClient mixer)
+        public OutputSettingsSliderClient(CxHDAudioFactory audioFactory, AudioFeatureClientModule mixer)
             : base("OutputSettingsSliderClient", audioFactory)
         {
             try

@@ -6,7 +6,8 @@ using System.Windows;
 using System.Timers;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Audio;
-using AudioDriverAPI = SmartAudio.Core.Audio.AudioDriverAPI;
+using SmartAudio.HP;
+using AudioDriverAPI = SmartAudio.Core.AudioDriverAPI;
 
 
 namespace SmartAudio.Talledex.Client.EffectsPage

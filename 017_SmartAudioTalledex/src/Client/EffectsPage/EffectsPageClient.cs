@@ -4,8 +4,10 @@ using System.ComponentModel;
 using SmartAudio.Core.Audio.Effects;
 using SmartAudio.Talledex.Shared;
 using SmartAudio.Core.Audio;
+using SmartAudio.HP;
 using SmartAudio.Talledex.Client.MainPage;
 using SmartAudio.Talledex.Controls;
+using AudioDriverAPI = SmartAudio.Core.AudioDriverAPI;
 
 namespace SmartAudio.Talledex.Client.EffectsPage
 {
@@ -85,7 +87,7 @@ namespace SmartAudio.Talledex.Client.EffectsPage
 
             // The driver fills the descriptor in place; on any result other than SAUD_OK the bands
             // keep their previous values.
-            int hr = SmartAudio.Core.Audio.Effects.EffectsSettings.GetEqualizerBandSettings(selectedProfile, ref ed);
+            int hr = _effectsSettings.GetEqualizerBandSettings(selectedProfile, ref ed);
             if (hr == (int)UIHandler.HR.SAUD_OK)
                 _equalizerBands.CopyToCurrentBands(selectedProfile, ed);
         }

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using SmartAudio.Core;
 using SmartAudio.Talledex.Controls;
-using SmartAudio.Core.Helpers;
 using SmartAudio.Talledex;
 
 
@@ -13,7 +12,7 @@ namespace SmartAudio.Talledex.Client.EffectsPage
     /// <summary>
     /// Interaction logic for EffectsPageHandler.xaml
     /// </summary>
-    public partial class EffectsPageHandler : TabHandler
+    public partial class EffectsPageHandler : SmartAudio.Core.Audio.Controls.TabHandler
     {
         #region Private Members
         private EffectsPageClient _effectsPageClient;

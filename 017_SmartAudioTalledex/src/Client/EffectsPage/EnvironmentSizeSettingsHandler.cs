@@ -2,9 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using SmartAudio.Core;
-using SmartAudio.Talledex.Helpers;
 using SmartAudio.Talledex.Controls;
-using SmartAudio.Core.Helpers;
 
 namespace SmartAudio.Talledex.Client.EffectsPage
 {

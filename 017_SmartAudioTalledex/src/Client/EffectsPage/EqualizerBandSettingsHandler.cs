@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using SmartAudio.Core;
-using SmartAudio.Core.Audio.AudioDriverAPI.Types;
+using SmartAudio.Core.AudioDriverAPI.Types;
 
 namespace SmartAudio.Talledex.Client.EffectsPage
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using SmartAudio.Core.Audio;
 using SmartAudio.Core;
-using SmartAudio.Core.Audio.AudioDriverAPI.Types;
+using SmartAudio.Core.AudioDriverAPI.Types;
 
 namespace SmartAudio.Talledex.Client.EffectsPage
 {

@@ -6,10 +6,7 @@ using System.Windows.Controls;
 using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Audio;
-using SmartAudio.Core.Audio.SCM;
-using SmartAudio.Core.Audio.AudioDriverAPI;
-using SmartAudio.Core.Audio.AudioEnhancement;
-using SmartAudio.Core.Data.Settings;
+using SmartAudio.Core.AudioDriverAPI;
 using System.Windows.Threading;
 using Microsoft.Win32;
 using SmartAudio.Talledex.Controls;
@@ -154,7 +151,7 @@ namespace SmartAudio.Talledex.Client.EffectsPage
         {
             int pid = 0;
             int vid = 0;
-            SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.GetPidVid(ref pid, ref vid);
+            SmartAudio.Core.AudioDriverAPI.DriverAPI.GetPidVid(ref pid, ref vid);
 
             // On pid 0x70 / vid 0x2AED the cycle is Normal or other → CF → LOL → Custom → CF. Each
             // step sets the virtual channel flag and the LED before moving the selection.
@@ -163,36 +160,36 @@ namespace SmartAudio.Talledex.Client.EffectsPage
                 if (_existingCustomProfiles.SelectedIndex == 3)  //Custom is selected from the Menu
                 {
                    
-                    SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setVirtualAudioChannelFlag(0);  //Close the virtual channel
+                    SmartAudio.Core.AudioDriverAPI.DriverAPI.setVirtualAudioChannelFlag(0);  //Close the virtual channel
 
-                    SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setLEDStatus(2);             //Set the hardware LED indicator -- CF profile mode
+                    SmartAudio.Core.AudioDriverAPI.DriverAPI.setLEDStatus(2);             //Set the hardware LED indicator -- CF profile mode
 
                     //Move to the CF profile
                     _existingCustomProfiles.SelectedIndex = 1;
                 }
                 else if(_existingCustomProfiles.SelectedIndex == 1)  //CF(ReadOnly) is selected from the drop down menu
                 {
-                    SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setVirtualAudioChannelFlag(1);  //Use the virtual channel
+                    SmartAudio.Core.AudioDriverAPI.DriverAPI.setVirtualAudioChannelFlag(1);  //Use the virtual channel
 
-                    SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setLEDStatus(1);                //Set the hardware LED indicator -- LOL profile mode
+                    SmartAudio.Core.AudioDriverAPI.DriverAPI.setLEDStatus(1);                //Set the hardware LED indicator -- LOL profile mode
 
                     //Move to the LOL profile
                     _existingCustomProfiles.SelectedIndex = 2;
                 }
                 else if (_existingCustomProfiles.SelectedIndex == 2)  //LOL(ReadOnly) is selected from the drop down menu.
                 {
-                    SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setLEDStatus(0);                 //Set the hardware LED indicator -- Normal profile mode
+                    SmartAudio.Core.AudioDriverAPI.DriverAPI.setLEDStatus(0);                 //Set the hardware LED indicator -- Normal profile mode
 
-                    SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setVirtualAudioChannelFlag(0);   //Close the virtual channel
+                    SmartAudio.Core.AudioDriverAPI.DriverAPI.setVirtualAudioChannelFlag(0);   //Close the virtual channel
 
                     //Move to the Custom Profile
                     _existingCustomProfiles.SelectedIndex = 3;
                 }
                 else   //Normal(ReadOnly) is selected.
                 {
-                    SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setVirtualAudioChannelFlag(0);  //Close the virtual channel
+                    SmartAudio.Core.AudioDriverAPI.DriverAPI.setVirtualAudioChannelFlag(0);  //Close the virtual channel
 
-                    SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setLEDStatus(2);                 //Set the hardware LED indicator -- CF profile mode
+                    SmartAudio.Core.AudioDriverAPI.DriverAPI.setLEDStatus(2);                 //Set the hardware LED indicator -- CF profile mode
 
                     //Move to the CF profile
                     _existingCustomProfiles.SelectedIndex = 1;
@@ -204,9 +201,9 @@ namespace SmartAudio.Talledex.Client.EffectsPage
                 // preset.
                 if (_existingCustomProfiles.SelectedIndex != 1)
                 {
-                    SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setLEDStatus(2);
+                    SmartAudio.Core.AudioDriverAPI.DriverAPI.setLEDStatus(2);
 
-                    SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setVirtualAudioChannelFlag(1);   //Use the virtual channel
+                    SmartAudio.Core.AudioDriverAPI.DriverAPI.setVirtualAudioChannelFlag(1);   //Use the virtual channel
 
                     //Move to the CF profile
                     _existingCustomProfiles.SelectedIndex = 1;
@@ -216,9 +213,9 @@ namespace SmartAudio.Talledex.Client.EffectsPage
                     // Leaving CF clears the LED and the channel, then restores OldSystemEQIndex.
                     // Restoring it raises PropertyChanged on the selector, which unchecks custom
                     // mode.
-                    SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setLEDStatus(0);
+                    SmartAudio.Core.AudioDriverAPI.DriverAPI.setLEDStatus(0);
 
-                    SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setVirtualAudioChannelFlag(0);  //Close the virtual channel
+                    SmartAudio.Core.AudioDriverAPI.DriverAPI.setVirtualAudioChannelFlag(0);  //Close the virtual channel
 
                     //Move back to the previous system EQ profile
                     _effectsPage.EqualizerSelector.SelectedValue = OldSystemEQIndex;
@@ -298,7 +295,7 @@ namespace SmartAudio.Talledex.Client.EffectsPage
 
                 // When _areTargetCallarioDevicesPresent is -1, initialization waits for the first
                 // Refresh, where initialStatus is still false.
-                if (SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI._areTargetCallarioDevicesPresent != -1)                
+                if (SmartAudio.Core.AudioDriverAPI.DriverAPI._areTargetCallarioDevicesPresent != -1)                
                     OnInitializeHandler(this, AudioClient);  
                 
 
@@ -392,7 +389,7 @@ namespace SmartAudio.Talledex.Client.EffectsPage
                 _effectsPage.CustomProfiles.SelectedItem = "";
                 _effectsPage.CustomProfiles.FirePropertyChanged("SelectedItem");
 
-                SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setLEDStatus(0);
+                SmartAudio.Core.AudioDriverAPI.DriverAPI.setLEDStatus(0);
             }
 
             // A blank or whitespace-only saved profile means there is nothing to reselect.
@@ -441,11 +438,11 @@ namespace SmartAudio.Talledex.Client.EffectsPage
             // reverse.
             if (_effectsPage.CustomProfiles.SelectedItem == "CF(ReadOnly)")
             {
-                SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setLEDStatus(2);
+                SmartAudio.Core.AudioDriverAPI.DriverAPI.setLEDStatus(2);
 
                 int pid = 0;
                 int vid = 0;
-                SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.GetPidVid(ref pid, ref vid);
+                SmartAudio.Core.AudioDriverAPI.DriverAPI.GetPidVid(ref pid, ref vid);
                 
                 if (pid == 0x70 && vid == 0x2AED)
                 {
@@ -458,11 +455,11 @@ namespace SmartAudio.Talledex.Client.EffectsPage
             }
             else if (_effectsPage.CustomProfiles.SelectedItem == "LOL(ReadOnly)")
             {
-                SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setLEDStatus(1);
+                SmartAudio.Core.AudioDriverAPI.DriverAPI.setLEDStatus(1);
 
                 int pid = 0;
                 int vid = 0;
-                SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.GetPidVid(ref pid, ref vid);
+                SmartAudio.Core.AudioDriverAPI.DriverAPI.GetPidVid(ref pid, ref vid);
                 
                 if (pid == 0x70 && vid == 0x2AED)
                 {
@@ -476,11 +473,11 @@ namespace SmartAudio.Talledex.Client.EffectsPage
             else if (_effectsPage.CustomProfiles.SelectedItem == "Normal(ReadOnly)")
             {
                 // Normal commits hardware EQ only on the 0x70 device.
-                SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setLEDStatus(0);
+                SmartAudio.Core.AudioDriverAPI.DriverAPI.setLEDStatus(0);
 
                 int pid = 0;
                 int vid = 0;
-                SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.GetPidVid(ref pid, ref vid);
+                SmartAudio.Core.AudioDriverAPI.DriverAPI.GetPidVid(ref pid, ref vid);
 
                 if (pid == 0x70 && vid == 0x2AED)
                 {
@@ -596,7 +593,7 @@ namespace SmartAudio.Talledex.Client.EffectsPage
 
                 int pid = 0;
                 int vid = 0;
-                SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.GetPidVid(ref pid, ref vid);
+                SmartAudio.Core.AudioDriverAPI.DriverAPI.GetPidVid(ref pid, ref vid);
                 
                 //No device detected, no LED indicator to light
                 if (pid == 0 && vid == 0)
@@ -610,20 +607,20 @@ namespace SmartAudio.Talledex.Client.EffectsPage
                 {
                     if (_effectsPage.CustomProfiles.SelectedItem == "CF(ReadOnly)")
                     {
-                        SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setLEDStatus(2);
+                        SmartAudio.Core.AudioDriverAPI.DriverAPI.setLEDStatus(2);
                     }
                     else if (_effectsPage.CustomProfiles.SelectedItem == "LOL(ReadOnly)")
                     {
-                        SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setLEDStatus(1);
+                        SmartAudio.Core.AudioDriverAPI.DriverAPI.setLEDStatus(1);
                     }
                     else
                     {
-                        SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setLEDStatus(0);
+                        SmartAudio.Core.AudioDriverAPI.DriverAPI.setLEDStatus(0);
                     }
                 }
                 else
                 {
-                    SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.setLEDStatus(0);
+                    SmartAudio.Core.AudioDriverAPI.DriverAPI.setLEDStatus(0);
                 }
 
             }

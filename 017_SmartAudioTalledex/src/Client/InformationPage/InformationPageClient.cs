@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using SmartAudio.Core;
 using SmartAudio.Core.Audio;
-using SmartAudio.Core.Audio.AudioDriverAPI;
-using SmartAudio.Core.Audio.AudioDriverAPI.Types;
+using SmartAudio.HP;
+using SmartAudio.Core.AudioDriverAPI;
+using SmartAudio.Core.AudioDriverAPI.Types;
 using SmartAudio.Core.Client;
 
 namespace SmartAudio.Talledex.Client.InformationPage

@@ -8,14 +8,13 @@ using SmartAudio.Core.Audio;
 using SmartAudio.Core.Client;
 using SmartAudio.Localization;
 using SmartAudio.Talledex.Controls;
-using SmartAudio.Core.Lite;
 
 namespace SmartAudio.Talledex.Client.InformationPage
 {
     /// <summary>
     /// Interaction logic for InformationPageHandler.xaml
     /// </summary>
-    public partial class InformationPageHandler : TabHandler
+    public partial class InformationPageHandler : SmartAudio.Core.Audio.Controls.TabHandler
     {
         private InformationPageClient _informationPageClient;
 

@@ -1,10 +1,9 @@
 using System;
 using SmartAudio.Core;
 using SmartAudio.Core.Audio;
+using SmartAudio.HP;
 using SmartAudio.Core.Audio.Endpoints;
 using SmartAudio.Core.Audio.Karaoke;
-using SmartAudio.Core.Audio.PlaybackSettings;
-using SmartAudio.Core.Persistance;
 
 namespace SmartAudio.Talledex.Client.KaraokePage
 {

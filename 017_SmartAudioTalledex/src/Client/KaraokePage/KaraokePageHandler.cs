@@ -7,7 +7,7 @@ using SmartAudio.Core.Client;
 
 namespace SmartAudio.Talledex.Client.KaraokePage
 {
-	public partial class KaraokePageHandler : SmartAudio.Talledex.Controls.TabHandler
+	public partial class KaraokePageHandler : SmartAudio.Core.Audio.Controls.TabHandler
 	{
 		private KaraokePageClient _karaokePageClient;
 		/// <summary>

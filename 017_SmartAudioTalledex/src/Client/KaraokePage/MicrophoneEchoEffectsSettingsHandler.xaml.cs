@@ -1,13 +1,11 @@
 using System;
 using SmartAudio.Core.Client;
-using SmartAudio.Core.Commands;
 using SmartAudio.Core.Audio;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;
 using SmartAudio.Core;
 using SmartAudio.Core.Audio.Endpoints;
 using SmartAudio.Core.Audio.Karaoke;
-using SmartAudio.Core.Persistance;
 
 namespace SmartAudio.Talledex.Client.KaraokePage
 {

@@ -2,8 +2,8 @@ using CxHDAudioAPILib;
 
 using SmartAudio.Core;
 using SmartAudio.Core.Audio;
+using SmartAudio.HP;
 using SmartAudio.Core.Client;
-using SmartAudio.Core.Util;
 using SmartAudio.Talledex.Client.MixerPage;
 using System.Runtime.CompilerServices;
 
@@ -27,6 +27,7 @@ namespace SmartAudio.Talledex.Client.MainPage
             base("Main Page Client", audioFactory)
         {
             IsRootItem = true;
+            MixerPage = mixerPage;
             // Echo and noise cancelling share one voice processing settings object. Virtualization
             // and speaker configuration share one virtualization settings object.
             EchoCanceller = new EchoCancellerOptionClient(audioFactory.VoiceProcessingSettings);

@@ -4,9 +4,8 @@ using System.Threading;
 using System.Windows;
 using CxHDAudioAPILib;
 using SmartAudio.Core;
-using SmartAudio.Core.Audio.AudioDriverAPI;
+using SmartAudio.Core.AudioDriverAPI;
 using SmartAudio.Core.Client;
-using SmartAudio.Core.Util;
 using System.Windows.Threading;
 
 namespace SmartAudio.Talledex.Client.MainPage
@@ -14,7 +13,7 @@ namespace SmartAudio.Talledex.Client.MainPage
     /// <summary>
     /// Interaction logic for MainPageHandler.xaml
     /// </summary>
-    public partial class MainPageHandler : SmartAudio.Talledex.Controls.TabHandler
+    public partial class MainPageHandler : SmartAudio.Core.Audio.Controls.TabHandler
     {
         /// <summary>
         /// Compared with DriverAPI.GetCurrentOnlineStatus.
@@ -63,7 +62,7 @@ namespace SmartAudio.Talledex.Client.MainPage
             {
                 while (!m_ThreadStop)
                 {
-                    if (SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.GetCurrentOnlineStatus() != STATUS_USER_ONLINE)
+                    if (SmartAudio.Core.AudioDriverAPI.DriverAPI.GetCurrentOnlineStatus() != STATUS_USER_ONLINE)
                     {
                         state = 0;
                         Thread.Sleep(200);
@@ -78,7 +77,7 @@ namespace SmartAudio.Talledex.Client.MainPage
                     }
 
                     state = 1;
-                    rt = SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.ReceiveVirtualizationReport();
+                    rt = SmartAudio.Core.AudioDriverAPI.DriverAPI.ReceiveVirtualizationReport();
 
                     if (rt == SUBTYPE_VIRTUALIZATION_STATUS)
                     {                    

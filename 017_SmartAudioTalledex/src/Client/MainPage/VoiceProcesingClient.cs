@@ -1,7 +1,7 @@
-using SmartAudio.Client;
 using SmartAudio.Core;
 using System.Runtime.CompilerServices;
 using SmartAudio.Core.Audio;
+using SmartAudio.HP;
 
 namespace SmartAudio.Talledex.Client.MainPage
 {

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using SmartAudio.Core;
-using SmartAudio.Core.CxHDAudioAPIHandlers;
 using SmartAudio.Core.Client;
 using CxHDAudioAPILib;
 
@@ -139,7 +138,7 @@ namespace SmartAudio.Talledex.Client.MixerPage
             return true;
         }
 
-        void _volumeSlider_OnCommitValue(FormattedSlider slider, double value)
+        void _volumeSlider_OnCommitValue(SmartAudio.Talledex.Controls.FormattedSlider slider, double value)
         {
             // Writes the slider's current Value, not the value argument.
             MasterVolumeControl.Volume = slider.Value;

@@ -2,10 +2,11 @@ using System.Windows;
 using CxHDAudioAPILib;
 using SmartAudio.Core;
 using SmartAudio.Core.Audio;
+using SmartAudio.HP;
+using SmartAudio.HP.Client.MainPage;
 using SmartAudio.Core.Audio.Endpoints;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Interfaces;
-using SmartAudio.Core.Util;
 using SmartAudio.Talledex.Client.MainPage;
 using SmartAudio.Talledex.Controls;
 
@@ -35,7 +36,7 @@ namespace SmartAudio.Talledex.Client.MixerPage
         {
             get
             {
-                return this.AudioFeatureFactory.MixerSettings;
+                return ((CxAudioFeatureFactory)this.AudioFeatureFactory).MixerSettings;
             }
         }
 
@@ -49,8 +50,8 @@ namespace SmartAudio.Talledex.Client.MixerPage
         {
             // The endpoint enumerator is initialized before the slider client receives it, and
             // before the default channel count is set.
-            this.AudioFeatureFactory.MixerSettings.EndPointEnumerator.Initialize();
-            OutputSettings.Initialize(this.AudioFeatureFactory.MixerSettings.EndPointEnumerator);
+            ((CxAudioFeatureFactory)this.AudioFeatureFactory).MixerSettings.EndPointEnumerator.Initialize();
+            OutputSettings.Initialize(((CxAudioFeatureFactory)this.AudioFeatureFactory).MixerSettings.EndPointEnumerator);
             // Starts at 8 channels, which the output mode handler shows with the eight-channel
             // picture.
             OutputSettings.CurrentValue = 8;

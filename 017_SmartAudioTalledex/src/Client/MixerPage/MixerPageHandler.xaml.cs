@@ -6,7 +6,6 @@ using CxHDAudioAPILib;
 using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Interfaces;
-using SmartAudio.Core.Util;
 using SmartAudio.Talledex.Controls;
 
 namespace SmartAudio.Talledex.Client.MixerPage
@@ -15,7 +14,7 @@ namespace SmartAudio.Talledex.Client.MixerPage
     /// Interaction logic for MixerPageHandler.xaml
     /// </summary>  
 
-    public partial class MixerPageHandler : SmartAudio.Talledex.Controls.TabHandler
+    public partial class MixerPageHandler : SmartAudio.Core.Audio.Controls.TabHandler
     {
         private MixerPageClient _mixerPage;
 

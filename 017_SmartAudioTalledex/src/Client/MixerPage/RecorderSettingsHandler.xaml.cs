@@ -8,8 +8,6 @@ using System.Timers;
 using CxHDAudioAPILib;
 using SmartAudio.Core;
 using SmartAudio.Core.Client;
-using SmartAudio.Core.Resources;
-using SmartAudio.Core.Util;
 using SmartAudio.Talledex.Controls;
 
 namespace SmartAudio.Talledex.Client.MixerPage
@@ -152,7 +150,7 @@ namespace SmartAudio.Talledex.Client.MixerPage
         {
             try
             {
-                bool isCallarioDevicePresent = SmartAudio.Core.Audio.AudioDriverAPI.DriverAPI.AreTargetCallarioDevicesPresent;
+                bool isCallarioDevicePresent = SmartAudio.Core.AudioDriverAPI.DriverAPI.AreTargetCallarioDevicesPresent;
                 if (isCallarioDevicePresent)
                 {
                     RefreshEndPoints();
