@@ -65,3 +65,10 @@ using SmartAudio.Core;
 [assembly: RegisterHandler("SmartAudio.Torritix.Handlers.JackEnumeratorHandler", AvailableHandlers.JackEnumerationHandler, AvailableClientModules.AudioJackEnumeratorClient)]
 [assembly: RegisterHandler("SmartAudio.Torritix.Handlers.JackInformationHandler", AvailableHandlers.JackInformationHandler, AvailableClientModules.AudioJackInformationClient)]
 [assembly: RegisterHandler("SmartAudio.Briveria.Client.JackHandling.HPJackPopupHandler", AvailableHandlers.JackPopupHandler, AvailableClientModules.AudioJackPopupClient)]
+
+// Talledex's pages (another edition's: its AudioClientManager is not the application), under their
+// IDs; "Mixer Page" is HP's.
+[assembly: RegisterHandler("SmartAudio.Talledex.Client.MainPage.MainPageHandler", "Main Page", "Main Page Client")]
+[assembly: RegisterHandler("SmartAudio.Talledex.Client.EffectsPage.EffectsPageHandler", "Effects Page", "Effects Page Client")]
+[assembly: RegisterHandler("SmartAudio.Talledex.Client.KaraokePage.KaraokePageHandler", "Karaoke Page", "Karaoke Page Client")]
+[assembly: RegisterHandler("SmartAudio.Talledex.Client.InformationPage.InformationPageHandler", "Information Page", "Information Page Client")]

@@ -16,3 +16,35 @@ namespace System.Windows.Controls
     {
     }
 }
+
+namespace System.Windows
+{
+    public delegate void ExitEventHandler(object sender, ExitEventArgs e);
+
+    public class ExitEventArgs : EventArgs
+    {
+    }
+
+    /// <summary>
+    /// No application runs under the tests: Current is null.
+    /// </summary>
+    public class Application
+    {
+        public static Application Current
+        {
+            get { return null; }
+        }
+
+        public event ExitEventHandler Exit;
+    }
+}
+
+namespace System.Windows.Data
+{
+    public interface IValueConverter
+    {
+        object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture);
+
+        object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture);
+    }
+}
