@@ -6,6 +6,7 @@ using SmartAudio.Core.Audio.Output;
 using SmartAudio.Core.AudioDriverAPI.Types;
 using SmartAudio.HP;
 using SmartAudio.Talledex.Client.EffectsPage;
+using SmartAudio.Talledex.Client.InformationPage;
 using SmartAudio.Talledex.Client.KaraokePage;
 using SmartAudio.Talledex.Client.MainPage;
 using Xunit;
@@ -154,6 +155,19 @@ namespace SmartAudio.Tests
             Assert.Equal(300, reread.AvailableSpeakers[SpeakerType.FrontLeft].AngleFromCenter);
             Assert.Equal(40, reread.AvailableSpeakers[SpeakerType.FrontLeft].DistanceFromListener);
             Assert.Equal(110, reread.AvailableSpeakers[SpeakerType.SurroundRight].AngleFromCenter);
+        }
+
+        [Fact]
+        public void TheInformationPageShowsTheHeadsetAndSwitchesTheTrayOption()
+        {
+            InformationPageClient information = new InformationPageClient(FeatureFactory());
+            information.SmartAudioSettings = new SmartAudioSettings();
+
+            Assert.Equal("USB audio headset", information.Information["Audio Codec:"]);
+            Assert.Equal("2.1.0.16", information.Information["Audio driver version:"]);
+
+            information.SystemTrayOptionClient.IsFeatureON = true;
+            Assert.True(information.SmartAudioSettings.RunInSystemTray);
         }
 
         [Fact]
