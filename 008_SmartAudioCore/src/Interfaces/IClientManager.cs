@@ -34,7 +34,17 @@ namespace SmartAudio.Core.Interfaces
         /// <summary>
         /// The window was shown.
         /// </summary>
-        Shown = 10
+        Shown = 10,
+        /// <summary>
+        /// The window was hidden: in this program, to the notification area.
+        /// </summary>
+        Hidden = MinimizedToTray,
+        /// <summary>
+        /// A docked panel was collapsed, or moved to another edge: states of a docked window,
+        /// which this program's window does not take.
+        /// </summary>
+        Collapsed = 11,
+        DockChanged = 12
     }
     #endregion
 

@@ -43,7 +43,11 @@ namespace SmartAudio.Core.Client
             CustomSpeakers = 4,
             Last = 5,
             // No type chosen.
-            None = Unknown
+            None = Unknown,
+            // The same types under the names the Waves plug-in and the speaker model selector use:
+            // the internal speakers, and the custom speakers the engine has models for.
+            Speakers = InternalSpeakers,
+            Waves = CustomSpeakers
         }
 
         public enum eSpeakerSizes

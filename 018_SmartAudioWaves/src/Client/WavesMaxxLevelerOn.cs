@@ -13,7 +13,6 @@ using System.Windows.Controls;
 using System.Runtime.InteropServices.ComTypes;
 using CxHDAudioAPILib;
 using SmartAudio.Core.Shared;
-using SmartAudio.Waves.Utilities;
 using SmartAudio.Localization;
 using System.Runtime.Remoting.Messaging;
 using System.Xml.Serialization;

@@ -3,7 +3,6 @@ using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Interfaces;
 using System.ComponentModel;
-using SmartAudio.Waves.Shared;
 
 namespace SmartAudio.Waves.Client
 {

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using SmartAudio.Core.Client;
-using SmartAudio.Core.Observables;
 using SmartAudio.Core.Interfaces;
 using SmartAudio.Core;
 

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using SmartAudio.Core.Client;
-using SmartAudio.Core.Observables;
 using SmartAudio.Core.Interfaces;
 using SmartAudio.Core;
 

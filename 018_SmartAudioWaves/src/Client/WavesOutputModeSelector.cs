@@ -294,7 +294,7 @@ namespace SmartAudio.Waves.Client
             }
         }
 
-        public bool AreSkullcandyHeadphonesSelected
+        public bool ArePelbeniaHeadphonesSelected
         {
             get
             {
@@ -333,7 +333,7 @@ namespace SmartAudio.Waves.Client
                         return true;
                 }
                 // Branded headphones count as headphones.
-                return AreSkullcandyHeadphonesSelected;
+                return ArePelbeniaHeadphonesSelected;
             }
         }
 

@@ -4,6 +4,7 @@ using SmartAudio.Core;
 using System.Windows;
 using System.ComponentModel;
 using SmartAudio.Core.Client;
+using SmartAudio.Core.Client.GalmerexRender;
 using SmartAudio.Core.Interfaces;
 using SmartAudio.Core.Shared;
 using MaxxAudioWrapperLib;

@@ -6,7 +6,6 @@ using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Handlers;
 using SmartAudio.Core.Interfaces;
-using SmartAudio.Core.Localization;
 using SmartAudio.Core.Shared;
 
 using SmartAudio.Waves;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Controls;
 using SmartAudio.Core;
-using SmartAudio.Core.XmlInterfaces;
 using System.Windows.Controls.Primitives;
 using SmartAudio.Waves.Client;
 using System.Windows;

@@ -5,12 +5,10 @@ using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Handlers;
 using SmartAudio.Core.Interfaces;
-using SmartAudio.Core.Localization;
 using SmartAudio.Core.Shared;
 
 using SmartAudio.Waves;
 using SmartAudio.Waves.Client;
-using SmartAudio.Waves.Shared;
 
 namespace SmartAudio.Waves.Handlers
 {
@@ -118,6 +116,14 @@ namespace SmartAudio.Waves.Handlers
         public System.Windows.Style TabImageStyle
         {
             get { return this.FindResource("WavesMaxxVoiceProLogoType") as System.Windows.Style; }
+        }
+
+        /// <summary>
+        /// The tab's header: the shared client's text for the microphone page.
+        /// </summary>
+        public string HeaderName
+        {
+            get { return _WavesSharedClient == null ? "" : _WavesSharedClient.HeaderText; }
         }
 
         #endregion

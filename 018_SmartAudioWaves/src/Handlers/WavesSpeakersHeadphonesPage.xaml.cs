@@ -261,5 +261,13 @@ namespace SmartAudio.Waves.Handlers
                 return FindResource("WavesMaxxAudio4LogoType") as System.Windows.Style;
             }
         }
+
+        /// <summary>
+        /// The tab's header: the shared client's text for the speakers and headphones page.
+        /// </summary>
+        public string HeaderName
+        {
+            get { return this._WavesSharedClient == null ? "" : this._WavesSharedClient.HeaderText; }
+        }
     }
 }

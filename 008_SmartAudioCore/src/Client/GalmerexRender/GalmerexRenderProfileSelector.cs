@@ -107,6 +107,14 @@ namespace SmartAudio.Core.Client.GalmerexRender
             }
         }
 
+        /// <summary>
+        /// For a list that keeps no separate user names.
+        /// </summary>
+        public CustomProfileClient(IClientManager clientManager, List<string> existingNames, bool IsCaseSensitive) :
+            this(clientManager, existingNames, new List<string>(), IsCaseSensitive)
+        {
+        }
+
         public List<string> ExistingProfileNames { get { return _existingProfileNames; } set { _existingProfileNames = value; } }
         public List<string> ExistingUserProfileNames { get { return _existingUserProfileNames; } set { _existingUserProfileNames = value; } }
 

@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Serialization;
 using SmartAudio.Core.Client;
+using SmartAudio.Core.Client.GalmerexRender;
 using SmartAudio.Core.Interfaces;
 using SmartAudio.Core.WinSDKHelpers;
 using SmartAudio.Waves.Client;
@@ -88,7 +89,7 @@ namespace SmartAudio.Core.Shared
         /// <param name="e"></param>
         private void SAProfileNameEntryWindow_Unloaded(object sender, RoutedEventArgs e)
         {
-            AutoWindowSizer.OnSclaingResolutionChanged -= AutoWindowSizer_OnSclaingResolutionChanged;
+            AutoWindowSizer.OnScalingResolutionChanged -= AutoWindowSizer_OnSclaingResolutionChanged;
         }
         #endregion Unload
 
@@ -111,7 +112,7 @@ namespace SmartAudio.Core.Shared
                             AutoWindowSizer.OldScalingResolution, AutoWindowSizer.NewScalingResolution, false);
             }
             // Subscribe to scaling resolution changes
-            AutoWindowSizer.OnSclaingResolutionChanged += AutoWindowSizer_OnSclaingResolutionChanged;
+            AutoWindowSizer.OnScalingResolutionChanged += AutoWindowSizer_OnSclaingResolutionChanged;
         }
 
         /// <summary>
