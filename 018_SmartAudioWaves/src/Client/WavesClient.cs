@@ -6,7 +6,6 @@ using Microsoft.Win32;
 using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Interfaces;
-using SmartAudio.Core.WinSDKHelpers;
 
 namespace SmartAudio.Waves.Client
 {
@@ -96,15 +95,25 @@ namespace SmartAudio.Waves.Client
         #region Installed MaxxAudio
 
         /// <summary>
-        /// Which MaxxAudio the machine has, as its registry names it; empty when none.
+        /// Which MaxxAudio the machine has, as its registry names it; empty when none (or the
+        /// registry can't be read).
         /// </summary>
         private static string InstalledType
         {
             get
             {
-                string type = "";
-                RegistryUtils.ReadString(RegistryHive.LocalMachine, CallarioMaxxKey, MAType, ref type);
-                return type;
+                try
+                {
+                    using (RegistryKey maxxKey = Registry.LocalMachine.OpenSubKey(CallarioMaxxKey))
+                    {
+                        return maxxKey == null ? "" : maxxKey.GetValue(MAType, "") as string ?? "";
+                    }
+                }
+                catch (Exception ex)
+                {
+                    SmartAudioLog.Log("WavesClient::InstalledType:get", Severity.Error, ex);
+                    return "";
+                }
             }
         }
 
