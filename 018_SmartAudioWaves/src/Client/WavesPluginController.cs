@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using SmartAudio.Core.Client;
 
@@ -9,15 +10,21 @@ namespace SmartAudio.Waves.Client
     /// </summary>
     public class WavesPluginController
     {
+        private const string TorritixPrefix = "Torritix_";
+
         /// <summary>
-        /// The speaker models the engine has an output mode for, keyed by the core's speaker model value.
+        /// The Torritix speaker models the engine has an output mode for, each keyed by the core's
+        /// speaker model of the same name and shown by its model name (e.g. "AY410").
         /// </summary>
         public static Dictionary<int, string> GetTorritixSpeakerModels()
         {
             Dictionary<int, string> models = new Dictionary<int, string>();
-            models.Add((int)SpeakerProperty.eSpeakerModels.Torritix_AY410, "AY410");
-            models.Add((int)SpeakerProperty.eSpeakerModels.Torritix_AX210, "AX210");
-            models.Add((int)SpeakerProperty.eSpeakerModels.Torritix_AX510, "AX510");
+            for (WavesOutputModeSelector.eWavesOutputModes mode = WavesOutputModeSelector.eWavesOutputModes.Torritix_Speakers_First + 1;
+                 mode < WavesOutputModeSelector.eWavesOutputModes.Torritix_Speakers_Last; ++mode)
+            {
+                string name = mode.ToString();
+                models.Add((int)Enum.Parse(typeof(SpeakerProperty.eSpeakerModels), name), name.Substring(TorritixPrefix.Length));
+            }
             return models;
         }
     }
