@@ -13,13 +13,13 @@ namespace SmartAudio.HP
    /// </summary>
    public class LanguageSelection : ItemSelector<string, string>
    {
-      private HPFeatureEnumerator _hpFeatureClient;
+      private AudioFeatureEnumerator _hpFeatureClient;
       /// <summary>
       /// English is the display name returned until the stored locale maps to a listed item.
       /// </summary>
       private string _selectedValue = SmartAudio.Localization.Properties.Resources.SA_ENGLISH;
 
-      public LanguageSelection(HPFeatureEnumerator hpFeatureClient)
+      public LanguageSelection(AudioFeatureEnumerator hpFeatureClient)
          : base("LanguageSelection", null)
       {
          try

@@ -1,13 +1,12 @@
 using SmartAudio.Core.Client;
 using CxHDAudioAPILib;
-using SmartAudio.Diagnostics;
 using System.Xml.XPath;
 using SmartAudio.Callario;
 using SmartAudio.Core;
 using SmartAudio.Core.Audio;
+using SmartAudio.HP;
 using System.Runtime.CompilerServices;
 using SmartAudio.Localization;
-using SmartAudio.Localization.Xaml;
 using System.Windows;
 using System.Windows.Controls;
 using SA3_SSP_CallarioController;

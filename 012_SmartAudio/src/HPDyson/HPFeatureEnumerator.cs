@@ -1,8 +1,6 @@
 using SmartAudio.Core.Client;
-using SmartAudio.Galmerex;
+using SmartAudio.HP;
 using CxHDAudioAPILib;
-using SmartAudio.Core.Navigation;
-using SmartAudio.Core.Driver;
 
 namespace SmartAudio.HPDyson
 {

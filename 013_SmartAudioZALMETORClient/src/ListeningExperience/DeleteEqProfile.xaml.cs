@@ -9,7 +9,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
     {
         #region Fields
 
-        private Core.Client.GalmerexRender.CustomProfileClient _currentProfileSettings;
+        private SmartAudio.Core.Client.GalmerexRender.CustomProfileClient _currentProfileSettings;
         private bool _initializing = true;
 
         #endregion
@@ -26,7 +26,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
         /// Binds the combo box to the saved profile names and preselects the last one; an empty
         /// list gives index -1, meaning no selection.
         /// </summary>
-        public void SetProfileSettings(Core.Client.GalmerexRender.CustomProfileClient currentProfileSettings)
+        public void SetProfileSettings(SmartAudio.Core.Client.GalmerexRender.CustomProfileClient currentProfileSettings)
         {
             _currentProfileSettings = currentProfileSettings;
             comboPresets.DataContext = _currentProfileSettings.ExistingUserProfileNames;

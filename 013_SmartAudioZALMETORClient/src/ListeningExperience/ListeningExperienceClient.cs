@@ -139,9 +139,9 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
         /// </summary>
         static EnhancementType _enhancementType = EnhancementType.None;
         public EnhancementFormats _sliderBindings;
-        public Core.Client.AudioEnhancement _audioEnhancement;
+        public SmartAudio.Core.Client.AudioEnhancement _audioEnhancement;
         static EnhancementPlugin _singleton = null;
-        private Core.Interfaces.IClientManager _clientManager;
+        private SmartAudio.Core.Interfaces.IClientManager _clientManager;
 
         public static EnhancementType PluginType
         {
@@ -153,7 +153,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
             get { return _singleton; }
         }
 
-        public EnhancementPlugin(Core.Interfaces.IClientManager clientManager)
+        public EnhancementPlugin(SmartAudio.Core.Interfaces.IClientManager clientManager)
         {
             // Only the first instance detects an engine; later instances leave every field null
             // and share nothing but the static state.

@@ -1,5 +1,6 @@
 using CxHDAudioAPILib;
 using SmartAudio.Core.Client;
+using SmartAudio.HP;
 using SmartAudio.Localization;
 
 namespace SmartAudio.WELDETOR

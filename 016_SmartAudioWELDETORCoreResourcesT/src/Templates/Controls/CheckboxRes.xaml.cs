@@ -1,7 +1,5 @@
 using SmartAudio.Core;
 using SmartAudio.Core.Mediator;
-using SmartAudio.Core.TSUtils;
-using SmartAudio.Core.ViewModels;
 using SmartAudio.WELDETOR.Core;
 using System;
 using System.Collections.Generic;
