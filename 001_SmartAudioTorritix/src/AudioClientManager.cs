@@ -9,6 +9,7 @@ namespace SmartAudio.Torritix {
     using SmartAudio.Torritix.Client;
     using SmartAudio.Localization.Properties;
     using Microsoft.Win32;
+    using WinSDKHelpers = SmartAudio.Core.WinSDKHelpers;
 
     /// <summary>
     /// Application controller that builds the audio panel's category pages, registers the shared

@@ -1,3 +1,4 @@
+using SmartAudio.Core;
 namespace SmartAudio.Torritix
 {
 	/// <summary>

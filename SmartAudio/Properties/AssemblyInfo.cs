@@ -65,3 +65,23 @@ using SmartAudio.Core;
 [assembly: RegisterHandler("SmartAudio.Torritix.Handlers.JackEnumeratorHandler", AvailableHandlers.JackEnumerationHandler, AvailableClientModules.AudioJackEnumeratorClient)]
 [assembly: RegisterHandler("SmartAudio.Torritix.Handlers.JackInformationHandler", AvailableHandlers.JackInformationHandler, AvailableClientModules.AudioJackInformationClient)]
 [assembly: RegisterHandler("SmartAudio.Briveria.Client.JackHandling.HPJackPopupHandler", AvailableHandlers.JackPopupHandler, AvailableClientModules.AudioJackPopupClient)]
+
+// The Torritix edition (001): its handlers and client modules under the Torritix IDs. Its controller
+// (SmartAudio.Torritix.AudioClientManager) is another edition's and is not the registered application.
+// IDs that a handler or client module of the program already holds stay with that one: "Settings Handler"
+// (TorritixSettingsHandler) and "BlankClient"; VolumeBarControl shares "Endpoint Handler" with
+// SimpleLevelControl and is created by the endpoint handler itself.
+[assembly: RegisterHandler("SmartAudio.Torritix.MainWindow", SmartAudio.Torritix.AvailableTorritixHandlers.TorritixMainWindow, AvailableClientModules.AudioFeaturesEnum)]
+[assembly: RegisterHandler("SmartAudio.Torritix.Handlers.TorritixAudioEndPointFeatureHandler", SmartAudio.Torritix.AvailableTorritixHandlers.EndPointEnumerator, SmartAudio.Torritix.AvailableTorritixClientModules.TorritixAudioEndPointsEnumerator)]
+[assembly: RegisterHandler("SmartAudio.Torritix.Handlers.SimpleLevelControl", SmartAudio.Torritix.AvailableTorritixHandlers.EndPointHandler, AvailableClientModules.MicrophoneLevel)]
+[assembly: RegisterHandler("SmartAudio.Torritix.Handlers.VoiceEffectsHandler", SmartAudio.Torritix.AvailableTorritixHandlers.VoiceEffectsHandler, AvailableClientModules.AudioVoiceEffectsSharedClient)]
+[assembly: RegisterHandler("SmartAudio.Torritix.Handlers.HeadingHandler", SmartAudio.Torritix.AvailableTorritixHandlers.HeaderHandler, SmartAudio.Torritix.AvailableTorritixClientModules.HeaderClient)]
+[assembly: RegisterHandler("SmartAudio.Torritix.Handlers.RestoreDefaultsHandler", SmartAudio.Torritix.AvailableTorritixHandlers.RestoreDefaultsHandler, AvailableClientModules.RestoreDefaultsClient)]
+[assembly: RegisterHandler("SmartAudio.Torritix.Handlers.TorritixSpeakerSetupHandler", SmartAudio.Torritix.AvailableTorritixHandlers.TorritixSpeakerSetupHandler, SmartAudio.Torritix.AvailableTorritixClientModules.TorritixSpeakerSetupClient)]
+[assembly: RegisterHandler("SmartAudio.Torritix.Handlers.SeparatorHandler", SmartAudio.Torritix.AvailableTorritixHandlers.Separator, AvailableClientModules.Separator)]
+[assembly: RegisterHandler("SmartAudio.Torritix.Handlers.BlankHandler", SmartAudio.Torritix.AvailableTorritixHandlers.PleaseDefineNewConstantForThisHandler, SmartAudio.Torritix.AvailableTorritixClientModules.PleaseDefineNewConstantForClient)]
+[assembly: RegisterClientModule("SmartAudio.Torritix.Client.AudioTorritixEndpointsEnumerator", SmartAudio.Torritix.AvailableTorritixClientModules.TorritixAudioEndPointsEnumerator)]
+[assembly: RegisterClientModule("SmartAudio.Torritix.Client.AudioTorritixEndpoint", SmartAudio.Torritix.AvailableTorritixClientModules.TorritixEndPointClient)]
+[assembly: RegisterClientModule("SmartAudio.Torritix.Client.HeaderClient", SmartAudio.Torritix.AvailableTorritixClientModules.HeaderClient)]
+[assembly: RegisterClientModule("SmartAudio.Torritix.Client.TorritixSpeakerSetupClient", SmartAudio.Torritix.AvailableTorritixClientModules.TorritixSpeakerSetupClient)]
+[assembly: RegisterClientModule("SmartAudio.Torritix.Client.SpeakerTypeSelectorPopup", SmartAudio.Torritix.AvailableTorritixClientModules.SpeakerTypeSelectorPopupClient)]

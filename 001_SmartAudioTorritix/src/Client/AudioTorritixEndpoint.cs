@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using CxHDAudioAPILib;
 using SmartAudio.Core;
-using SmartAudio.Core.Common;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Interfaces;
 

@@ -37,6 +37,16 @@ namespace SmartAudio.Torritix.Client
         private CxHDAudioEndPointEnumerator _audioEndpointEnumerator;
 
         /// <summary>
+        /// An empty enumerator under the Torritix module name; Refresh fills it.
+        /// </summary>
+        public AudioTorritixEndpointsEnumerator(CxHDAudioFactory audioFactory)
+            : base(audioFactory)
+        {
+            UniqueID = AvailableTorritixClientModules.TorritixAudioEndPointsEnumerator;
+            _torritixAudioEndpoints = new List<AudioTorritixEndpoint>();
+        }
+
+        /// <summary>
         /// OnJackStatusChanged Event
         /// </summary>
         /// <param name="newStatus"></param>

@@ -1,6 +1,6 @@
 using SmartAudio.Core;
 using SmartAudio.Core.Client;
-using SmartAudio.Core.CxHDAudioAPIHandlers;
+using static SmartAudio.Core.CxHDAudioAPIHandlers;
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
@@ -61,7 +61,7 @@ namespace SmartAudio.Torritix.Handlers
                 _endPointFeature.Refresh();
                 // Subscribed on every Connect with no matching removal, so connecting the same
                 // object twice runs each rebuild twice.
-                _endPointFeature.OnRefreshEndpoints += new Core.Interfaces.RefreshEndPointsHandler(_endPointFeature_OnRefreshEndpoints);
+                _endPointFeature.OnRefreshEndpoints += new Core.Interfaces.DeviceChangeHandler(_endPointFeature_OnRefreshEndpoints);
 
                 return EnumeratorEndPoints();
             }

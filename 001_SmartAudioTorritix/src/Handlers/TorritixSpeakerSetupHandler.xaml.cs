@@ -135,23 +135,23 @@ namespace SmartAudio.Torritix.Handlers
 
                     // A type not listed here keeps the internal default; if lookup fails, null is
                     // returned and the error logged.
-                    if (_SpeakerProperty.SpeakerType == SpeakerProperty.eSpeakerTypes.TORRITIX) //Unknown value should not cause image change.
+                    if (_SpeakerProperty.SpeakerType == SpeakerProperty.eSpeakerTypes.CustomSpeakers) //Unknown value should not cause image change.
                     {
                         style = (Style)Application.Current.FindResource("WavesTorritixSpeakersImage");
                     }
-                    else if (_SpeakerProperty.SpeakerType == SpeakerProperty.eSpeakerTypes.SKULLCANDY)
+                    else if (_SpeakerProperty.SpeakerType == SpeakerProperty.eSpeakerTypes.CustomHeadphones)
                     {
                         style = (Style)Application.Current.FindResource("WavesSkullcandyHeadphonesImage");
                     }
-                    else if (_SpeakerProperty.SpeakerType == SpeakerProperty.eSpeakerTypes.EXTERNAL)
+                    else if (_SpeakerProperty.SpeakerType == SpeakerProperty.eSpeakerTypes.ExternalSpeakers)
                     {
                         style = (Style)Application.Current.FindResource("WavesExternalSpeakersImage");
                     }
-                    else if (_SpeakerProperty.SpeakerType == SpeakerProperty.eSpeakerTypes.HEADPHONE)
+                    else if (_SpeakerProperty.SpeakerType == SpeakerProperty.eSpeakerTypes.Headphones)
                     {
                         style = (Style)Application.Current.FindResource("WavesHeadphonesImage");
                     }
-                    else if (_SpeakerProperty.SpeakerType == SpeakerProperty.eSpeakerTypes.INTERNAL)
+                    else if (_SpeakerProperty.SpeakerType == SpeakerProperty.eSpeakerTypes.InternalSpeakers)
                     {
                         style = (Style)Application.Current.FindResource("WavesInternalSpeakersImage");
                     }

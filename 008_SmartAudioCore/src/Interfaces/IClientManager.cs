@@ -34,7 +34,11 @@ namespace SmartAudio.Core.Interfaces
         /// <summary>
         /// The window was shown.
         /// </summary>
-        Shown = 10
+        Shown = 10,
+        /// <summary>
+        /// The window was shown: the same state as Shown, under the name the Torritix endpoints read.
+        /// </summary>
+        GUIAvailable = Shown
     }
     #endregion
 

@@ -26,5 +26,13 @@ namespace SmartAudio.Core.Interfaces
         /// The window displayed with the standard frame of the system.
         /// </summary>
         Standard,
+        /// <summary>
+        /// The window of a secondary application, drawn by its own skin.
+        /// </summary>
+        SecondaryApplication,
+        /// <summary>
+        /// The window displayed without a border.
+        /// </summary>
+        NoBorder,
     }
 }

@@ -173,7 +173,7 @@ namespace SmartAudio.Core.Client
         /// also the first gets adding-last, adding-first and then added-last only. Always returns
         /// true. An exception is logged, and any add already made stays.
         /// </summary>
-        public bool AddChildItem(AudioClient item, bool bLastItem, IClientManager clientManager, AudioClientCategory category, bool updateExisting)
+        public bool AddChildItem(AudioClient item, bool bLastItem, IClientManager clientManager, AudioClientCategory category, bool updateExisting = false)
         {
             try
             {

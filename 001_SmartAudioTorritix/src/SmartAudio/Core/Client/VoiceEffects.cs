@@ -1,5 +1,4 @@
 using SmartAudio.Core.Client;
-using SmartAudio.Core.Native;
 
 namespace SmartAudio.Core.Client
 {

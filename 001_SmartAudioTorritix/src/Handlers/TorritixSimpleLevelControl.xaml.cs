@@ -4,7 +4,6 @@ using System.Windows.Controls;
 
 using SmartAudio.Core;
 using SmartAudio.Core.Client;
-using SmartAudio.Core.TraceListeners;
 
 using CxHDAudioAPILib;
 

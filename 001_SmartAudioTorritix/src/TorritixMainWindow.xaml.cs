@@ -12,10 +12,7 @@ using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Handlers.Containers;
 using SmartAudio.Core.Interfaces;
-using SmartAudio.Core.Properties;
-using SmartAudio.Core.Serialization;
 using SmartAudio3;
-using RegHelper = SmartAudio.Core.RegHelper;
 
 namespace SmartAudio.Torritix
 {
@@ -115,7 +112,7 @@ namespace SmartAudio.Torritix
             Point pt = e.GetPosition((UIElement)sender);
             if (pt.X >= _titleRect.X && pt.X <= _titleRect.Right)
                 if (pt.Y >= _titleRect.Y && pt.Y <= _titleRect.Bottom)
-                    if (OnDragWindow != null)
+                    if (EnableDragging && OnDragWindow != null)
                         OnDragWindow(this);
         }
 
@@ -221,6 +218,12 @@ namespace SmartAudio.Torritix
         public event TitleBarDragHandler OnDragWindow;
         public event MinimizeHandler OnMinimizeWindow;
         public event CloseHandler OnCloseWindow;
+
+        /// <summary>
+        /// Whether a press on the title strip drags the window; a page turns it off while it drags
+        /// something of its own.
+        /// </summary>
+        public bool EnableDragging { get; set; } = true;
 
         #endregion IApplicationTitleBar Events
 
