@@ -91,6 +91,14 @@ namespace SmartAudio.Torritix {
         }
 
         /// <summary>
+        /// The Torritix settings, with their technology switch option, in place of the core ones.
+        /// </summary>
+        public override bool LoadSettings(CxHDAudioFactory hdAudioFactory, IClientManager clientManager) {
+            clientManager.Settings = SmartAudioTorritixSettings.CreateTorritixSettings(hdAudioFactory);
+            return true;
+        }
+
+        /// <summary>
         /// Adds the jack popup and the speaker type selector popup to the main category as non-root
         /// items.
         /// </summary>

@@ -103,7 +103,9 @@ namespace SmartAudio.Tests
             using (TestFolder folder = new TestFolder())
             {
                 SmartAudioSettings.ApplicationFolder = folder.Path;
-                SmartAudioTorritixSettings settings = SmartAudioTorritixSettings.CreateTorritixSettings(_factory);
+                ClientManager clientManager = new ClientManager(_factory);
+                Assert.True(new AudioClientManager().LoadSettings(_factory, clientManager));
+                SmartAudioTorritixSettings settings = (SmartAudioTorritixSettings)clientManager.Settings;
                 Assert.True(File.Exists(SmartAudioTorritixSettings.SavedSettingsPath));
                 settings.SpeakerSpreading = true;
 
