@@ -2,7 +2,6 @@ using System;
 using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Interfaces;
-using SmartAudio.Core.Manager;
 using SmartAudio.Core.Shared;
 using SmartAudio.Core.WinSDKHelpers;
 

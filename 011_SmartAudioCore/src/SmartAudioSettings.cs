@@ -174,6 +174,20 @@ namespace SmartAudio.Core
         public string RetaskTypeSetting { get; set; }
         public bool ShowKaraokeMagicVoiceRecordingPopup { get; set; }
 
+        /// <summary>
+        /// Whether the notice of a switch between audio technologies stays hidden ("don't remind
+        /// me"); saved as HideTechnologySwitchNotice, because the Torritix settings keep an object
+        /// of their own under this name.
+        /// </summary>
+        [XmlIgnore]
+        public bool HideTechnologySwitchOption
+        {
+            get { return HideTechnologySwitchNotice; }
+            set { HideTechnologySwitchNotice = value; }
+        }
+
+        public bool HideTechnologySwitchNotice { get; set; }
+
         protected void FirePropertyChanged(string propertyName)
         {
             if (PropertyChanged != null)

@@ -85,3 +85,11 @@ using SmartAudio.Core;
 [assembly: RegisterClientModule("SmartAudio.Torritix.Client.HeaderClient", SmartAudio.Torritix.AvailableTorritixClientModules.HeaderClient)]
 [assembly: RegisterClientModule("SmartAudio.Torritix.Client.TorritixSpeakerSetupClient", SmartAudio.Torritix.AvailableTorritixClientModules.TorritixSpeakerSetupClient)]
 [assembly: RegisterClientModule("SmartAudio.Torritix.Client.SpeakerTypeSelectorPopup", SmartAudio.Torritix.AvailableTorritixClientModules.SpeakerTypeSelectorPopupClient)]
+
+// The Creative plug-in (006): its feature factory, which adds the Sound Blaster tab under the
+// feature enumerator, its handlers and its client modules.
+[assembly: RegisterFeatureFactory("SmartAudio.Creative.CreativeClientFactory", "Creative")]
+[assembly: RegisterHandler("SmartAudio.Creative.Client.CreativeMainPagePluginHandler", SmartAudio.Creative.AvailableCreativeHandlers.CreativeMainPageHandler, SmartAudio.Creative.AvailableCreativeClientModules.CreativeSBMainPageClient)]
+[assembly: RegisterHandler("SmartAudio.Creative.Client.CreativeTabPagePluginHandler", SmartAudio.Creative.AvailableCreativeHandlers.CreativeTabPageHandler, SmartAudio.Creative.AvailableCreativeClientModules.CreativeSBTabPageClient)]
+[assembly: RegisterClientModule("SmartAudio.Creative.Client.CreativeSBClient", SmartAudio.Creative.AvailableCreativeClientModules.CreativeSBMainPageClient)]
+[assembly: RegisterClientModule("SmartAudio.Creative.Client.CreateSBTabClient", SmartAudio.Creative.AvailableCreativeClientModules.CreativeSBTabPageClient)]

@@ -9,7 +9,6 @@ using SmartAudio.Core.Client;
 using SmartAudio.Core.WinSDKHelpers;
 using SmartAudio.Core.Interfaces;
 using System.Windows.Interop;
-using SmartAudio.Core.Interfaces.ApplicationController;
 using SmartAudio.Localization.Properties;
 
 namespace SmartAudio.Creative.Client

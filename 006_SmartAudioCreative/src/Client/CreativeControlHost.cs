@@ -4,7 +4,6 @@ using System.Windows.Interop;
 using Microsoft.Win32;
 using SmartAudio.Core;
 using SmartAudio.Core.Interfaces;
-using SmartAudio.Core.Interfaces.ApplicationController;
 using SmartAudio.Core.WinSDKHelpers;
 
 namespace SmartAudio.Creative.Client

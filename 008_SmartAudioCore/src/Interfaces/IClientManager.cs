@@ -38,7 +38,27 @@ namespace SmartAudio.Core.Interfaces
         /// <summary>
         /// The window was shown: the same state as Shown, under the name the Torritix endpoints read.
         /// </summary>
-        GUIAvailable = Shown
+        GUIAvailable = Shown,
+        /// <summary>
+        /// The states under the names the Creative pages read: opened is Shown, minimized is
+        /// Minimized, restored is ReActivated, closed by the user is MinimizedToTray.
+        /// </summary>
+        WindowOpened = Shown,
+        WindowMinimized = Minimized,
+        WindowRestored = ReActivated,
+        WindowUserClosed = MinimizedToTray,
+        /// <summary>
+        /// The window was closed for good.
+        /// </summary>
+        WindowClosed = 11,
+        /// <summary>
+        /// A feature was reset after its device was detected again.
+        /// </summary>
+        FeatureResetViaDetect = 12,
+        /// <summary>
+        /// The user's session is locked.
+        /// </summary>
+        SessionLocked = 13
     }
     #endregion
 
