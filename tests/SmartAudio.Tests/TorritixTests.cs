@@ -117,5 +117,24 @@ namespace SmartAudio.Tests
                 Assert.Same(settings, SmartAudioTorritixSettings.SASettings);
             }
         }
+    
+        [Fact]
+        public void SpeakerSpreadingReachesTheDeviceConfiguration()
+        {
+            ClientManager clientManager = TorritixClientManager();
+            AudioTorritixEndpointsEnumerator endPoints = (AudioTorritixEndpointsEnumerator)clientManager.GlobalObjects["AudioEndPoints"];
+            clientManager.AudioJackEnumerator = new AudioJackEnumerator(endPoints, _factory, clientManager);
+            clientManager.RegisterGlobalObject("SpeakerProperty", new SpeakerProperty(_factory), true);
+            TorritixSpeakerSetupClient speakerSetup = new TorritixSpeakerSetupClient(endPoints, clientManager);
+            new RenderDevicesClient(_factory).AddChildItem(speakerSetup, true, clientManager, null);
+            string speakers = speakerSetup.SpeakerDevice.EndPoint.FriendlyName;
+
+            speakerSetup.UpdateSpreadingOption(true);
+            Assert.True(_factory.DeviceIOConfig.GetSpreadingEnabled(speakers));
+            Assert.True(speakerSetup.SpreadingOption);
+
+            speakerSetup.UpdateSpreadingOption(false);
+            Assert.False(_factory.DeviceIOConfig.GetSpreadingEnabled(speakers));
+        }
     }
 }

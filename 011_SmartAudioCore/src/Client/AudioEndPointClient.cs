@@ -28,7 +28,8 @@ namespace SmartAudio.Core.Client
         public bool _usbMicSupport = false;
 
         /// <summary>
-        /// The name and identifier are copied from the device once here; later changes on the
+        /// The names and identifier are copied from the device once here (the friendly name is the
+        /// one the device configuration keys its speaker settings by); later changes on the
         /// device do not update them unless they are set again.
         /// </summary>
         public AudioEndPointClient(CxHDAudioEndPoint audioEndPoint, CxHDAudioFactory audioFactory)
@@ -38,6 +39,7 @@ namespace SmartAudio.Core.Client
             // that its setter fills in.
             EndPoint = audioEndPoint;
             DisplayName = _audioEndpoint.FriendlyName;
+            FriendlyName = _audioEndpoint.FriendlyName;
             UniqueIdentifier = _audioEndpoint.UniqueIdentifier;
         }
 
@@ -71,6 +73,7 @@ namespace SmartAudio.Core.Client
         {
             EndPoint = audioEndPoint;
             DisplayName = _audioEndpoint.FriendlyName;
+            FriendlyName = _audioEndpoint.FriendlyName;
             UniqueIdentifier = _audioEndpoint.UniqueIdentifier;
         }
         #endregion
