@@ -45,7 +45,7 @@ using SmartAudio.Core;
 
 // HP's client modules.
 [assembly: RegisterClientModule("SmartAudio.HP.Client.MixerPage.MixerPageClient", SmartAudio.HP.AvailableClientModules.AudioMixerPageClient)]
-[assembly: RegisterClientModule("SmartAudio.HP.Client.ListeningExperience.ListeningExperienceClient", SmartAudio.HP.AvailableClientModules.ListeningExperienceClient)]
+[assembly: RegisterClientModule("SmartAudio.ZALMETOR.Client.ListeningExperience.ListeningExperienceClient", SmartAudio.HP.AvailableClientModules.ListeningExperienceClient)]
 [assembly: RegisterClientModule("SmartAudio.HP.Client.RecordingExperience.RecordingExperienceClient", SmartAudio.HP.AvailableClientModules.RecordingExperienceClient)]
 [assembly: RegisterClientModule("SmartAudio.ZALMETOR.Client.AdvancedSettings.AdvancedSettingsClient", SmartAudio.HP.AvailableClientModules.AdvancedSettingsClient)]
 [assembly: RegisterClientModule("SmartAudio.ZALMETOR.Client.JackHandling.HPSpeakerSetupClient", SmartAudio.HP.AvailableClientModules.SpeakerSetupClient)]
@@ -65,6 +65,13 @@ using SmartAudio.Core;
 [assembly: RegisterHandler("SmartAudio.Torritix.Handlers.JackEnumeratorHandler", AvailableHandlers.JackEnumerationHandler, AvailableClientModules.AudioJackEnumeratorClient)]
 [assembly: RegisterHandler("SmartAudio.Torritix.Handlers.JackInformationHandler", AvailableHandlers.JackInformationHandler, AvailableClientModules.AudioJackInformationClient)]
 [assembly: RegisterHandler("SmartAudio.Briveria.Client.JackHandling.HPJackPopupHandler", AvailableHandlers.JackPopupHandler, AvailableClientModules.AudioJackPopupClient)]
+
+// Talledex's pages (another edition's: its AudioClientManager is not the application), under their
+// IDs; "Mixer Page" is HP's.
+[assembly: RegisterHandler("SmartAudio.Talledex.Client.MainPage.MainPageHandler", "Main Page", "Main Page Client")]
+[assembly: RegisterHandler("SmartAudio.Talledex.Client.EffectsPage.EffectsPageHandler", "Effects Page", "Effects Page Client")]
+[assembly: RegisterHandler("SmartAudio.Talledex.Client.KaraokePage.KaraokePageHandler", "Karaoke Page", "Karaoke Page Client")]
+[assembly: RegisterHandler("SmartAudio.Talledex.Client.InformationPage.InformationPageHandler", "Information Page", "Information Page Client")]
 
 // The Torritix edition (001): its handlers and client modules under the Torritix IDs. Its controller
 // (SmartAudio.Torritix.AudioClientManager) is another edition's and is not the registered application.
