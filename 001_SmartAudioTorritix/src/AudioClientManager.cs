@@ -9,6 +9,7 @@ namespace SmartAudio.Torritix {
     using SmartAudio.Torritix.Client;
     using SmartAudio.Localization.Properties;
     using Microsoft.Win32;
+    using WinSDKHelpers = SmartAudio.Core.WinSDKHelpers;
 
     /// <summary>
     /// Application controller that builds the audio panel's category pages, registers the shared
@@ -86,6 +87,14 @@ namespace SmartAudio.Torritix {
             // selector, so if that client failed to construct, this throws and is not caught here.
             CreateJackPopupFeature(hdAudioFactory);    
             
+            return true;
+        }
+
+        /// <summary>
+        /// The Torritix settings, with their technology switch option, in place of the core ones.
+        /// </summary>
+        public override bool LoadSettings(CxHDAudioFactory hdAudioFactory, IClientManager clientManager) {
+            clientManager.Settings = SmartAudioTorritixSettings.CreateTorritixSettings(hdAudioFactory);
             return true;
         }
 
