@@ -334,9 +334,11 @@ namespace CxHDAudioAPILib
         // Unknown.
         eUnknown = 0,
         CX_DEVICETYPE_GENERICUNKNOWN = 0,
-        // Headphones (eSpeakerOut is the type the 011 jack enumerator sends to its headphone listeners).
+        // Headphones (eSpeakerOut is the type the 011 jack enumerator sends to its headphone listeners;
+        // HP's speaker setup reads that jack as LinearOut).
         CX_DEVICETYPE_HEADPHONES = 1,
         eSpeakerOut = 1,
+        LinearOut = 1,
         eJackTypeHeadphone = 1,
         CxIOJackTypeHeadphone = 1,
         CxJackTypeHeadPhones = 1,
@@ -375,7 +377,6 @@ namespace CxHDAudioAPILib
         CX_DEVICETYPE_LINEOUT = 7,
         eJackTypeLineOut = 7,
         LineOut = 7,
-        LinearOut = 7,
         // Headset.
         CX_DEVICETYPE_MOBILEHEADSET = 8,
         eHeadset = 8,

@@ -169,6 +169,24 @@ namespace SmartAudio.Tests
         }
 
         [Fact]
+        public void APluggedHeadphoneReachesTheSpeakerSetup()
+        {
+            ClientManager clientManager = new ClientManager(_factory);
+            AudioEndPointClientEnumerator endPoints = new AudioEndPointClientEnumerator(_factory);
+            AudioJackEnumerator jackEnumerator = new AudioJackEnumerator(endPoints, _factory, clientManager);
+            clientManager.AudioJackEnumerator = jackEnumerator;
+            SmartAudio.ZALMETOR.Client.JackHandling.HPSpeakerSetupClient speakerSetup = new SmartAudio.ZALMETOR.Client.JackHandling.HPSpeakerSetupClient(endPoints, clientManager);
+            List<string> changed = new List<string>();
+            speakerSetup.SpeakerSetupSelector.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            AudioJackInformationClient headphoneJack = jackEnumerator.AvailableAudioJacks.Cast<AudioJackInformationClient>().First(jack => jack.IsJackRetaskable);
+
+            // What the UI thread runs when the headphone jack reports its change.
+            jackEnumerator.OnJackStatusChangedHandler(headphoneJack, CxJackPluginStatus.Unplugged);
+
+            Assert.Contains("IsEndPointEnabled", changed);
+        }
+
+        [Fact]
         public void TheRetaskingButtonShowsTheJackPopupOnlyWhileNoneIsBeingEdited()
         {
             ClientManager clientManager = new ClientManager(_factory);
