@@ -92,6 +92,11 @@ namespace CxHDAudioAPILib
         ICollection PCMFormatEnumerator { get; }
 
         /// <summary>
+        /// The peak of the signal passing through the endpoint, 0..1.
+        /// </summary>
+        double PeakValue { get; }
+
+        /// <summary>
         /// The format the endpoint uses in shared mode.
         /// </summary>
         void GetDefaultPCMFormat(out CxBitsPerSample bitsPerSample, out CxSamplesPerSecond samplesPerSecond, out uint channels);
@@ -418,6 +423,20 @@ namespace CxHDAudioAPILib
         public ICollection PCMFormatEnumerator
         {
             get { return _pcmFormats; }
+        }
+
+        /// <summary>
+        /// The simulated endpoint carries a full-scale signal, so its peak is the master volume's share of its range,
+        /// and 0 while muted.
+        /// </summary>
+        public double PeakValue
+        {
+            get
+            {
+                double minimum, maximum;
+                _masterVolume.GetRange(out minimum, out maximum);
+                return _masterVolume.Mute ? 0.0 : (_masterVolume.Volume - minimum) / (maximum - minimum);
+            }
         }
 
         /// <summary>

@@ -4,11 +4,13 @@ using CxHDAudioAPILib;
 using SmartAudio.Core;
 using SmartAudio.Core.Audio.Output;
 using SmartAudio.Core.AudioDriverAPI.Types;
+using SmartAudio.Core.Client;
 using SmartAudio.HP;
 using SmartAudio.Talledex.Client.EffectsPage;
 using SmartAudio.Talledex.Client.InformationPage;
 using SmartAudio.Talledex.Client.KaraokePage;
 using SmartAudio.Talledex.Client.MainPage;
+using SmartAudio.Talledex.Client.MixerPage;
 using Xunit;
 
 namespace SmartAudio.Tests
@@ -168,6 +170,29 @@ namespace SmartAudio.Tests
 
             information.SystemTrayOptionClient.IsFeatureON = true;
             Assert.True(information.SmartAudioSettings.RunInSystemTray);
+        }
+
+        [Fact]
+        public void TheMixerPageMetersTheMicrophoneAndSwitchesItsBoost()
+        {
+            MixerPageClient mixerPage = new MixerPageClient(FeatureFactory());
+            Assert.True(mixerPage.Initialize());
+            var endPoints = mixerPage.MixerSettings.EndPointEnumerator;
+            AudioEndPointClient microphone = endPoints.AvailableCaptureEndPoints.Cast<AudioEndPointClient>().Single(endPoint => endPoint.EndPoint.DefaultEndPoint);
+
+            Assert.Equal(2, endPoints.CaptureDeviceCount);
+            microphone.Volume = 40;
+            Assert.Equal(40, microphone.PeakValue, 6);
+            microphone.Mute = true;
+            Assert.Equal(0, microphone.PeakValue);
+
+            var boost = endPoints.MicrophoneBoost;
+            Assert.True(boost.IsFeatureON);
+            boost.IsFeatureON = false;
+            Assert.Equal(0, microphone.EndPoint.MasterVolume.Boost);
+            boost.IsFeatureON = true;
+            Assert.Equal(30, microphone.EndPoint.MasterVolume.Boost);
+            Assert.Same(boost, endPoints.MicrophoneBoost);
         }
 
         [Fact]

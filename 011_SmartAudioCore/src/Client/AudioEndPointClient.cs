@@ -297,6 +297,26 @@ namespace SmartAudio.Core.Client
             }
         }
 
+        /// <summary>
+        /// The endpoint's signal peak as a percentage (0..100), the range of the peak meters; 0 when
+        /// the device gives none.
+        /// </summary>
+        public virtual double PeakValue
+        {
+            get
+            {
+                try
+                {
+                    return EndPoint.PeakValue * 100.0;
+                }
+                catch (Exception ex)
+                {
+                    Log.Log("AudioEndPointClient::PeakValue:get", Severity.FATALERROR, "Error while retrieving the peak value", ex);
+                }
+                return 0.0;
+            }
+        }
+
         public virtual ObservableCollection<double> VolumeTicks
         {
             get

@@ -17,6 +17,18 @@ namespace SmartAudio.Core.Audio.Endpoints
         /// </summary>
         public event DeviceFormatChangedHandler OnDeviceFormatChanged;
 
+        /// <summary>
+        /// The refresh notification as the mixer page's handlers name it: the core's
+        /// OnRefreshEndpoints, which reaches them on the UI thread.
+        /// </summary>
+        public event DeviceChangeHandler OnRefreshEndpointsRouted
+        {
+            add { OnRefreshEndpoints += value; }
+            remove { OnRefreshEndpoints -= value; }
+        }
+
+        private MicrophoneBoost _microphoneBoost;
+
         public AudioEndpointEnumerator(CxHDAudioFactory audioFactory)
             : base(audioFactory)
         {
@@ -41,6 +53,38 @@ namespace SmartAudio.Core.Audio.Endpoints
             }
 
             return base.Initialize();
+        }
+
+        /// <summary>
+        /// The number of recording endpoints.
+        /// </summary>
+        public int CaptureDeviceCount
+        {
+            get { return AvailableCaptureEndPoints.Count; }
+        }
+
+        /// <summary>
+        /// The boost of the default recording endpoint, made again when another endpoint becomes
+        /// the default; null when there is none.
+        /// </summary>
+        public MicrophoneBoost MicrophoneBoost
+        {
+            get
+            {
+                foreach (AudioEndPointClient microphone in AvailableCaptureEndPoints)
+                {
+                    if (microphone.EndPoint.DefaultEndPoint)
+                    {
+                        if (_microphoneBoost == null || _microphoneBoost.EndPoint.DeviceID != microphone.EndPoint.DeviceID)
+                        {
+                            _microphoneBoost = new MicrophoneBoost(microphone, microphone.EndPoint, AudioFactory, microphone._usbMicSupport);
+                            _microphoneBoost.Initialize();
+                        }
+                        return _microphoneBoost;
+                    }
+                }
+                return null;
+            }
         }
 
         /// <summary>

@@ -61,6 +61,20 @@ namespace SmartAudio.Core.Audio.Endpoints
         }
 
         /// <summary>
+        /// Whether the boost is on, that is above the bottom of its range. Switching it on sets the
+        /// full boost, switching it off the bottom of the range.
+        /// </summary>
+        public bool IsFeatureON
+        {
+            get { return Boost > _minBoost; }
+            set
+            {
+                Boost = value ? _maxBoost : _minBoost;
+                FirePropertyChanged("IsFeatureON");
+            }
+        }
+
+        /// <summary>
         /// The endpoint's boost in dB; 0 when boost is not supported. A set is sent to the device,
         /// which keeps it within its range, and is then announced.
         /// </summary>

@@ -141,6 +141,28 @@ namespace SmartAudio.Talledex.Client.MixerPage
 
         #region Private Methods
 
+        /// <summary>
+        /// Shows the device's mute state.
+        /// </summary>
+        private void OnMuteChange()
+        {
+            if (_masterVolumeControl != null)
+            {
+                _mute.IsChecked = _masterVolumeControl.Mute;
+            }
+        }
+
+        /// <summary>
+        /// Shows the device's level.
+        /// </summary>
+        private void OnVolumeChange()
+        {
+            if (_masterVolumeControl != null)
+            {
+                _volumeSlider.Value = _masterVolumeControl.Volume;
+            }
+        }
+
         private void _masterVolumeControl_OnMuted(int bValue, string context)
         {
             // Runs the change on the UI thread and blocks the COM callback until it is done. The

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using SmartAudio.Core;
 using SmartAudio.Core.Client;
+using static SmartAudio.Core.CxHDAudioAPIHandlers;
 using CxHDAudioAPILib;
 
 
@@ -152,7 +153,33 @@ namespace SmartAudio.Talledex.Client.MixerPage
             {
                 return _masterVolumeControl;
             }
+            set
+            {
+                _masterVolumeControl = value;
+            }
         }
+        /// <summary>
+        /// Shows the device's mute state.
+        /// </summary>
+        void OnMuteChange()
+        {
+            if (_masterVolumeControl != null)
+            {
+                _mute.IsChecked = _masterVolumeControl.Mute;
+            }
+        }
+
+        /// <summary>
+        /// Shows the device's level.
+        /// </summary>
+        void OnVolumeChange()
+        {
+            if (_masterVolumeControl != null)
+            {
+                _volumeSlider.Value = _masterVolumeControl.Volume;
+            }
+        }
+
         /// <summary>
         /// Dispatcher.Invoke blocks the calling thread until OnMuteChange has run on the UI thread.
         /// </summary>

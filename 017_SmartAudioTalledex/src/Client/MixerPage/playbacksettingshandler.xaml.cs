@@ -8,6 +8,7 @@ using System.Windows.Threading;
 
 using SmartAudio.Core;
 using SmartAudio.Core.Audio;
+using AudioDriverAPI = SmartAudio.Core.AudioDriverAPI;
 
 using CxHDAudioAPILib;
 
