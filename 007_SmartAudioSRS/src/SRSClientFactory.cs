@@ -5,6 +5,7 @@ using SmartAudio.Core.Interfaces;
 using SmartAudio.SRS.Client;
 using SmartAudio.Core.WinSDKHelpers;
 using Microsoft.Win32;
+using System.Windows.Threading;
 
 namespace SmartAudio.SRS
 {
@@ -39,6 +40,7 @@ namespace SmartAudio.SRS
 
         private SRSClient _SRSClient;
         private Separator _Separator;
+        private IClientManager _clientManager;
 
         //Client objects for main page
         private SRSPremiumSoundHDClient _SRSPremiumSoundHDClientMini;
@@ -223,6 +225,7 @@ namespace SmartAudio.SRS
             if (!this._ObjectsCreated)
             {
                 this._ObjectsCreated = true;
+                this._clientManager = clientManager;
 
                 // One SRSClient is shared by all four feature clients, so a setting changed on one
                 // page shows on the other.
@@ -349,5 +352,53 @@ namespace SmartAudio.SRS
         private delegate void TurnOnSRS();
         private delegate void TurnOffSRS();
         private delegate void DefaultToSRS();
+
+        /// <summary>
+        /// The Sound Blaster exclusive flag changed (raised on the monitor's thread): while it is set SRS is
+        /// turned off; when it is cleared SRS becomes the default technology again.
+        /// </summary>
+        private void SBFeatureMonitor_RegistryKeyChangedEvent(object sender, EventArgs e)
+        {
+            RegistryMonitor<int>.RegistryValueEventArgs args = (RegistryMonitor<int>.RegistryValueEventArgs)e;
+            if (args.valueAfter != 0)
+            {
+                DispatchToWindow(new TurnOffSRS(OnTurnOffSRS));
+            }
+            else
+            {
+                DispatchToWindow(new DefaultToSRS(OnDefaultToSRS));
+            }
+        }
+
+        /// <summary>
+        /// The driver switched its audio processing object (raised on the monitor's thread): SRS is turned on
+        /// when the coexist key names SRS, off otherwise.
+        /// </summary>
+        private void SRSAPOSwitched_RegistryKeyChangedEvent(object sender, EventArgs e)
+        {
+            if (SRSClient.CoexistSRS)
+            {
+                DispatchToWindow(new TurnOnSRS(OnTurnOnSRS));
+            }
+            else
+            {
+                DispatchToWindow(new TurnOffSRS(OnTurnOffSRS));
+            }
+        }
+
+        /// <summary>
+        /// Runs the change on the main window's thread, which owns the clients' bindings.
+        /// </summary>
+        private void DispatchToWindow(Delegate change)
+        {
+            try
+            {
+                this._clientManager.MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Send, change);
+            }
+            catch (Exception ex)
+            {
+                SmartAudioLog.Log("SRSClientFactory::DispatchToWindow()", Severity.Error, ex);
+            }
+        }
     }
 }

@@ -65,3 +65,10 @@ using SmartAudio.Core;
 [assembly: RegisterHandler("SmartAudio.Torritix.Handlers.JackEnumeratorHandler", AvailableHandlers.JackEnumerationHandler, AvailableClientModules.AudioJackEnumeratorClient)]
 [assembly: RegisterHandler("SmartAudio.Torritix.Handlers.JackInformationHandler", AvailableHandlers.JackInformationHandler, AvailableClientModules.AudioJackInformationClient)]
 [assembly: RegisterHandler("SmartAudio.Briveria.Client.JackHandling.HPJackPopupHandler", AvailableHandlers.JackPopupHandler, AvailableClientModules.AudioJackPopupClient)]
+
+// The SRS plug-in (007): its feature factory, created at start, and its handlers with the clients they show.
+[assembly: RegisterFeatureFactory("SmartAudio.SRS.SRSClientFactory", "SRS")]
+[assembly: RegisterHandler("SmartAudio.SRS.Handlers.SRSPremiumSoundHD", SmartAudio.SRS.AvailableSRSHandlers.SRSPremiumSoundHDHandler, SmartAudio.SRS.AvailableSRSClientModules.SRSPremiumSoundHDClient)]
+[assembly: RegisterHandler("SmartAudio.SRS.Handlers.SRSPremiumSoundHDMini", SmartAudio.SRS.AvailableSRSHandlers.SRSPremiumSoundHDMiniHandler, SmartAudio.SRS.AvailableSRSClientModules.SRSPremiumSoundHDClient)]
+[assembly: RegisterHandler("SmartAudio.SRS.Handlers.SRSPremiumVoicePro", SmartAudio.SRS.AvailableSRSHandlers.SRSPremiumVoiceProHandler, SmartAudio.SRS.AvailableSRSClientModules.SRSPremiumVoiceProClient)]
+[assembly: RegisterHandler("SmartAudio.SRS.Handlers.SRSPremiumVoiceProMini", SmartAudio.SRS.AvailableSRSHandlers.SRSPremiumVoiceProMiniHandler, SmartAudio.SRS.AvailableSRSClientModules.SRSPremiumVoiceProClient)]

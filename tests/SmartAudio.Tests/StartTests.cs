@@ -28,7 +28,8 @@ namespace SmartAudio.Tests
                 Assert.True(controller.IsSystemTrayOptionAvailable);
 
                 clientManager.CreateAvailableFeatureFactories();
-                Assert.IsType<SmartAudio.Core.Client.GalmerexRender.GalmerexRenderClientFactory>(Assert.Single(clientManager.AvailableFeatureFactories));
+                Assert.Contains(clientManager.AvailableFeatureFactories, factory => factory is SmartAudio.Core.Client.GalmerexRender.GalmerexRenderClientFactory);
+                Assert.Contains(clientManager.AvailableFeatureFactories, factory => factory is SmartAudio.SRS.SRSClientFactory);
             }
         }
     }

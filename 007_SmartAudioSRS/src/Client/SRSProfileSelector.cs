@@ -78,9 +78,9 @@ namespace SmartAudio.SRS.Client
         {
             Clear();
 
-            AddItem(SRSLocalizableStrings.NamedStrings.MusicLabel, GlobalAudioProfile.MusicProfile);
-            AddItem(SRSLocalizableStrings.NamedStrings.MovieLabel, GlobalAudioProfile.MovieProfile);
-            AddItem(SRSLocalizableStrings.NamedStrings.GameLabel, GlobalAudioProfile.GameProfile);
+            AddItem(SRSLocalizableStrings.NamedStrings.MusicLabel, GlobalAudioProfile.Music);
+            AddItem(SRSLocalizableStrings.NamedStrings.MovieLabel, GlobalAudioProfile.Movie);
+            AddItem(SRSLocalizableStrings.NamedStrings.GameLabel, GlobalAudioProfile.Game);
         }
         public override string SelectedItem
         {

@@ -120,7 +120,7 @@ namespace SmartAudio.SRS.Client
             {
                 // Enabled only when effects are on and the selected profile is music.
                 return (this._srsClient.SRSEffectsEnable.IsFeatureON &&
-                    this._srsClient.SRSProfileSelector.SelectedValue == SmartAudio.Core.Interfaces.GlobalAudioProfile.PROFILE_MUSIC);
+                    this._srsClient.SRSProfileSelector.SelectedValue == SmartAudio.Core.Interfaces.GlobalAudioProfile.Music);
             }
         }
     }

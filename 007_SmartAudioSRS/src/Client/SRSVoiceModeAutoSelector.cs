@@ -60,8 +60,8 @@ namespace SmartAudio.SRS.Client
         {
             // Order matters: Voice is added first and Multimedia second.
             Clear();
-            AddItem(SmartAudio.SRS.Client.SRSLocalizableStrings.NamedStrings.VoiceLabel);
-            AddItem(SmartAudio.SRS.Client.SRSLocalizableStrings.NamedStrings.MultimediaLabel);
+            AddItem(SmartAudio.SRS.SRSLocalizableStrings.NamedStrings.VoiceLabel);
+            AddItem(SmartAudio.SRS.SRSLocalizableStrings.NamedStrings.MultimediaLabel);
         }
 
         //-----------------------------------------------------------------
@@ -91,7 +91,7 @@ namespace SmartAudio.SRS.Client
                     {
                         // Because IsFeatureEnabled always returns true, this branch is always
                         // taken.
-                        return (_voiceMode == true) ? SmartAudio.SRS.Client.SRSLocalizableStrings.NamedStrings.VoiceLabel : SmartAudio.SRS.Client.SRSLocalizableStrings.NamedStrings.MultimediaLabel;
+                        return (_voiceMode == true) ? SmartAudio.SRS.SRSLocalizableStrings.NamedStrings.VoiceLabel : SmartAudio.SRS.SRSLocalizableStrings.NamedStrings.MultimediaLabel;
                     }
                     else
                         return "";
