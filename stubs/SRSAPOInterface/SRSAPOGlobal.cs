@@ -21,7 +21,7 @@ namespace SRSAPOInterface
         /// <summary>
         /// The registry key of the endpoint whose settings the sub-objects read and write.
         /// </summary>
-        string RegistryPath { get; set; }
+        string RegistryPath { set; }
 
         /// <summary>
         /// The Premium Sound object (an ISRSPremiumSound) of the endpoint.
@@ -36,7 +36,7 @@ namespace SRSAPOInterface
         /// <summary>
         /// The speakers the engine tunes for: 0 internal, 2 external.
         /// </summary>
-        short SpeakerType { get; set; }
+        short SpeakerType { set; }
     }
 
     /// <summary>
@@ -59,7 +59,6 @@ namespace SRSAPOInterface
 
         public string RegistryPath
         {
-            get { return _registryPath; }
             set { _registryPath = value ?? ""; }
         }
 
@@ -75,7 +74,6 @@ namespace SRSAPOInterface
 
         public short SpeakerType
         {
-            get { return SRSAPOMachine.Endpoint(_registryPath).SpeakerType; }
             set { SRSAPOMachine.Endpoint(_registryPath).SpeakerType = value; }
         }
     }

@@ -25,6 +25,14 @@ namespace SmartAudio.Tests
         /// </summary>
         private static AudioClient SpeakersPage(int technology)
         {
+            ClientManager clientManager = StartOn(technology);
+            RenderDevicesClient speakers = new RenderDevicesClient(clientManager.AudioFactory);
+            speakers.AddChildItem(new Separator(clientManager.AudioFactory), true, clientManager, new SpeakerCategory(clientManager.AudioFactory), false);
+            return speakers;
+        }
+
+        private static ClientManager StartOn(int technology)
+        {
             // The utility service answers (its service check needs Windows) and holds what the SRS installer wrote;
             // the program reads the installed edition once a run, so it is read again for this machine.
             typeof(RegistryUtils).GetField("_RegistryHelper", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new CxUtilSvcLib.RegistryHelperClass());
@@ -41,10 +49,7 @@ namespace SmartAudio.Tests
             clientManager.RegisterGlobalObject("AudioEndPoints", endPoints, true);
             clientManager.AudioJackEnumerator = new AudioJackEnumerator(endPoints, audioFactory, clientManager);
             clientManager.CreateAvailableFeatureFactories();
-
-            RenderDevicesClient speakers = new RenderDevicesClient(audioFactory);
-            speakers.AddChildItem(new Separator(audioFactory), true, clientManager, new SpeakerCategory(audioFactory), false);
-            return speakers;
+            return clientManager;
         }
 
         [Fact]
@@ -79,6 +84,31 @@ namespace SmartAudio.Tests
             Assert.Equal(20, srs.SRSMusicInterface.TruBassLevel);
             Assert.Equal(55, srs.SRSMovieInterface.TruBassLevel);
             Assert.Equal(35, srs.SRSMovieInterface.DialogClarityLevel);
+        }
+
+        [Fact]
+        public void TheMainPageGetsTheMiniCardWhichTheTechnologySwitchShowsAndHides()
+        {
+            ClientManager clientManager = StartOn(PremiumSoundHD);
+            MainClient main = new MainClient(clientManager.AudioFactory);
+            MainCategory category = new MainCategory(clientManager.AudioFactory);
+            main.AddChildItem(new Separator(clientManager.AudioFactory), false, clientManager, category, false);
+            Assert.Empty(main.ChildItems.OfType<SRSPremiumSoundHDClient>());
+
+            main.AddChildItem(new Separator(clientManager.AudioFactory), false, clientManager, category, false);
+            SRSPremiumSoundHDClient mini = main.ChildItems.OfType<SRSPremiumSoundHDClient>().Single();
+            SRSClientFactory factory = clientManager.AvailableFeatureFactories.OfType<SRSClientFactory>().Single();
+            Assert.Equal(AvailableSRSHandlers.SRSPremiumSoundHDMiniHandler, mini.Handler);
+            Assert.True(mini.IsFeatureVisible);
+
+            factory.OnTurnOffSRS();
+            Assert.False(mini.IsFeatureVisible);
+            Assert.False(mini.SRSClient.SRSFeatureAvailable);
+
+            factory.OnTurnOnSRS();
+            Assert.True(mini.IsFeatureVisible);
+            Assert.True(mini.SRSClient.SRSEffectsEnable.IsFeatureON);
+            Assert.True(mini.SRSClient.SRSPremiumSoundInterface.Enable);
         }
 
         [Fact]
