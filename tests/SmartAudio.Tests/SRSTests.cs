@@ -19,9 +19,8 @@ namespace SmartAudio.Tests
         private const int PremiumVoicePro = 1677057917;
 
         /// <summary>
-        /// The simulated machine with an SRS edition installed, and the program's feature factories created over it;
-        /// the SRS factory adds its card when the speakers page gets its first item, as an application that builds
-        /// that page does.
+        /// The speakers page of an application that builds it: the SRS factory adds its card when the page gets
+        /// its first item.
         /// </summary>
         private static AudioClient SpeakersPage(int technology)
         {
@@ -31,6 +30,9 @@ namespace SmartAudio.Tests
             return speakers;
         }
 
+        /// <summary>
+        /// The simulated machine with an SRS edition installed, and the program's feature factories created over it.
+        /// </summary>
         private static ClientManager StartOn(int technology)
         {
             // The utility service answers (its service check needs Windows) and holds what the SRS installer wrote;
