@@ -15,4 +15,65 @@ namespace System.Windows.Controls
     public class UserControl
     {
     }
+
+    // The named elements of the listening page's enhancement handler, whose type the enhancement sliders name.
+    public class Grid
+    {
+    }
+
+    public class StackPanel
+    {
+    }
+
+    public class CheckBox
+    {
+    }
+
+    public class RadioButton
+    {
+    }
+
+    public class ComboBox
+    {
+    }
+
+    public class TextBlock
+    {
+    }
+
+    public class Image
+    {
+    }
+}
+
+namespace System.Windows
+{
+    public delegate void ExitEventHandler(object sender, ExitEventArgs e);
+
+    public class ExitEventArgs : EventArgs
+    {
+    }
+
+    /// <summary>
+    /// No application runs under the tests: Current is null.
+    /// </summary>
+    public class Application
+    {
+        public static Application Current
+        {
+            get { return null; }
+        }
+
+        public event ExitEventHandler Exit;
+    }
+}
+
+namespace System.Windows.Data
+{
+    public interface IValueConverter
+    {
+        object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture);
+
+        object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture);
+    }
 }

@@ -28,7 +28,8 @@ namespace SmartAudio.Core.Client
         public bool _usbMicSupport = false;
 
         /// <summary>
-        /// The name and identifier are copied from the device once here; later changes on the
+        /// The names and identifier are copied from the device once here (the friendly name is the
+        /// one the device configuration keys its speaker settings by); later changes on the
         /// device do not update them unless they are set again.
         /// </summary>
         public AudioEndPointClient(CxHDAudioEndPoint audioEndPoint, CxHDAudioFactory audioFactory)
@@ -38,6 +39,7 @@ namespace SmartAudio.Core.Client
             // that its setter fills in.
             EndPoint = audioEndPoint;
             DisplayName = _audioEndpoint.FriendlyName;
+            FriendlyName = _audioEndpoint.FriendlyName;
             UniqueIdentifier = _audioEndpoint.UniqueIdentifier;
         }
 
@@ -71,6 +73,7 @@ namespace SmartAudio.Core.Client
         {
             EndPoint = audioEndPoint;
             DisplayName = _audioEndpoint.FriendlyName;
+            FriendlyName = _audioEndpoint.FriendlyName;
             UniqueIdentifier = _audioEndpoint.UniqueIdentifier;
         }
         #endregion
@@ -403,6 +406,29 @@ namespace SmartAudio.Core.Client
                 }
             }
         }
+
+        /// <summary>
+        /// True for a USB microphone of the Nebula device, whose speech processing is switched
+        /// through its HID interface.
+        /// </summary>
+        public bool IsNebulaSSPEndPoint
+        {
+            get { return IsCaptureEndPoint && IsUsbEndPoint && HidLibrary.IsNebulaDevice; }
+        }
+
+        /// <summary>
+        /// True for a headphone playback device.
+        /// </summary>
+        public bool IsHeadphone
+        {
+            get { return RenderDeviceType == CxRenderDeviceType.CxRenderDeviceType_Headphone; }
+        }
+
+        /// <summary>
+        /// The name the pages show instead of the device's own where the configuration asks for
+        /// fixed endpoint names; set by the mixer page.
+        /// </summary>
+        public string DisplayNameAlternate { get; set; }
 
         /// <summary>
         /// Keeps the volume the user chose under the mixer key, one value per device ID, so the
