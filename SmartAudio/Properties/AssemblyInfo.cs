@@ -100,3 +100,10 @@ using SmartAudio.Core;
 [assembly: RegisterHandler("SmartAudio.Creative.Client.CreativeTabPagePluginHandler", SmartAudio.Creative.AvailableCreativeHandlers.CreativeTabPageHandler, SmartAudio.Creative.AvailableCreativeClientModules.CreativeSBTabPageClient)]
 [assembly: RegisterClientModule("SmartAudio.Creative.Client.CreativeSBClient", SmartAudio.Creative.AvailableCreativeClientModules.CreativeSBMainPageClient)]
 [assembly: RegisterClientModule("SmartAudio.Creative.Client.CreateSBTabClient", SmartAudio.Creative.AvailableCreativeClientModules.CreativeSBTabPageClient)]
+
+// The SRS plug-in (007): its feature factory, created at start, and its handlers with the clients they show.
+[assembly: RegisterFeatureFactory("SmartAudio.SRS.SRSClientFactory", "SRS")]
+[assembly: RegisterHandler("SmartAudio.SRS.Handlers.SRSPremiumSoundHD", SmartAudio.SRS.AvailableSRSHandlers.SRSPremiumSoundHDHandler, SmartAudio.SRS.AvailableSRSClientModules.SRSPremiumSoundHDClient)]
+[assembly: RegisterHandler("SmartAudio.SRS.Handlers.SRSPremiumSoundHDMini", SmartAudio.SRS.AvailableSRSHandlers.SRSPremiumSoundHDMiniHandler, SmartAudio.SRS.AvailableSRSClientModules.SRSPremiumSoundHDClient)]
+[assembly: RegisterHandler("SmartAudio.SRS.Handlers.SRSPremiumVoicePro", SmartAudio.SRS.AvailableSRSHandlers.SRSPremiumVoiceProHandler, SmartAudio.SRS.AvailableSRSClientModules.SRSPremiumVoiceProClient)]
+[assembly: RegisterHandler("SmartAudio.SRS.Handlers.SRSPremiumVoiceProMini", SmartAudio.SRS.AvailableSRSHandlers.SRSPremiumVoiceProMiniHandler, SmartAudio.SRS.AvailableSRSClientModules.SRSPremiumVoiceProClient)]

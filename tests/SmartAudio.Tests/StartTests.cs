@@ -61,6 +61,7 @@ namespace SmartAudio.Tests
                 Assert.True(clientManager.Settings.ShowJackPopup);
                 Assert.True(clientManager.CmdLine.IsDemoMode);
                 Assert.Contains(clientManager.AvailableFeatureFactories, factory => factory is SmartAudio.Core.Client.GalmerexRender.GalmerexRenderClientFactory);
+                Assert.Contains(clientManager.AvailableFeatureFactories, factory => factory is SmartAudio.SRS.SRSClientFactory);
             }
         }
 
