@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using CxHDAudioAPILib;
 using SmartAudio.Core;
 using SmartAudio.Core.Client;
@@ -39,29 +40,28 @@ namespace SmartAudio.Tests
     public class StartTests
     {
         [Fact]
-        public void TheStartCreatesTheRegisteredApplicationWithItsConfigurationSettingsAndFeatureFactories()
+        public void TheStartBuildsTheHPApplicationsPagesAndRegistersTheEndpoints()
         {
             using (TestFolder folder = new TestFolder())
             {
                 Assert.NotNull(MediatorThread.Mediator);
                 SmartAudioSettings.ApplicationFolder = folder.Path;
                 folder.Write("SAConfiguration.xml", "<SmartAudioConfiguration><ApplicationTitle>Audio Panel</ApplicationTitle></SmartAudioConfiguration>");
-                try
-                {
-                    SmartAudioStart.CreateClientManager(new[] { "/demo" });
-                }
-                catch (TypeLoadException)
-                {
-                    // Mono has no WPF: HP's Initialize, which loads its slider skin, can't be compiled here.
-                }
+
+                // Mono has no WPF: HP's Initialize runs up to its jack popup, a WPF window.
+                Exception stopped = Record.Exception(() => SmartAudioStart.CreateClientManager(new[] { "/demo" }));
+                Assert.True(stopped == null || stopped is TypeLoadException || stopped is MissingMethodException, Convert.ToString(stopped));
 
                 ClientManager clientManager = ClientManager.Instance;
-                Assert.Equal("SmartAudio.HP.ApplicationController", clientManager.ApplicationController.GetType().FullName);
+                IApplicationController controller = clientManager.ApplicationController;
+                Assert.Equal("SmartAudio.HP.ApplicationController", controller.GetType().FullName);
                 Assert.Equal("Audio Panel", clientManager.Configuration.ApplicationTitle);
-                Assert.True(clientManager.Settings.ShowJackPopup);
-                Assert.True(clientManager.CmdLine.IsDemoMode);
+                Assert.True(clientManager.AudioFactory.IsDemoMode);
                 Assert.Contains(clientManager.AvailableFeatureFactories, factory => factory is SmartAudio.Core.Client.GalmerexRender.GalmerexRenderClientFactory);
-                Assert.Contains(clientManager.AvailableFeatureFactories, factory => factory is SmartAudio.SRS.SRSClientFactory);
+                Assert.Equal(SmartAudio.HP.AvailableHandlers.MainHandler, controller.Handler);
+                string[] pages = { "MixerPageClient", "ListeningExperienceClient", "RecordingExperienceClient", "AdvancedSettingsClient" };
+                Assert.Equal(pages, controller.FeatureEnumerator.ChildItemObjects.Cast<AudioClient>().Select(client => client.GetType().Name).Where(pages.Contains));
+                Assert.Same(SmartAudio.HP.ApplicationController._audioFeatureFactory.MixerSettings.EndPointEnumeratorCore, clientManager.GlobalObjects["AudioEndPoints"]);
             }
         }
 

@@ -8,6 +8,17 @@ namespace System.Windows
     public class Style
     {
     }
+
+    // HP's slider skin, which its Initialize loads.
+    public class ResourceDictionary
+    {
+        public Uri Source { get; set; }
+
+        public object this[object key]
+        {
+            get { return null; }
+        }
+    }
 }
 
 namespace System.Windows.Controls
@@ -75,5 +86,25 @@ namespace System.Windows.Data
         object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture);
 
         object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture);
+    }
+}
+
+namespace System.Windows.Markup
+{
+    public interface IStyleConnector
+    {
+        void Connect(int connectionId, object target);
+    }
+}
+
+namespace System.Windows.Controls
+{
+    // The named elements of HP's jack popup.
+    public class Button
+    {
+    }
+
+    public class TextBox
+    {
     }
 }
