@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -17,9 +18,20 @@ using Xunit;
 
 namespace SmartAudio.Tests
 {
-    public class ListeningTests
+    public class ListeningTests : IDisposable
     {
         private readonly CxHDAudioFactoryClass _factory = new CxHDAudioFactoryClass();
+
+        /// <summary>
+        /// The simulated equalizer keeps its curve in the driver's custom slots, and a saved profile stays under the
+        /// user's key: both go after each test.
+        /// </summary>
+        public void Dispose()
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(@"Software\Callario\SAEQ\1\14", false);
+            Registry.LocalMachine.DeleteSubKeyTree(@"Software\Callario\SAEQ\1\15", false);
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Callario\SAEQ\1\4711", false);
+        }
 
         [Fact]
         public void TheEnhancementPageDrivesTheInstalledEngine()
@@ -107,37 +119,30 @@ namespace SmartAudio.Tests
         }
 
         [Fact]
-        public void ASavedProfileIsListedAndADeletedOneLeavesTheList()
+        public void ASavedCurveIsListedAndPickingItByNameGivesTheBandsItsGains()
         {
             ClientManager clientManager = new ClientManager(_factory);
+            clientManager.Settings = new SmartAudioSettings();
             GalmerexRenderClient renderClient = new GalmerexRenderClient(clientManager);
             GalmerexRenderEQProfileSelector selector = renderClient._GalmerexRenderEQProfileSelector;
+            IList<EqualizerBandClient> bands = renderClient._GalmerexEqualizerClient.ExistingBands;
             const string name = "Test profile 4711";
 
-            try
+            MediatorThread.Invoke(() =>
             {
-                // The key RegistryUtils.AddCustomEQ saves a profile under (Mono's registry takes a
-                // DWORD only as an int, so the saving itself is not run here).
-                using (RegistryKey saved = Registry.CurrentUser.CreateSubKey(@"Software\Callario\SAEQ\1\4711\"))
-                {
-                    saved.SetValue("ProfileID", 4711, RegistryValueKind.DWord);
-                    saved.SetValue("ProfileName", name);
-                }
+                clientManager.Mediator = MediatorThread.Mediator;
+                bands[0].Gain = 5;
+                bands[9].Gain = -3;
+            });
+            selector.OnEQSaveSettingsEx(name, 4711);
+            selector.RefreshProfiles();
+            selector.SelectedItem = GalmerexRenderLocalizableStrings.NamedStrings.MusicLabel;
+            Assert.Equal(4, bands[0].Gain);
 
-                _factory.EQProfile.UpdateEQProfiles();
-                selector.RefreshProfiles();
-                Assert.Equal(4711, renderClient._EQUserProfileMap[name]);
-                Assert.Contains(name, selector.ItemsCollection);
+            selector.SelectedItem = name;
 
-                _factory.EQProfile.DeleteCustomEQ(name, 4711);
-                _factory.EQProfile.UpdateEQProfiles();
-                selector.RefreshProfiles();
-                Assert.DoesNotContain(name, selector.ItemsCollection);
-            }
-            finally
-            {
-                Registry.CurrentUser.DeleteSubKeyTree(@"Software\Callario\SAEQ\1\4711", false);
-            }
+            Assert.Equal(new[] { 5, 0, 0, 0, 0, 0, 0, 0, 0, -3 }, bands.Select(band => band.Gain));
+            Assert.Contains(name, selector.ItemsCollection);
         }
 
         [Fact]

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Threading;
 using CxHDAudioAPILib;
 
 namespace SmartAudio.Core.Client
@@ -100,11 +102,12 @@ namespace SmartAudio.Core.Client
         }
 
         /// <summary>
-        /// Rebuilds the endpoint lists at once, on the calling thread.
+        /// Rebuilds the endpoint lists on the application's dispatcher, as RefreshEndPoints does,
+        /// and returns once that is done; callers run it from a worker thread.
         /// </summary>
         public void RefreshEndPointsSynchronous()
         {
-            RefreshEndPointsInternal();
+            Application.Current.Dispatcher.Invoke(DispatcherPriority.Render, new ForceRefreshEndPointsHandler(RefreshEndPointsInternal));
         }
 
         private void OnReEnumerate(string pwstrDeviceId, NewEndPointChange newState)
