@@ -9,6 +9,7 @@ using SmartAudio.Core;
 using SmartAudio.Core.Client;
 using SmartAudio.Core.Interfaces;
 using SmartAudio.Core.Mediator;
+using SmartAudio.Localization.Properties;
 
 namespace SmartAudio3
 {
@@ -19,6 +20,11 @@ namespace SmartAudio3
     /// </summary>
     public static class SmartAudioStart
     {
+        /// <summary>
+        /// The receiver of the notices the command line sends the running program.
+        /// </summary>
+        public static CommandLineNotices Notices { get; private set; }
+
         public static ClientManager CreateClientManager(string[] args)
         {
             // The mediator binds to the thread that creates it: the UI thread.
@@ -49,7 +55,8 @@ namespace SmartAudio3
             controller.LoadSettings(audioFactory, clientManager);
 
             // Parsed once the mediator and the settings exist, so that the switches acting through
-            // them take effect.
+            // them take effect; the notices it sends are received from here on.
+            Notices = new CommandLineNotices(clientManager.Mediator, audioFactory);
             clientManager.CmdLine.Parse(args);
             if (clientManager.Settings.OverrideCurrentLocale)
             {
@@ -83,6 +90,62 @@ namespace SmartAudio3
         public static void Exit(ClientManager clientManager)
         {
             clientManager.Settings.Save();
+        }
+    }
+
+    /// <summary>
+    /// The notices CommandLine.Parse sends the running program through the mediator: master mute
+    /// and the microphone's noise cancelling and voice mode are set on the driver, a plug message
+    /// waits for the notification-area icon. The mediator holds these methods weakly, so the start
+    /// keeps this object.
+    /// </summary>
+    public class CommandLineNotices
+    {
+        private readonly CxHDAudioFactory _audioFactory;
+
+        public CommandLineNotices(AudioMediator mediator, CxHDAudioFactory audioFactory)
+        {
+            _audioFactory = audioFactory;
+            mediator.Register(Messages.ChangePlaybackMasterMute, param => MuteEndpoints(true, (bool)param));
+            mediator.Register(Messages.ChangeCaptureMasterMute, param => MuteEndpoints(false, (bool)param));
+            mediator.Register(Messages.ToggleOBNRsetting, param => SetMicrophoneSSP((bool)param ? CxAudioSmartSSPStatus.CX_AUDIO_SMARTSSP_ON : CxAudioSmartSSPStatus.CX_AUDIO_SMARTSSP_OFF));
+            mediator.Register(Messages.ToggleSSPmode, param => SetMicrophoneSSP((GlobalDefinitions.SspValues)param == GlobalDefinitions.SspValues.OnlyMyVoice
+                                                                                ? CxAudioSmartSSPStatus.CX_AUDIO_SMARTSSP_ON_ONLYMYVOICE : CxAudioSmartSSPStatus.CX_AUDIO_SMARTSSP_ON_MULTIVOICE));
+            mediator.Register(Messages.DisplayTrayNotification, param => TrayMessage = (GlobalDefinitions.TrayMessage)param == GlobalDefinitions.TrayMessage.Plugged
+                                                                                ? Resources.SA_MSG_WhichDevicePlugged : Resources.SA_XAML_TT_Device_Unplugged);
+        }
+
+        /// <summary>
+        /// The plug message the icon shows as a balloon; null when none was sent.
+        /// </summary>
+        public string TrayMessage { get; private set; }
+
+        /// <summary>
+        /// Every playback (or capture) endpoint of the driver muted or unmuted.
+        /// </summary>
+        private void MuteEndpoints(bool playback, bool mute)
+        {
+            foreach (CxHDAudioEndPoint endpoint in _audioFactory.get_FilteredEndpointEnumerator(true, (uint)GlobalDefinitions.GUI_FilterFlags))
+            {
+                if (playback ? endpoint is CxHDAudioRenderDevice : endpoint is CxHDAudioCaptureDevice)
+                {
+                    endpoint.MasterVolume.Mute = mute;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The default microphone's noise cancelling and voice mode, as the recording page sets them.
+        /// </summary>
+        private void SetMicrophoneSSP(CxAudioSmartSSPStatus status)
+        {
+            foreach (CxHDAudioEndPoint endpoint in _audioFactory.get_FilteredEndpointEnumerator(true, (uint)GlobalDefinitions.GUI_FilterFlags))
+            {
+                if (endpoint is CxHDAudioCaptureDevice && endpoint.DefaultEndPoint)
+                {
+                    _audioFactory.DeviceIOConfig.SetAudioSmartSSP(endpoint.DeviceID, false, status);
+                }
+            }
         }
     }
 
@@ -122,7 +185,7 @@ namespace SmartAudio3
                 return 1;
             }
 
-            if (app._clientManager.Settings.ShowSystemTrayIcon)
+            if (app._clientManager.Settings.ShowSystemTrayIcon || cmdLine.ShouldAlwaysRun)
             {
                 app.ShowNotifyIcon();
             }
@@ -201,8 +264,8 @@ namespace SmartAudio3
         }
 
         /// <summary>
-        /// The notification-area icon, with the controller's tooltip; a double-click brings the
-        /// window back.
+        /// The notification-area icon, with the controller's tooltip and the plug message the
+        /// command line sent as its balloon; a double-click brings the window back.
         /// </summary>
         private void ShowNotifyIcon()
         {
@@ -211,6 +274,10 @@ namespace SmartAudio3
             _notifyIcon.Text = _clientManager.ApplicationController.ApplicationTooltip;
             _notifyIcon.DoubleClick += (sender, e) => OnActivateMainWindow();
             _notifyIcon.Visible = true;
+            if (SmartAudioStart.Notices.TrayMessage != null)
+            {
+                _notifyIcon.ShowBalloonTip(5000, _notifyIcon.Text, SmartAudioStart.Notices.TrayMessage, System.Windows.Forms.ToolTipIcon.Info);
+            }
         }
 
         private void OnExit()

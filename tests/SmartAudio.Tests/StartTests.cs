@@ -66,6 +66,26 @@ namespace SmartAudio.Tests
         }
 
         [Fact]
+        public void TheStartActsOnTheCommandLinesMuteAndNoiseCancellingNotices()
+        {
+            using (TestFolder folder = new TestFolder())
+            {
+                SmartAudioSettings.ApplicationFolder = folder.Path;
+
+                // On the mediator's thread, as the program starts on its UI thread; under Mono HP's
+                // Initialize stops at its first WPF window, after the parsing.
+                Record.Exception(() => MediatorThread.Invoke(() => SmartAudioStart.CreateClientManager(new[] { "/mute:playback", "/obnr:onlymyvoice" })));
+
+                CxHDAudioFactory factory = ClientManager.Instance.AudioFactory;
+                CxHDAudioEndPoint[] endpoints = factory.get_FilteredEndpointEnumerator(true, (uint)GlobalDefinitions.GUI_FilterFlags).Cast<CxHDAudioEndPoint>().ToArray();
+                Assert.All(endpoints.OfType<CxHDAudioRenderDevice>(), endpoint => Assert.True(endpoint.MasterVolume.Mute));
+                Assert.All(endpoints.OfType<CxHDAudioCaptureDevice>(), endpoint => Assert.False(endpoint.MasterVolume.Mute));
+                CxHDAudioEndPoint microphone = endpoints.OfType<CxHDAudioCaptureDevice>().Single(endpoint => endpoint.DefaultEndPoint);
+                Assert.Equal(CxAudioSmartSSPStatus.CX_AUDIO_SMARTSSP_ON_ONLYMYVOICE, factory.DeviceIOConfig.GetAudioSmartSSPEx(microphone.DeviceID, false));
+            }
+        }
+
+        [Fact]
         public void TheWalkerGivesEachHandlerTheClientItWasConnectedTo()
         {
             CxHDAudioFactoryClass audioFactory = new CxHDAudioFactoryClass();
