@@ -264,11 +264,11 @@ namespace CxHDAudioAPILib
         }
 
         /// <summary>
-        /// False: the simulated driver raises no events.
+        /// True: the simulated driver raises its port event (OnPortChanged) when SetJackStatus plugs or pulls a jack.
         /// </summary>
         public bool EnableEvents
         {
-            get { return false; }
+            get { return true; }
         }
 
         /// <summary>

@@ -50,24 +50,6 @@ namespace SmartAudio.Tests
         }
 
         [Fact]
-        public void MicrophoneBoostOffersTheDeviceStepsAndSetsOnlyThose()
-        {
-            ClientManager clientManager = new ClientManager(_factory);
-            AudioEndPointClientEnumerator enumerator = new AudioEndPointClientEnumerator(_factory);
-            clientManager.RegisterGlobalObject("AudioEndPoints", enumerator, true);
-            AudioEndPointClient microphone = enumerator.AvailableMicrophoneEndPoints.First();
-            MicrophoneBoost boost = new MicrophoneBoost(new MicrophoneLevel(microphone, _factory), clientManager);
-
-            Assert.Equal(new[] { "   0.0 dB", "  +10.0 dB", "  +20.0 dB", "  +30.0 dB" }, boost.AvailableBoostValues);
-
-            boost.BoostValue = "  +20.0 dB";
-            boost.BoostValue = "  +25.0 dB";
-
-            Assert.Equal(20, boost.MicrophoneVolumeControl.Boost);
-            Assert.Equal("  +20.0 dB", boost.BoostValue);
-        }
-
-        [Fact]
         public void TheDefaultFormatIsShownAndAChosenOneIsParsedForTheDevice()
         {
             ClientManager clientManager = new ClientManager(_factory);

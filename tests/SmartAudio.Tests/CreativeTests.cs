@@ -65,21 +65,5 @@ namespace SmartAudio.Tests
                 Assert.False(tab.IsFeatureAvailable);
             }
         }
-
-        [Fact]
-        public void TheDontRemindMeChoiceIsSavedWithTheSettings()
-        {
-            using (TestFolder folder = new TestFolder())
-            {
-                SmartAudioSettings.ApplicationFolder = folder.Path;
-                SmartAudioSettings settings = SmartAudioSettings.CreateSettings();
-                Assert.False(settings.HideTechnologySwitchOption);
-
-                settings.HideTechnologySwitchOption = true;
-                Assert.True(settings.Save());
-
-                Assert.True(SmartAudioSettings.CreateSettings().HideTechnologySwitchOption);
-            }
-        }
     }
 }

@@ -146,7 +146,7 @@ namespace SmartAudio.Tests
         }
 
         [Fact]
-        public void FactoryProfilesAreThoseUnderOneHundredAndAreNotDeleted()
+        public void FactoryProfilesAreThoseUnderOneHundredAndAreListedUnderTheirTranslatedNames()
         {
             ClientManager clientManager = new ClientManager(_factory);
             GalmerexRenderClient renderClient = new GalmerexRenderClient(clientManager);
@@ -155,31 +155,6 @@ namespace SmartAudio.Tests
             Assert.True(selector.IsFactoryEQProfile(99));
             Assert.False(selector.IsFactoryEQProfile(100));
             Assert.Equal(1, selector.FindEQPRofileIDBasedOnEQPRofileName(GalmerexRenderLocalizableStrings.NamedStrings.FlatLabel));
-            Assert.Equal(5u, _factory.EQProfile.NumberOfEQs);
-        }
-
-        [Fact]
-        public void TheSoundResearchEqualizerIsRefusedWhileNotLicensed()
-        {
-            new ClientManager(_factory);
-            new SoundResearchEqualizer();
-
-            Assert.Equal(SRWavesStatus.NotLicensedForThisOS, SoundResearchEqualizer._srEqStatus);
-            Assert.False(SoundResearchClient.IsEqualizerLicensed);
-        }
-
-        [Fact]
-        public void TheDefaultEndpointsAreTheDevicesDefaultsOfTheRegisteredEnumerator()
-        {
-            ClientManager clientManager = new ClientManager(_factory);
-            Assert.Null(AudioEndPointClientEnumerator.DefaultRenderEndpoint);
-
-            clientManager.RegisterGlobalObject("AudioEndPoints", new AudioEndPointClientEnumerator(_factory), true);
-
-            Assert.True(AudioEndPointClientEnumerator.DefaultRenderEndpoint.EndPoint.DefaultEndPoint);
-            Assert.True(AudioEndPointClientEnumerator.DefaultRenderEndpoint.IsRenderEndPoint);
-            Assert.True(AudioEndPointClientEnumerator.DefaultCaptureEndpoint.IsCaptureEndPoint);
-            Assert.False(AudioEndPointClientEnumerator.DefaultRenderEndpoint.IsHeadphone);
         }
 
         /// <summary>

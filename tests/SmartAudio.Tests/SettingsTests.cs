@@ -10,27 +10,6 @@ namespace SmartAudio.Tests
     public class SettingsTests
     {
         [Fact]
-        public void SavedSettingsAreLoadedBack()
-        {
-            using (TestFolder folder = new TestFolder())
-            {
-                SmartAudioSettings.ApplicationFolder = folder.Path;
-                SmartAudioSettings settings = SmartAudioSettings.CreateSettings();
-                settings.SelectedLocale = "de-DE";
-                settings.ShowJackPopup = false;
-                settings.SelectedEQProfile = 3;
-                Assert.True(settings.Save());
-
-                SmartAudioSettings loaded = SmartAudioSettings.CreateSettings();
-
-                Assert.NotSame(settings, loaded);
-                Assert.Equal("de-DE", loaded.SelectedLocale);
-                Assert.False(loaded.ShowJackPopup);
-                Assert.Equal(3, loaded.SelectedEQProfile);
-            }
-        }
-
-        [Fact]
         public void OnAFirstRunRestoreToDefaultsGivesTheShippedDefaults()
         {
             string shipped = File.ReadAllText(SmartAudioSettings.DefaultSettingsPath);

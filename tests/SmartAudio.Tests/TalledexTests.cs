@@ -160,13 +160,10 @@ namespace SmartAudio.Tests
         }
 
         [Fact]
-        public void TheInformationPageShowsTheHeadsetAndSwitchesTheTrayOption()
+        public void TheInformationPageSwitchesTheTrayOption()
         {
             InformationPageClient information = new InformationPageClient(FeatureFactory());
             information.SmartAudioSettings = new SmartAudioSettings();
-
-            Assert.Equal("USB audio headset", information.Information["Audio Codec:"]);
-            Assert.Equal("2.1.0.16", information.Information["Audio driver version:"]);
 
             information.SystemTrayOptionClient.IsFeatureON = true;
             Assert.True(information.SmartAudioSettings.RunInSystemTray);

@@ -83,7 +83,9 @@ namespace SmartAudio.Tests
             Assert.IsType<AudioTorritixEndpoint>(microphone.AudioEndPoint);
             Assert.Equal(new[] { "   0.0 dB", "  +10.0 dB", "  +20.0 dB", "  +30.0 dB" }, boost.AvailableBoostValues);
             boost.BoostValue = "  +10.0 dB";
+            boost.BoostValue = "  +25.0 dB";
             Assert.Equal(10, ((ICxHDMasterVolumeControl)microphone.AudioEndPoint.EndPoint.MasterVolume).Boost);
+            Assert.Equal("  +10.0 dB", boost.BoostValue);
         }
 
         [Fact]
