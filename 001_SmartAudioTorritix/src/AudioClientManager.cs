@@ -83,8 +83,8 @@ namespace SmartAudio.Torritix {
             CreateAdvancedFeatures(hdAudioFactory);
             //Application speaker setup client could be defined by this stage
             _jackEnumerator.SpeakerSetupClient = _speakerSetupClient;
-            // Must come after CreateCoreFeatures: it dereferences the speaker setup client's
-            // selector, so if that client failed to construct, this throws and is not caught here.
+            // Must come after CreateCoreFeatures: it uses the speaker setup client's selector,
+            // and skips the selector popup if that client failed to construct.
             CreateJackPopupFeature(hdAudioFactory);    
             
             return true;
@@ -106,10 +106,12 @@ namespace SmartAudio.Torritix {
             _audioJackPopupClient = new AudioJackPopupClient(hdAudioFactory, _jackEnumerator);
             _audioJackPopupClient.Category = AudioFeatureCategoryEnumerator.MainAudioCategory;
             this.FeatureEnumerator.AddChildItem(_audioJackPopupClient, false, ClientManager, AudioFeatureCategoryEnumerator.MainAudioCategory);
-            _speakerTypeSelectorPopupClient = new SpeakerTypeSelectorPopup
-                                                  (hdAudioFactory, _jackEnumerator, _speakerSetupClient.SpeakerTypeSelector);
-            this.FeatureEnumerator.AddChildItem(_speakerTypeSelectorPopupClient, false, ClientManager,
-                                                AudioFeatureCategoryEnumerator.MainAudioCategory);
+            if (_speakerSetupClient != null) {
+                _speakerTypeSelectorPopupClient = new SpeakerTypeSelectorPopup
+                                                      (hdAudioFactory, _jackEnumerator, _speakerSetupClient.SpeakerTypeSelector);
+                this.FeatureEnumerator.AddChildItem(_speakerTypeSelectorPopupClient, false, ClientManager,
+                                                    AudioFeatureCategoryEnumerator.MainAudioCategory);
+            }
         }
 
         /// <summary>
