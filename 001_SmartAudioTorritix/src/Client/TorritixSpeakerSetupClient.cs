@@ -47,9 +47,11 @@ namespace SmartAudio.Torritix.Client
 
             if (SpeakerDevice != null)
             {
-                // Only the format handler is attached here. The enabled and disabled handlers are
-                // attached only by endPointEnumertor_OnRefreshEndpoints.
+                // The format, enabled and disabled handlers are attached here and again by
+                // endPointEnumertor_OnRefreshEndpoints.
                 SpeakerDevice.OnDeviceFormatChanged += SpeakerDevice_OnDeviceFormatChanged;
+                SpeakerDevice.OnEnabledChanged += new DeviceEnabledHandler(TorritixSpeakerSetupClient_AudioEndpointEnabled);
+                SpeakerDevice.OnDisabledChanged += new DeviceDisabledHandler(TorritixSpeakerSetupClient_AudioEndpointDisabled);
             }
             _clientManager.AudioJackEnumerator.OnHeadPhoneJackStatusChanged += new JackStatusChangedHandler(OnHeadPhoneJackStatusChanged);
 
@@ -304,7 +306,7 @@ namespace SmartAudio.Torritix.Client
 		//Spreading
 		_bindingDataForSpreading.IsSpreadingEnabled = true;
                 _bindingDataForSpreading.FirePropertyChanged("IsSpreadingEnabled");
-                SpeakerSetupSelector.FirePropertyChanged("IsEndpointEnabled");
+                SpeakerSetupSelector.FirePropertyChanged("IsEndPointEnabled");
                 SpeakerTypeSelector.FirePropertyChanged("IsFeatureEnabled");
                 SpeakerSizeSelector.FirePropertyChanged("IsFeatureEnabled");
                 SpeakerModelSelector.FirePropertyChanged("IsFeatureEnabled");
