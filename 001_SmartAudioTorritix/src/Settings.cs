@@ -129,7 +129,14 @@ namespace SmartAudio.Torritix
         public HideTechnologySwitchOption HideTechnologySwitchOption
         {
             get { return _technologySwitchOption; }
-            set { _technologySwitchOption = value; }
+            set
+            {
+                _technologySwitchOption = value;
+                if (_technologySwitchOption != null)
+                {
+                    _technologySwitchOption.SubscribeToPropertyChanges(TechnologySwitchOptionChangedEventHandler);
+                }
+            }
         }
         /// <summary>
         /// Hides the base property so callers get the derived type. This is null until

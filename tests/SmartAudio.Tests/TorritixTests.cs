@@ -117,6 +117,10 @@ namespace SmartAudio.Tests
                 Assert.True(loaded.HideTechnologySwitchOption.IsFlagSet);
                 Assert.True(loaded.SpeakerSpreading);
                 Assert.Same(settings, SmartAudioTorritixSettings.SASettings);
+
+                // A loaded option saves its change too.
+                loaded.HideTechnologySwitchOption.IsFlagSet = false;
+                Assert.False(SmartAudioTorritixSettings.LoadSettings(SmartAudioTorritixSettings.SavedSettingsPath).HideTechnologySwitchOption.IsFlagSet);
             }
         }
     
