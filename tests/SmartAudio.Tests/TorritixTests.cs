@@ -46,6 +46,9 @@ namespace SmartAudio.Tests
             voiceEffects.SelectedVoiceSetting = TorritixLocalizableStrings.NamedStrings.MicEnhancementNoiseReduction;
             Assert.Equal(0, clientManager.Settings.CallarioMicrophoneEnhancementPreset);
             Assert.False(device.AcousticEchoCanceller);
+            // A language change lists the presets again and keeps the chosen one.
+            voiceEffects.OnLanguageChanged(null);
+            Assert.Equal(TorritixLocalizableStrings.NamedStrings.MicEnhancementNoiseReduction, voiceEffects.SelectedVoiceSetting);
 
             voiceEffects.IsVoiceEffectsOn = false;
             Assert.False(device.MicrophoneNoiseReduction || device.SpeakerNoiseReduction);

@@ -267,6 +267,8 @@ namespace SmartAudio.Core.Client
                         _voiceEffects.SpeakerNoiseReduction = true;
                         _voiceEffects.AcousticEchoCanceller = true;
                         ClientManager.Settings.CallarioMicrophoneEnhancementPreset = 1;
+                        _currentMicrophoneNoiseReduction = true;
+                        _currentAcousticEchoCanceller = true;
 
                     }
                     else if (_selectedTorritixVoiceSetting == Torritix.TorritixLocalizableStrings.NamedStrings.MicEnhancementNoiseReduction)
@@ -275,6 +277,8 @@ namespace SmartAudio.Core.Client
                         _voiceEffects.SpeakerNoiseReduction = true;
                         _voiceEffects.AcousticEchoCanceller = false;
                         ClientManager.Settings.CallarioMicrophoneEnhancementPreset = 0;
+                        _currentMicrophoneNoiseReduction = true;
+                        _currentAcousticEchoCanceller = false;
                     }
                     FirePropertyChanged("SelectedVoiceSetting");
                 }
