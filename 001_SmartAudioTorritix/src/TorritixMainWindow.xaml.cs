@@ -235,7 +235,10 @@ namespace SmartAudio.Torritix
 
         public bool RemoveChild(Handler handler)
         {
-            _mainTab.Items.Remove(handler);
+            object item = _mainTab.Items.OfType<TabItem>().FirstOrDefault(t => t.Content == handler) ?? (object)handler;
+            if (!_mainTab.Items.Contains(item))
+                return false;
+            _mainTab.Items.Remove(item);
             return true;
         }
 
