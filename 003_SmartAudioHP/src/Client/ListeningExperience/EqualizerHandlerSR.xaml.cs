@@ -175,6 +175,10 @@ namespace SmartAudio.HP.Client.ListeningExperience {
         private void UpdateEqProfilesDropdown() {
             int currentIndex = -1;
             //fill the dropdown with the system eq profiles and set the slider values of the last used profile
+            if (comboProfiles.Items.Contains(HpLocalizableStrings.NamedStrings.Custom)) {
+                _listeningExperienceClient.GalmerexRenderClient._GalmerexRenderEQProfileSelector.RemoveItem(HpLocalizableStrings.NamedStrings.Custom);
+                _listeningExperienceClient.GalmerexRenderClient._EQProfileMap.Remove(HpLocalizableStrings.NamedStrings.Custom);
+            }
             comboProfiles.Items.Clear();
             foreach (EQEqualizerClient item in _srPresets._presetList) {
                 string eqprofilename = ConvertName(item.ProfileName);
