@@ -62,7 +62,7 @@ namespace SmartAudio.HP.Client.ListeningExperience {
 
 
         private void _profileName_TextChanged(object sender, TextChangedEventArgs e) {
-            // Over-length text leaves the OK button in its last state.
+            // Over-length text turns the OK button off.
             if (_userPreset.Text.Length <= GlobalDefinitions._presetNameLengthLimit) {
                 btnOK.IsEnabled = true;
                 foreach (var ee in _currentProfileSettings.ExistingUserProfileNames) {
@@ -81,6 +81,8 @@ namespace SmartAudio.HP.Client.ListeningExperience {
                     }
                 }
                 _currentProfileSettings.ProfileNameEntered = _userPreset.Text;
+            } else {
+                btnOK.IsEnabled = false;
             }
         }
     }
