@@ -109,7 +109,7 @@ namespace SmartAudio.HP.Client.ListeningExperience
         /// </summary>
         private void _profileName_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // Names longer than the limit leave the OK button in its current state and don't
+            // Names longer than the limit gray out the OK button and don't
             // update ProfileNameEntered.
             if (_userPreset.Text.Length <= GlobalDefinitions._presetNameLengthLimit)
             {
@@ -137,6 +137,10 @@ namespace SmartAudio.HP.Client.ListeningExperience
                 }
 
                 _currentProfileSettings.ProfileNameEntered = _userPreset.Text;
+            }
+            else
+            {
+                btnOK.IsEnabled = false;
             }
         }
 
