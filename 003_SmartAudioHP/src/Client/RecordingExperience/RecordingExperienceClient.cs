@@ -73,6 +73,8 @@ namespace SmartAudio.HP.Client.RecordingExperience
 
                 // initilize our bool to determain if we should show the echocancel box or not
                 _echoCancel = _voiceEffects.AcousticEchoCanceller;
+
+                _beamForming = _voiceEffects.BeamForming;
             }
             catch (Exception e)
             {
@@ -152,7 +154,7 @@ namespace SmartAudio.HP.Client.RecordingExperience
         }
 
         /// <summary>
-        /// Nothing reads BeamForming from the driver at start, so the cached value starts as false
+        /// BeamForming is read from the driver in Initialize and the cached value is kept
         /// until it is set.
         /// </summary>
         public bool BeamForming
