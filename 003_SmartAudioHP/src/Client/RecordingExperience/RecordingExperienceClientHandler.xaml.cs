@@ -703,10 +703,15 @@ namespace SmartAudio.HP.Client.RecordingExperience
 
         private void SpeechRecognition_Checked(object sender, RoutedEventArgs e)
         {
-            // Unlike the only-my-voice and multiple-voices handlers, this handler has no _updateOk
-            // guard at its start, and it does not write the shared registry value.
+            // Unlike the only-my-voice and multiple-voices handlers, this handler does not write the
+            // shared registry value.
             try
             {
+                if (this._updateOk == false)
+                {
+                    return;
+                }
+
                 _isSspMultipleVoice = false;
                 if ((_recordingExperienceClient != null) && (_recordingExperienceClient.MICAudioEndPoint != null))
                 {
@@ -734,6 +739,11 @@ namespace SmartAudio.HP.Client.RecordingExperience
         {
             try
             {
+                if (this._updateOk == false)
+                {
+                    return;
+                }
+
                 _isSspMultipleVoice = false;
                 if ((_recordingExperienceClient != null) && (_recordingExperienceClient.MICAudioEndPoint != null))
                 {
@@ -761,6 +771,11 @@ namespace SmartAudio.HP.Client.RecordingExperience
         {
             try
             {
+                if (this._updateOk == false)
+                {
+                    return;
+                }
+
                 _isSspMultipleVoice = false;
                 if ((_recordingExperienceClient != null) && (_recordingExperienceClient.MICAudioEndPoint != null))
                 {
