@@ -98,7 +98,10 @@ namespace SmartAudio.HP
             if ((value < 0 && value >= -1)
                || (value >= 0 && value < ItemsCollection.Count))
             {
-               SelectedItem = ItemsCollection[value];
+               if (value >= 0)
+               {
+                  SelectedItem = ItemsCollection[value];
+               }
             }
          }
       }

@@ -26,6 +26,10 @@ namespace SmartAudio.Tests
 
                 Assert.Equal("zh-Hans", clientManager.Settings.SelectedLocale);
                 Assert.Equal(1, languages.SelectedIndex);
+
+                // A list that loses its selection (-1) leaves the language as it is.
+                languages.SelectedIndex = -1;
+                Assert.Equal("zh-Hans", clientManager.Settings.SelectedLocale);
             }
         }
     }
