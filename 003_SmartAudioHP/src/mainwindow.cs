@@ -70,7 +70,7 @@ namespace SmartAudio.HP
                                                               Thread.CurrentThread.CurrentCulture,
                                                               FlowDirection.LeftToRight,
                                                               new Typeface(GlobalDefinitions.FontFamily),
-                                                              FontSize = newFontSize,
+                                                              newFontSize,
                                                               Brushes.White);
 
                         // Each tab gets its text width plus a fixed 35 of padding. Min, Max and
