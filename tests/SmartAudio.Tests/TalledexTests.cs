@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Linq;
 using CxHDAudioAPILib;
 using SmartAudio.Core;
+using SmartAudio.Core.Audio.Effects;
 using SmartAudio.Core.Audio.Output;
 using SmartAudio.Core.AudioDriverAPI.Types;
 using SmartAudio.Core.Client;
@@ -81,6 +82,11 @@ namespace SmartAudio.Tests
             // An environment that is no quick profile shows as none selected.
             effects.EnvironmentProfileSelector.SetCurrentValue((int)EnvironmentProfile.ENVIRONMENT_CAVE);
             Assert.Equal(-1, effects.EnvironmentProfileSelector.SelectedProfile);
+
+            // A size set before the headset's environment was read is the size sent with it.
+            new EffectsSettings(FeatureFactory()).CurrentRoomSize = 1;
+            Assert.Equal(0, effects.EffectsSettings.GetEnvironmentEffect(ref index, ref size));
+            Assert.Equal(1, size);
         }
 
         [Fact]

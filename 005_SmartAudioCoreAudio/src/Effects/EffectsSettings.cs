@@ -277,8 +277,9 @@ namespace SmartAudio.Core.Audio.Effects
                     if (_currentEnvironment == -1)
                     {
                         // This getter overwrites _currentRoomSize with the driver's value, so the
-                        // size sent on the next line is the driver's, not the new one.
+                        // new size is stored again before the pair is sent.
                         _currentEnvironment = this.CurrentEnvironment;
+                        _currentRoomSize = value;
                     }
 
                     SetEnvironmentEffect(_currentEnvironment, _currentRoomSize);
@@ -301,8 +302,9 @@ namespace SmartAudio.Core.Audio.Effects
                 if (_currentRoomSize == -1)
                 {
                     // This getter overwrites _currentEnvironment with the driver's value, so the
-                    // environment sent on the next line is the driver's, not the new one.
+                    // new environment is stored again before the pair is sent.
                     _currentRoomSize = this.CurrentRoomSize;
+                    _currentEnvironment = value;
                 }
 
                 SetEnvironmentEffect(_currentEnvironment, _currentRoomSize);
