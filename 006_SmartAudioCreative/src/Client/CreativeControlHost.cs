@@ -155,6 +155,11 @@ namespace SmartAudio.Creative.Client
 				catch (Exception e)
 				{
 					SmartAudioLog.Log("CreaticeControlHost::BuildWindowCore()",Severity.Error, "Failed to create Creative-Plug-in" , e);		
+					
+					if (hwndHost == IntPtr.Zero)
+					{
+						return _hostWindow = new HandleRef(this, CreateWindowEx(0, "static", "Creative Sound Blaster", CreativeControlHost.WS_CHILD | CreativeControlHost.WS_VISIBLE, 0, 0, (int) this.ActualWidth, (int) this.ActualHeight, hwndParent.Handle, (IntPtr)CreativeControlHost.HOST_ID, IntPtr.Zero, 0));
+					}
 				}
 								
 				_hostWindow = new HandleRef(this, hwndHost);
