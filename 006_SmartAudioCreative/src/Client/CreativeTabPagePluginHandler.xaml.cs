@@ -173,7 +173,7 @@ namespace SmartAudio.Creative.Client
             {
                 SmartAudioLog.Log("CreativeTabPagePluginHandler::InitializeCreativeControl()", Severity.Info, "Creative SB Tab Control has been **** Initialized ****");
 
-                _hostControl = _creativeFeature.GetControlHost(138, 763);	
+                _hostControl = _creativeFeature.GetControlHost(432, 756);	
                 _host.Children.Add(_hostControl);		
 
                 // Forces layout of the grid now, and of the parent, so the new child is measured
