@@ -156,7 +156,7 @@ namespace SmartAudio.Creative
             // Ignores notifications where the value did not change and those that arrive while the
             // main control is unavailable.
             if( args.valueAfter != args.valueBefore
-                && _mainControlClient.IsFeatureAvailable == true )
+                && _mainControlClient != null && _mainControlClient.IsFeatureAvailable == true )
             {
                 _clientManager.MainWindow.Dispatcher.BeginInvoke( DispatcherPriority.Send, new TechnologyKeyChange( OnTechnologyChange ), args.valueAfter, args.valueBefore );
             }
@@ -168,11 +168,20 @@ namespace SmartAudio.Creative
             {
                 // Assigning each property its own value makes the client take up the new
                 // exclusive-mode state from the registry.
-                _mainControlClient.IsFeatureAvailable = _mainControlClient.IsFeatureAvailable;
-                _SBTabControl.IsFeatureAvailable = _SBTabControl.IsFeatureAvailable;
+                if (_mainControlClient != null)
+                {
+                    _mainControlClient.IsFeatureAvailable = _mainControlClient.IsFeatureAvailable;
+                }
+                if (_SBTabControl != null)
+                {
+                    _SBTabControl.IsFeatureAvailable = _SBTabControl.IsFeatureAvailable;
+                }
 
-                _mainControlClientSeperator.IsFeatureAvailable = _mainControlClient.IsFeatureAvailable;
-                _mainControlClientSeperator.IsFeatureVisible = _mainControlClient.IsFeatureVisible;
+                if (_mainControlClient != null)
+                {
+                    _mainControlClientSeperator.IsFeatureAvailable = _mainControlClient.IsFeatureAvailable;
+                    _mainControlClientSeperator.IsFeatureVisible = _mainControlClient.IsFeatureVisible;
+                }
             }
             catch( Exception ex )
             {
