@@ -179,6 +179,7 @@ namespace SmartAudio.SRS.Client
 
                         // The handler is attached before Start so that a change raised as
                         // monitoring begins is not lost.
+                        _mutexMonitor.MutexChanged -= OnMutexChanged;
                         _mutexMonitor.MutexChanged += OnMutexChanged;
                         _mutexMonitor.Start(_mutexName);
                     }
@@ -186,6 +187,7 @@ namespace SmartAudio.SRS.Client
                     SetSRSSpeakerType(IsExternalSpeaker);
 
                     // Add a headphone status event
+                    _clientManager.AudioJackEnumerator.OnHeadPhoneJackStatusChanged -= OnExternalSpeakerJackStatusChanged;
                     _clientManager.AudioJackEnumerator.OnHeadPhoneJackStatusChanged += OnExternalSpeakerJackStatusChanged;
                      
                     // has to be initialized last. If forceOn is true, enabling this will turn on the other components
@@ -203,6 +205,7 @@ namespace SmartAudio.SRS.Client
             {
                 // Clearing the reference on any failure keeps later code from using a
                 // half-initialized engine object.
+                _clientManager.AudioJackEnumerator.OnHeadPhoneJackStatusChanged -= OnExternalSpeakerJackStatusChanged;
                 _SRSAPO = null;
                 SmartAudioLog.Log("SRSClient::Initialize()", Severity.Error, "Failed to initialize SRS APO support", e);
                 return false;
@@ -220,6 +223,8 @@ namespace SmartAudio.SRS.Client
                 _SRSEffectsEnable.IsFeatureON = false;
 
                 _SRSFeatureAvailable = false;
+
+                _clientManager.AudioJackEnumerator.OnHeadPhoneJackStatusChanged -= OnExternalSpeakerJackStatusChanged;
 
                 if (_mutexMonitor != null)
                 {
