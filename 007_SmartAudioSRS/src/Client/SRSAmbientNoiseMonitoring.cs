@@ -27,9 +27,12 @@ namespace SmartAudio.SRS.Client
 
         ~SRSAmbientNoiseMonitoring()
         {
-            _srsClient.SRSEffectsEnable.UnsubscribeFromPropertyChanges(new PropertyChangedEventHandler(SRSClientPropertyChanged));
+            if (_srsClient != null)
+            {
+                _srsClient.SRSEffectsEnable.UnsubscribeFromPropertyChanges(new PropertyChangedEventHandler(SRSClientPropertyChanged));
 
-            _srsClient.VoiceModeSelector.UnsubscribeFromPropertyChanges(new PropertyChangedEventHandler(SRSClientPropertyChanged));
+                _srsClient.VoiceModeSelector.UnsubscribeFromPropertyChanges(new PropertyChangedEventHandler(SRSClientPropertyChanged));
+            }
         }
 
         /// <summary>

@@ -37,11 +37,14 @@ namespace SmartAudio.SRS.Client
 		/// </summary>
 		~SRSAmbientNoiseSensitivity()
 		{
-			// Unlike the definition control, this finalizer has no null check, so the constructor
-			// must have set both fields.
-			_srsClient.SRSEffectsEnable.UnsubscribeFromPropertyChanges(SRSClientPropertyChanged);
-			_ambientNoiseMonitoring.UnsubscribeFromPropertyChanges(SRSClientPropertyChanged);
-			_srsClient.VoiceModeSelector.UnsubscribeFromPropertyChanges(SRSClientPropertyChanged);
+			// The finalizer can run on an object whose constructor threw before these fields were
+			// set.
+			if (_srsClient != null)
+				_srsClient.SRSEffectsEnable.UnsubscribeFromPropertyChanges(SRSClientPropertyChanged);
+			if (_ambientNoiseMonitoring != null)
+				_ambientNoiseMonitoring.UnsubscribeFromPropertyChanges(SRSClientPropertyChanged);
+			if (_srsClient != null)
+				_srsClient.VoiceModeSelector.UnsubscribeFromPropertyChanges(SRSClientPropertyChanged);
 		}
 
 		/// <summary>

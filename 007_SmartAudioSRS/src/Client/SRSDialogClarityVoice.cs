@@ -38,11 +38,14 @@ namespace SmartAudio.SRS.Client
         {
             // A new delegate over the same instance method compares equal to the subscribed one,
             // so unsubscribing this way still matches it.
-            _SRSClient.SRSEffectsEnable.UnsubscribeFromPropertyChanges(new PropertyChangedEventHandler(SRSClientPropertyChanged));
+            if (_SRSClient != null && _SRSClient.SRSEffectsEnable != null)
+                _SRSClient.SRSEffectsEnable.UnsubscribeFromPropertyChanges(new PropertyChangedEventHandler(SRSClientPropertyChanged));
             
-            _SRSAmbientNoiseMonitoring.UnsubscribeFromPropertyChanges(new PropertyChangedEventHandler(SRSClientPropertyChanged));
+            if (_SRSAmbientNoiseMonitoring != null)
+                _SRSAmbientNoiseMonitoring.UnsubscribeFromPropertyChanges(new PropertyChangedEventHandler(SRSClientPropertyChanged));
 
-            _SRSClient.VoiceModeSelector.UnsubscribeFromPropertyChanges(new PropertyChangedEventHandler(SRSClientPropertyChanged));
+            if (_SRSClient != null && _SRSClient.VoiceModeSelector != null)
+                _SRSClient.VoiceModeSelector.UnsubscribeFromPropertyChanges(new PropertyChangedEventHandler(SRSClientPropertyChanged));
         }
 
         /// <summary>

@@ -27,7 +27,8 @@ namespace SmartAudio.SRS.Client
         //-----------------------------------------------------------------
         ~SRSVoiceModeAutoSelector()
         {
-            _srsClient.SRSEffectsEnable.UnsubscribeFromPropertyChanges(SRSClientPropertyChanged);
+            if (_srsClient != null)
+                _srsClient.SRSEffectsEnable.UnsubscribeFromPropertyChanges(SRSClientPropertyChanged);
         }
 
         //-----------------------------------------------------------------
