@@ -63,8 +63,8 @@ namespace SmartAudio.Core.Client
 
         public static Dictionary<string, AudioClientCategory> RegisteredFeatures
         {
-            get;
-            set;
+            get { return _registeredFeatures; }
+            set { _registeredFeatures = value; }
         }
 
         public static MainCategory MainAudioCategory
