@@ -184,14 +184,17 @@ namespace SmartAudio.Core.Client.GalmerexRender
                         // The custom speaker and headphone slots stay out of the visible list.
                         // They still go into the name map so their IDs can be turned back into
                         // names.
-                        if (OutProfileID != CustomSpeakerEQProfileID && OutProfileID != CustomHeadphonesEQProfileID)
+                        bool isNewProfileName = !_GalmerexRenderClient._EQProfileMap.ContainsKey(OutProfileName);
+                        if (isNewProfileName && OutProfileID != CustomSpeakerEQProfileID && OutProfileID != CustomHeadphonesEQProfileID)
                         {
                             AddItem(OutProfileName);
                         }
-                        // Dictionary.Add throws on a duplicate name. Two driver presets with the
-                        // same translated name end the loop in the catch block, and the presets
-                        // after them are not loaded.
-                        _GalmerexRenderClient._EQProfileMap.Add(OutProfileName, (UInt16)OutProfileID);
+                        // When two driver presets share the same translated name, only the first
+                        // is kept, and the presets after them are still loaded.
+                        if (isNewProfileName)
+                        {
+                            _GalmerexRenderClient._EQProfileMap.Add(OutProfileName, (UInt16)OutProfileID);
+                        }
                         
                         // The ContainsKey guard keeps a repeated user name from being added twice
                         // to the user list.
