@@ -36,9 +36,9 @@ namespace SmartAudio.Core.Client
                     {
                         try
                         {
-                            // File.Exists checks the current working directory, which may differ
-                            // from the directory the DLL is loaded from.
-                            var exist = File.Exists(HidAccessDll);
+                            // File.Exists checks the application base directory, where the DLL
+                            // is loaded from.
+                            var exist = File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, HidAccessDll));
                             _isNebulaDevice = exist ? IsNebulaDeviceInstalled() : false;
                             SmartAudioLog.Log("HidLibrary.IsNebulaDevice", Severity.INFORMATION, exist ? "IsNebulaDevice = " + (_isNebulaDevice == true ? "True" : "False") : HidAccessDll + " NOT FOUND!");
                         }
@@ -106,18 +106,15 @@ namespace SmartAudio.Core.Client
                     {
                         try
                         {
-                            var exist = File.Exists(HidAccessDll);
+                            var exist = File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, HidAccessDll));
                             // The device check is made by calling SetSpeakerPeakPower(false). Its
                             // success marks the device as Slice2 and also turns peak power off as
                             // a side effect.
                             _isSlice2 = exist ? SetSpeakerPeakPower(false) : false;
                             SmartAudioLog.Log("HidLibrary.SpeakerPeakPower", Severity.INFORMATION, exist ? "SetSpeakerPeakPower = " + (_isSlice2 == true ? "True" : "False") : HidAccessDll + " NOT FOUND!");
-                            if (_isSlice2 == false)
-                            {
-                                // Only the failure path initializes _speakerPeakPower. On success
-                                // it stays null until the setter succeeds.
-                                _speakerPeakPower = false;
-                            }
+                            // Both paths initialize _speakerPeakPower. On success peak power was
+                            // just turned off by the check.
+                            _speakerPeakPower = false;
                         }
                         catch (Exception ex)
                         {
@@ -218,7 +215,7 @@ namespace SmartAudio.Core.Client
 
                             RevisionNumber = (first == 6 && second == 3 && third == 0 && forth < 36) ? 1 : 2;
 
-                            var exist = File.Exists(HidAccessDll);
+                            var exist = File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, HidAccessDll));
                             _isNebulaDeviceWithVoice = exist ? IsNebulaVoipMode(RevisionNumber) : false;
                             SmartAudioLog.Log("HidLibrary.IsNebulaDeviceWithVoice", Severity.INFORMATION, exist ? "IsNebulaDeviceWithVoice = " + (_isNebulaDeviceWithVoice == true ? "True" : "False") : HidAccessDll + " NOT FOUND!");
                         }
