@@ -102,6 +102,7 @@ namespace SmartAudio.Tests
             queue.UpdateQueue(jacks[1].AudioJackConfig.PortID, CxJackPluginStatus.Plugged, jacks[1]);
             queue.UpdateQueue(jacks[1].AudioJackConfig.PortID, CxJackPluginStatus.Plugged, jacks[1]);
             queue.UpdateQueue(jacks[2].AudioJackConfig.PortID, CxJackPluginStatus.Plugged, jacks[2]);
+            Assert.Equal(new[] { jacks[1], jacks[2] }, queue.CurrentQueue.Select(status => status.AudioJackInformation));
             queue.UpdateQueue(jacks[1].AudioJackConfig.PortID, CxJackPluginStatus.Unplugged, jacks[1]);
 
             Assert.Same(jacks[2], queue.CurrentQueue.Single().AudioJackInformation);

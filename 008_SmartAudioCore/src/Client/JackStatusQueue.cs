@@ -34,8 +34,8 @@ namespace SmartAudio.Core.Client
 
         public bool UpdateQueue(int portID, CxHDAudioAPILib.CxJackPluginStatus newStatus, IAudioJackInformation audioJackInformation)
         {
-            // A duplicate plug event drops into the else branch and removes the port's existing
-            // entries, so a repeat plug clears the queued one.
+            // A duplicate plug event matches neither branch, so the queued entry for the port
+            // is kept.
             if (newStatus == CxHDAudioAPILib.CxJackPluginStatus.CX_JACK_PLUGGED && IsAlreadyQueued(audioJackInformation) == false) //Jack plugged
             {
                 JackStatusInfo jackStatus = new JackStatusInfo();
@@ -44,7 +44,7 @@ namespace SmartAudio.Core.Client
                 jackStatus.AudioJackInformation = audioJackInformation;
                 _jackStatusQueue.Enqueue(jackStatus);
             }
-            else //Remove the entries of this port from the queue
+            else if (newStatus != CxHDAudioAPILib.CxJackPluginStatus.CX_JACK_PLUGGED) //Remove the entries of this port from the queue
             {
                 // Queue<T> cannot remove from the middle, so it is rebuilt without this port,
                 // keeping the order of the others.

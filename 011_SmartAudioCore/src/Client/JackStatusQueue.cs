@@ -29,8 +29,8 @@ namespace SmartAudio.Core.Client
         //!UpdateQueue updates a queue with jack Plug Events
         public bool UpdateQueue(int portID, CxHDAudioAPILib.CxJackPluginStatus newStatus, IAudioJackInformation audioJackInformation)
         {
-            // Only a plug event for a port not yet queued is added. An unplug, or a repeat plug
-            // for a port already queued, removes every entry for that port.
+            // Only a plug event for a port not yet queued is added; a repeat plug keeps the queued
+            // entry. An unplug removes every entry for that port.
             if ((newStatus == CxHDAudioAPILib.CxJackPluginStatus.CxStatusPlugged) && !IsAlreadyQueued(audioJackInformation))
             {
                 JackStatusInfo statusInfo = new JackStatusInfo();
@@ -39,7 +39,7 @@ namespace SmartAudio.Core.Client
                 statusInfo.AudioJackInformation = audioJackInformation;
                 _jackStatusQueue.Enqueue(statusInfo);
             }
-            else
+            else if (newStatus != CxHDAudioAPILib.CxJackPluginStatus.CxStatusPlugged)
             {
                 // Queue has no remove-by-value, so it is rebuilt, keeping the other entries in
                 // their order.
