@@ -30,7 +30,10 @@ namespace SmartAudio.Core.Client
             _microphoneLevel = microphoneLevel;
             ClientManager = clientManager;
             // Initialize BoostRange members
-            MicrophoneVolumeControl.BoostRange(out _minBoost, out _maxBoost, out _stepBoost);
+            if (EndPoint != null)
+            {
+                MicrophoneVolumeControl.BoostRange(out _minBoost, out _maxBoost, out _stepBoost);
+            }
             Initialize();
         }
 
@@ -153,9 +156,15 @@ namespace SmartAudio.Core.Client
 
             if (fire)
             {
-                // Disabling any one listed endpoint clears availability, even when other endpoints
-                // remain enabled.
+                // Availability stays on while any other listed endpoint remains enabled.
                 _EndpointAvailable = false;
+                foreach (AudioEndPointClient ep in _AudioEndPointEnumerator.AvailableMicrophoneEndPoints)
+                {
+                    if (ep != endPoint && ep.IsEndPointEnabled)
+                    {
+                        _EndpointAvailable = true;
+                    }
+                }
                 FirePropertyChanged("IsFeatureAvailable");
                 FirePropertyChanged("IsFeatureOn");
             }

@@ -120,7 +120,15 @@ namespace SmartAudio.Core.Client
 
             if (exist)
             {
+                // Availability stays on while any other listed endpoint remains enabled.
                 _EndpointAvailable = false;
+                foreach (AudioEndPointClient ep in _AudioEndPointEnumerator.AvailableMicrophoneEndPoints)
+                {
+                    if (ep != endPoint && ep.IsEndPointEnabled)
+                    {
+                        _EndpointAvailable = true;
+                    }
+                }
                 FirePropertyChanged("IsFeatureAvailable");
                 FirePropertyChanged("IsFeatureOn");
             }
