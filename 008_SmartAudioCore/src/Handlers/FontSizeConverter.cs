@@ -63,7 +63,7 @@ namespace SmartAudio.Core.Handlers
     {
       int defaultFontsize = this.DefaultFontSize;
       string text = value is TextBlock ? ((TextBlock) value).Text : (string) value;
-      if (text == String.Empty)
+      if (string.IsNullOrEmpty(text))
         return (object) this.DefaultFontSize;
       // Word count from splitting on spaces. A single word cannot wrap, so any height change after
       // MaxTextWidth is set means it no longer fits on one line.
@@ -86,7 +86,7 @@ namespace SmartAudio.Core.Handlers
             break;
         }
         else
-          break;
+          --defaultFontsize;
       }
       return (object) defaultFontsize;
     }
