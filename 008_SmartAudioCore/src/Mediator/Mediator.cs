@@ -272,9 +272,8 @@ namespace SmartAudio.Core.Mediator
                 if (this._map[message].Contains(weakAction) == false)
                 {
                     SmartAudioLog.Log("SmartAudio.Core.Mediator.MessageToActionsMap::RemoveAction()", Severity.WARNING, "Message not found -> " + message.ToString());
-                    // The stored _action field is a strong reference to the callback, which keeps
-                    // its target reachable. IsAlive therefore stays true while the entry is in the
-                    // map.
+                    // Only a weak reference to the callback's target is stored, so an entry whose
+                    // target was collected no longer matches and is dropped on the next lookup.
                     return;
                 }
                 this._map[message].Remove(weakAction);
@@ -390,7 +389,11 @@ namespace SmartAudio.Core.Mediator
 
         public Action<Object> Action
         {
-            get { return this._action; }
+            get
+            {
+                object target = this.Target;
+                return target == null ? null : Delegate.CreateDelegate(typeof(Action<Object>), target, this._method) as Action<Object>;
+            }
         }
 
         /// <summary>
@@ -399,9 +402,8 @@ namespace SmartAudio.Core.Mediator
         /// <param name="action">Callback takes one parameter and does not return anything.</param>
         internal WeakAction(Action<object> action) : base(action.Target)
         {
-            // Holding the delegate here gives a strong path to the target, so the base weak
-            // reference alone never lets it be collected.
-            this._action = action;
+            // Only the method is kept here. The target is held solely by the base weak
+            // reference, so it can be collected.
             this._method = action.Method;
         }
 
