@@ -70,6 +70,7 @@ namespace SmartAudio.Core
             {
                 string exceptionMessage = String.Concat("Message : " + e.Message,
                     "\r\nSource ", e.Source, "\r\nStackTrace :", e.StackTrace);
+                Trace(exceptionMessage);
                 if (e.InnerException != null)
                 {
                     AddExceptionDetails(e.InnerException);
