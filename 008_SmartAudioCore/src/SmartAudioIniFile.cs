@@ -217,7 +217,7 @@ namespace SmartAudio.Core
                                             string tempStr = GetValue(line);
                                             key = tempStr.Substring(0, tempStr.IndexOf(','));
                                         }
-                                        else
+                                        else if (key == string.Empty)
                                         {
                                             // Used only when the full SSID is not in the line. The
                                             // generic vendor line is accepted if the SSID carries
@@ -264,7 +264,7 @@ namespace SmartAudio.Core
                                                 string tempStr = GetValue(line);
                                                 key = tempStr.Substring(0, tempStr.IndexOf(','));
                                             }
-                                            else
+                                            else if (key == string.Empty)
                                             {
                                                 if (line.EndsWith(@"FUNC_01&VEN_14F1")) //"INTELAUDIO\FUNC_01&VEN_14F1" "HDAUDIO\FUNC_01&VEN_14F1"
                                                 {

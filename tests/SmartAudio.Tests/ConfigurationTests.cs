@@ -62,6 +62,15 @@ namespace SmartAudio.Tests
                 iniFile.UpdateBySSID(@"HDAUDIO\FUNC_01&VEN_14F1&SUBSYS_103C9999");
                 Assert.Equal("SASettings.Desktop.xml", iniFile.Setting);
                 Assert.Equal(new[] { "SASettings.Desktop.xml", "SAConfig.Desktop.xml" }, iniFile.DicSAConfig.Values);
+
+                // The model's own line wins also when it comes before the generic one.
+                folder.Write("SAConfig.ini",
+                    "[Callario]\r\nModel8000=Model8000,HDAUDIO\\FUNC_01&VEN_14F1&SUBSYS_103C8000\r\n"
+                    + "Generic=Generic,HDAUDIO\\FUNC_01&VEN_14F1\r\n"
+                    + "[Model8000]\r\nSettings=CopyFiles.Settings.NB\r\n[Generic]\r\nSettings=CopyFiles.Settings.Desktop\r\n");
+                iniFile = new SmartAudioIniFile();
+                iniFile.UpdateBySSID(@"HDAUDIO\FUNC_01&VEN_14F1&SUBSYS_103C8000");
+                Assert.Equal("SASettings.NB.xml", iniFile.Setting);
             }
         }
     }
