@@ -53,10 +53,13 @@ namespace SmartAudio.Core.Utilities
 
                     // Signals a synchronous caller only after the task has run; removal makes the
                     // same delegate usable synchronously again.
-                    if (_queneInvoke.ContainsKey(task))
+                    lock (_lock)
                     {
-                        _queneInvoke[task].Set();
-                        _queneInvoke.Remove(task);
+                        if (_queneInvoke.ContainsKey(task))
+                        {
+                            _queneInvoke[task].Set();
+                            _queneInvoke.Remove(task);
+                        }
                     }
                 }
             }
@@ -95,12 +98,18 @@ namespace SmartAudio.Core.Utilities
         {
             try
             {
-                if (!_queneInvoke.ContainsKey(task))
+                AutoResetEvent invokeEvent = null;
+                lock (_lock)
                 {
-                    _queneInvoke.Add(task, new AutoResetEvent(false));
-                    AddTask(task);
-                    _queneInvoke[task].WaitOne();
+                    if (!_queneInvoke.ContainsKey(task))
+                    {
+                        invokeEvent = new AutoResetEvent(false);
+                        _queneInvoke.Add(task, invokeEvent);
+                        AddTask(task);
+                    }
                 }
+                if (invokeEvent != null)
+                    invokeEvent.WaitOne();
             }
             catch (Exception e)
             {
