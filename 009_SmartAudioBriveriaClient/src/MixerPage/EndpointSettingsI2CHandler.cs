@@ -43,7 +43,7 @@ namespace SmartAudio.Briveria.Client.MixerPage
                 _audioEndPointItem = value;
                 // Throws if value is null; the control is null when the endpoint's master volume
                 // is not a CxHDMasterVolumeControl, and Volume, VolumeDb and Mute dereference it.
-                MasteVolumeControl = _audioEndPointItem.EndPoint.MasterVolume as CxHDMasterVolumeControl;
+                _masterVolumeControl = _audioEndPointItem.EndPoint.MasterVolume as CxHDMasterVolumeControl;
             }
         }
 
