@@ -155,6 +155,7 @@ namespace SmartAudio.Briveria.Core.Resources.Themes.Templates.Controls
             IsSelectionRangeEnabled = true;
             IsMoveToPointEnabled = true;
             this.ValueChanged += new RoutedPropertyChangedEventHandler<double>(VelteTo_ValueChanged);
+            this.ValueChanged += new RoutedPropertyChangedEventHandler<double>(FormattedSlider_ValueChanged);
 
         }
 
