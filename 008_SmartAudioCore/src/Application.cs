@@ -275,7 +275,7 @@ namespace SmartAudio.Core
 
                 if (handlerAttributes != null)
                 {
-                    foreach (RegisterClientModuleAttribute attr in handlerAttributes)
+                    foreach (RegisterHandlerAttribute attr in handlerAttributes)
                     {
                         object obj = null;
 

@@ -96,7 +96,7 @@ namespace SmartAudio.Core
                 object[] attributeArray = assembly.GetCustomAttributes(typeof(RegisterHandlerAttribute), false);
                 if (attributeArray != null)
                 {
-                    foreach (RegisterClientModuleAttribute attribute in attributeArray)
+                    foreach (RegisterHandlerAttribute attribute in attributeArray)
                     {
                         object createdInstance = null;
                         try
