@@ -55,12 +55,12 @@ namespace SmartAudio.Core.Client
 
         virtual public void SubscribeToPropertyChanges(PropertyChangedEventHandler propertyChanged)
         {
-            this.PropertyChanged += new PropertyChangedEventHandler(propertyChanged);
+            this.PropertyChanged += propertyChanged;
         }
 
         virtual public void UnsubscribeFromPropertyChanges(PropertyChangedEventHandler propertyChanged)
         {
-            this.PropertyChanged -= new PropertyChangedEventHandler(propertyChanged);
+            this.PropertyChanged -= propertyChanged;
         }
         #endregion
 
@@ -415,12 +415,12 @@ namespace SmartAudio.Core.Client
 
         #region " CreateItem "
         /// <summary>
-        /// Any instance created inside the try is discarded. The method always returns the result
-        /// of the string overload with CollectionItemType, so a module may be created twice.
+        /// Returns the instance created for CollectionItemType, or null when none was created.
         /// </summary>
         public object CreateItem(params object[] args)
         {
             ClientModuleDescriptor cmd = null;
+            object newInstance = null;
             try
             {
                 if (this.ClientManager != null)
@@ -431,7 +431,7 @@ namespace SmartAudio.Core.Client
 
                         if (cmd != null)
                         {
-                            cmd.CreateInstance(args);
+                            newInstance = cmd.CreateInstance(args);
                         }
                     }
                 }
@@ -442,7 +442,7 @@ namespace SmartAudio.Core.Client
                     "Failed to create " + ((cmd == null) ? "" : cmd.TypeName), exc);
             }
 
-            return this.CreateItem(CollectionItemType, args);
+            return newInstance;
         }
 
         /// <summary>
