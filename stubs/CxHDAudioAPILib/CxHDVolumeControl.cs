@@ -1,4 +1,4 @@
-// Stand-in for CxHDAudioAPILib, the HD audio driver's COM type library: volume, mute and boost controls, kept in memory.
+// Stand-in for CxHDAudioAPILib, the HD audio driver's COM type library: volume, mute and boost controls, kept in memory; a master control raises its change events.
 using System;
 
 namespace CxHDAudioAPILib
@@ -46,10 +46,29 @@ namespace CxHDAudioAPILib
     }
 
     /// <summary>
+    /// Raised when a master volume control's level changes.
+    /// </summary>
+    public delegate void _ICxHDMasterVolumeControlEvents_OnVolumeChangedEventHandler(double newValue, string context);
+
+    /// <summary>
+    /// Raised when a master volume control is muted (1) or unmuted (0).
+    /// </summary>
+    public delegate void _ICxHDMasterVolumeControlEvents_OnMutedEventHandler(int bValue, string context);
+
+    /// <summary>
     /// The name the program uses for a master volume control.
     /// </summary>
     public interface CxHDMasterVolumeControl : ICxHDMasterVolumeControl
     {
+        /// <summary>
+        /// Raised when Volume changes.
+        /// </summary>
+        event _ICxHDMasterVolumeControlEvents_OnVolumeChangedEventHandler OnVolumeChanged;
+
+        /// <summary>
+        /// Raised when Mute changes.
+        /// </summary>
+        event _ICxHDMasterVolumeControlEvents_OnMutedEventHandler OnMuted;
     }
 
     /// <summary>
@@ -91,6 +110,9 @@ namespace CxHDAudioAPILib
         private double _boost;
         private bool _mute;
 
+        public event _ICxHDMasterVolumeControlEvents_OnVolumeChangedEventHandler OnVolumeChanged;
+        public event _ICxHDMasterVolumeControlEvents_OnMutedEventHandler OnMuted;
+
         internal CxHDMasterVolumeControlClass(double volume, double boost, double maximumBoost, double boostStep)
         {
             _maximumBoost = maximumBoost;
@@ -112,7 +134,12 @@ namespace CxHDAudioAPILib
                     // The driver refuses a level outside its range (E_INVALIDARG).
                     throw new ArgumentOutOfRangeException("value");
                 }
+                bool isChanged = _volume != value;
                 _volume = value;
+                if (isChanged && OnVolumeChanged != null)
+                {
+                    OnVolumeChanged(value, "Volume");
+                }
             }
         }
 
@@ -131,7 +158,15 @@ namespace CxHDAudioAPILib
         public bool Mute
         {
             get { return _mute; }
-            set { _mute = value; }
+            set
+            {
+                bool isChanged = _mute != value;
+                _mute = value;
+                if (isChanged && OnMuted != null)
+                {
+                    OnMuted(value ? 1 : 0, "Mute");
+                }
+            }
         }
 
         /// <summary>

@@ -28,7 +28,12 @@ namespace SmartAudio.Tests
             Assert.Equal(40, device.Volume);
             Assert.True(device.Mute);
             Assert.Equal(40, speakers.Volume);
-            Assert.Equal(new[] { "Volume", "Mute" }, changes);
+            // Each change is announced by the client and again by the device's own event.
+            Assert.Equal(new[] { "Volume", "Volume", "Mute", "Mute" }, changes);
+
+            changes.Clear();
+            device.Mute = false;
+            Assert.Equal(new[] { "Mute" }, changes);
         }
 
         [Fact]

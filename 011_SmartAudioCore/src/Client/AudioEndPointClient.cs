@@ -149,7 +149,17 @@ namespace SmartAudio.Core.Client
             set
             {
                 bool isChanged = (this._masterVolumeControl != value);
+                if (this._masterVolumeControl != null)
+                {
+                    this._masterVolumeControl.OnVolumeChanged -= _masterVolumeControl_OnVolumeChanged;
+                    this._masterVolumeControl.OnMuted -= _masterVolumeControl_OnMuted;
+                }
                 this._masterVolumeControl = value;
+                if (this._masterVolumeControl != null)
+                {
+                    this._masterVolumeControl.OnVolumeChanged += _masterVolumeControl_OnVolumeChanged;
+                    this._masterVolumeControl.OnMuted += _masterVolumeControl_OnMuted;
+                }
                 if (isChanged && OnMasterVolumeControlChanged != null)
                 {
                     OnMasterVolumeControlChanged(value);
@@ -159,8 +169,8 @@ namespace SmartAudio.Core.Client
 
 
         /// <summary>
-        /// Converts volume-control callbacks into property notifications. This only happens if
-        /// these handlers are subscribed to the control; the values they receive are ignored, and
+        /// Converts volume-control callbacks into property notifications. MasterVolumeControl's
+        /// setter subscribes these handlers to the control; the values they receive are ignored, and
         /// readers fetch the current value again.
         /// </summary>
         private void _masterVolumeControl_OnMuted(int bValue, string context)
