@@ -23,10 +23,9 @@ namespace SmartAudio.Core.Client
             _registeredFeatures = new Dictionary<string, AudioClientCategory>();
         }
         /// <summary>
-        /// This auto-property has its own backing field and is never assigned here, so it stays
-        /// null and does not expose _registeredFeatures.
+        /// This property exposes _registeredFeatures.
         /// </summary>
-        public static Dictionary<string, AudioClientCategory> RegisteredFeatures { get; set; }
+        public static Dictionary<string, AudioClientCategory> RegisteredFeatures { get { return _registeredFeatures; } set { _registeredFeatures = value; } }
 
         public static bool RegisterNewCategory(AudioClientCategory featureCategory)
         {
