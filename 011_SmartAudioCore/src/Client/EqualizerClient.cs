@@ -13,11 +13,13 @@ namespace SmartAudio.Core.Client
         }
 
         /// <summary>
-        /// The fields are overwritten only when a match is found, so an earlier equalizer stays in
-        /// place after its device is gone. The local list is filled but never returned.
+        /// The fields are cleared first and set only when a match is found, so a device that is
+        /// gone yields null. The local list is filled but never returned.
         /// </summary>
         public void GetEqualizers()
         {
+            this._equalizerForSpeaker = null;
+            this._equalizerForHeadphone = null;
             List<CxHDAudioAPILib.CxHDAudioEqualizerClass> _equalizerList = new List<CxHDAudioAPILib.CxHDAudioEqualizerClass>();
             // The leading true and the filter flags decide which endpoints are walked; only active
             // endpoints are included.
