@@ -65,13 +65,17 @@ namespace SmartAudio.Core.Client
         }
 
         /// <summary>
-        /// Appends to _audioEndpoints without clearing it, so repeated reads accumulate duplicates.
-        /// The field is never assigned in this class.
+        /// Rebuilds _audioEndpoints from the enumerator on every read, creating the list when needed.
         /// </summary>
         public virtual List<CxHDAudioEndPoint> AvailableEndPoints
         {
             get
             {
+                if (_audioEndpoints == null)
+                {
+                    _audioEndpoints = new List<CxHDAudioEndPoint>();
+                }
+                _audioEndpoints.Clear();
                 foreach (CxHDAudioEndPoint endpoint in (AudioEndpointEnumerator as ICxHDAudioEndPointEnumerator))
                 {
                     _audioEndpoints.Add(endpoint);
