@@ -192,14 +192,12 @@ namespace SmartAudio.Core
       try
       {
 
-        // Attributes are read as RegisterHandlerAttribute but cast to
-        // RegisterClientModuleAttribute in the loop. Any exception is caught below and logged, and
-        // the list built so far is returned.
+        // Any exception is caught below and logged, and the list built so far is returned.
         object[] clientModuleAttributes = assembly.GetCustomAttributes(typeof(RegisterHandlerAttribute), false);
 
         if (clientModuleAttributes != null)
         {
-            foreach (RegisterClientModuleAttribute attribute in clientModuleAttributes)
+            foreach (RegisterHandlerAttribute attribute in clientModuleAttributes)
             {
                 object newClientModule = null;
 

@@ -110,7 +110,7 @@ namespace SmartAudio.Core
                 object[] attributes = assembly.GetCustomAttributes(typeof(RegisterHandlerAttribute), false);
                 if (attributes != null)
                 {
-                    foreach (RegisterClientModuleAttribute att in attributes)
+                    foreach (RegisterHandlerAttribute att in attributes)
                     {
                         object inst = null;
 
