@@ -165,7 +165,7 @@ namespace SmartAudio.Core
                             // Assembly stays unset, so CreateInstance later loads the file named
                             // by assemblyName.
                             HandlerDescriptor descriptor = new HandlerDescriptor(assemblyName, attr.TypeName, handler.FriendlyName, attr.ModulesSupported);
-                            descriptor.AddModulesToExistingHandler = descriptor.AddModulesToExistingHandler;
+                            descriptor.AddModulesToExistingHandler = attr.AddModulesToExistingHandler;
                             descriptors.Add(descriptor);
                             // The temporary instance was created only to read FriendlyName, so it
                             // is disposed here.
