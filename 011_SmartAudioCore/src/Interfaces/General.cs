@@ -1226,7 +1226,13 @@ namespace SmartAudio.Core.WinSDKHelpers
         [DllImport("User32.Dll", EntryPoint = "SetWindowLong", CharSet = CharSet.Auto, SetLastError = true)]
         [SuppressUnmanagedCodeSecurity]
         [SecurityCritical]
-        internal static extern Int32 SetWindowLong(IntPtr hWnd, Int32 nIndex, Int64 dwNewLong);
+        private static extern Int32 SetWindowLongNative(IntPtr hWnd, Int32 nIndex, Int32 dwNewLong);
+
+        [SecurityCritical]
+        internal static Int32 SetWindowLong(IntPtr hWnd, Int32 nIndex, Int64 dwNewLong)
+        {
+            return SetWindowLongNative(hWnd, nIndex, unchecked((Int32)dwNewLong));
+        }
 
         /// <summary>
         /// Sets the region of a window to mask out unwanted drawings
@@ -1262,7 +1268,7 @@ namespace SmartAudio.Core.WinSDKHelpers
         /// <param name="wParam"></param>
         /// <param name="lParam"></param>
         /// <returns></returns>
-        [DllImportAttribute("user32.dll", EntryPoint = "SendMessage", ExactSpelling = true, CharSet = CharSet.Auto, SetLastError = true)]
+        [DllImportAttribute("user32.dll", EntryPoint = "SendMessage", ExactSpelling = false, CharSet = CharSet.Auto, SetLastError = true)]
         [SecurityCritical, SuppressUnmanagedCodeSecurity]
         internal static extern IntPtr SendMessage(IntPtr hWnd, Int32 msg, IntPtr wParam, IntPtr lParam);
 
