@@ -112,7 +112,10 @@ namespace SmartAudio.Core.WinSDKHelpers
         public void Dispose()
         {
             // Stop runs before _disposed is set because Stop throws once disposed. A second
-            // Dispose therefore throws ObjectDisposedException.
+            // Dispose returns before reaching Stop.
+            if (_disposed)
+                return;
+
             Stop();
 
             _disposed = true;
