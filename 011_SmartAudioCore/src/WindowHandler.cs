@@ -78,13 +78,14 @@ namespace SmartAudio.Core
 
         
         /// <summary>
-        /// This overload does not attach the Closed handler, so such windows keep their scaling
-        /// subscription after they close.
+        /// This overload also attaches the Closed handler, so such windows drop their scaling
+        /// subscription when they close.
         /// </summary>
         public WindowHandler(string uniqueID)
         {
             UniqueID = uniqueID;
             this.Loaded += new RoutedEventHandler(WindowHandler_Loaded);
+            this.Closed += new System.EventHandler(WindowHandler_Closed);
         }
         private string _friendlyName = "Handler";
 
