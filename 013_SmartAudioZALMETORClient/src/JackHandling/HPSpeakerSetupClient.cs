@@ -38,12 +38,13 @@ namespace SmartAudio.ZALMETOR.Client.JackHandling
 
             _endPointEnumertor.OnRefreshEndpoints += new DeviceChangeHandler(endPointEnumertor_OnRefreshEndpoints);
 
-            // Only the format change handler is attached here; the enabled and disabled handlers
-            // are attached only after the first endpoint refresh, so until then endpoint enable
-            // state changes do not reach the page.
+            // The format, enabled and disabled handlers are attached here and again after each
+            // endpoint refresh.
             if (null != base.SpeakerDevice)
             {
                 base.SpeakerDevice.OnDeviceFormatChanged += new DeviceFormatChangedHandler(SpeakerDevice_OnDeviceFormatChanged);
+                base.SpeakerDevice.OnEnabledChanged += new DeviceEnabledHandler(HPSpeakerSetupClient_AudioEndpointEnabled);
+                base.SpeakerDevice.OnDisabledChanged += new DeviceDisabledHandler(HPSpeakerSetupClient_AudioEndpointDisabled);
             }
 
             _clientManager.AudioJackEnumerator.OnHeadPhoneJackStatusChanged += new JackStatusChangedHandler(OnHeadPhoneJackStatusChanged);
@@ -234,7 +235,7 @@ namespace SmartAudio.ZALMETOR.Client.JackHandling
             {
                 _bindingDataForSpreading.IsSpreadingEnabled = true;
                 _bindingDataForSpreading.FirePropertyChanged("IsSpreadingEnabled");
-                SpeakerSetupSelector.FirePropertyChanged("IsEndpointEnabled");
+                SpeakerSetupSelector.FirePropertyChanged("IsEndPointEnabled");
                 SpeakerSizeSelector.FirePropertyChanged("IsFeatureEnabled");
                 SpeakerModelSelector.FirePropertyChanged("IsFeatureEnabled");
             }
@@ -246,8 +247,8 @@ namespace SmartAudio.ZALMETOR.Client.JackHandling
             {
                 _bindingDataForSpreading.IsSpreadingEnabled = false;
                 _bindingDataForSpreading.FirePropertyChanged("IsSpreadingEnabled");
-                // The property name differs in case from the one raised by the enabled handler, so
-                // each notifies a different binding name.
+                // The property name matches the one raised by the enabled handler, so both notify
+                // the same binding name.
                 SpeakerSetupSelector.FirePropertyChanged("IsEndPointEnabled");
                 SpeakerSizeSelector.FirePropertyChanged("IsFeatureEnabled");
                 SpeakerModelSelector.FirePropertyChanged("IsFeatureEnabled");
