@@ -856,9 +856,12 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
                 break;
 
             default:
-                // An unknown or None status calls the single-voice handler directly. That writes
-                // SSP1 to the driver, which turns noise cancellation on.
-                this.OnlyMyVoice_Checked(null, null);
+                // An unknown or None status calls the single-voice handler directly only while
+                // noise cancellation is on. That writes SSP1 to the driver.
+                if (this._noiseCancelCheckbox.IsChecked == true)
+                {
+                    this.OnlyMyVoice_Checked(null, null);
+                }
                 break;
             }
         }
