@@ -148,9 +148,9 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
         /// </summary>
         private void UpdateEqProfilesDropdown()
         {
-            // The old index is kept across Clear, so a selection made before the rebuild keeps its
-            // position even when the list has changed.
-            int selectedIndex = this.comboProfiles.SelectedIndex;
+            // The selection is taken from the engine's current profile, since positions may change
+            // when the list is rebuilt.
+            int selectedIndex = -1;
             this.comboProfiles.Items.Clear();
 
             foreach (KeyValuePair<string, ushort> profile in this._listeningExperienceClient.GalmerexRenderClient._EQProfileMap)
@@ -161,9 +161,8 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
                 {
                     this.comboProfiles.Items.Add(profile.Key);
 
-                    // Only when nothing was selected before is the engine's current profile
-                    // matched. For example, if it is the third listed entry, selectedIndex becomes
-                    // 2.
+                    // The engine's current profile is matched. For example, if it is the third
+                    // listed entry, selectedIndex becomes 2.
                     if (selectedIndex == -1 &&
                         profile.Value == this._listeningExperienceClient.GalmerexRenderClient._GalmerexRenderEQProfileSelector.CurrentEQProfileID())
                     {
@@ -172,8 +171,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
                 }
             }
 
-            // Falls back to the first entry when neither the old index nor the current profile
-            // gave a position.
+            // Falls back to the first entry when the current profile gave no position.
             this.comboProfiles.SelectedIndex = (selectedIndex == -1) ? 0 : selectedIndex;
         }
 
