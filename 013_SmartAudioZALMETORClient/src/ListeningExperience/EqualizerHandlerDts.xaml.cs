@@ -225,7 +225,12 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
     /// </summary>
     private void UpdateEqProfilesDropdown()
     {
-      int sel = comboProfiles.SelectedIndex;
+      int sel = -1;
+      if (comboProfiles.Items.Contains(HpLocalizableStrings.NamedStrings.Custom))
+      {
+        _listeningExperienceClient.GalmerexRenderClient._GalmerexRenderEQProfileSelector.RemoveItem(HpLocalizableStrings.NamedStrings.Custom);
+        _listeningExperienceClient.GalmerexRenderClient._EQProfileMap.Remove(HpLocalizableStrings.NamedStrings.Custom);
+      }
       comboProfiles.Items.Clear();
 
       string galmerexName;
@@ -234,8 +239,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
         galmerexName = ConvertName(e.ProfileName);
         // Names without a localized label, such as user presets, are shown as stored.
         comboProfiles.Items.Add(galmerexName != string.Empty ? galmerexName : e.ProfileName);
-        // The saved profile is matched by id only when nothing was selected before the Clear. A
-        // previous index is reused as is, even if the list changed.
+        // The saved profile is matched by id, since positions may change when the list is rebuilt.
         if (sel == -1 && _listeningExperienceClient.GalmerexRenderClient._GalmerexRenderEQProfileSelector.CurrentEQProfileID() == e.ProfileId)
         {
           sel = comboProfiles.Items.Count - 1;
@@ -465,6 +469,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
           // Only OK adds a new entry. Save to file just reselects the current one.
           if (result == true)
           {
+            _dtsPresets.AddUserItem();
             comboProfiles.Items.Add(_listeningExperienceClient.GalmerexRenderClient._GalmerexRenderEQProfileSelector.SelectedItem);
           }
 
@@ -511,6 +516,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
     {
       _presetList.Clear();
       int id = 0;
+      DtsEqualizerClient._hive = RegistryHive.LocalMachine;
 
       // initialize all non user-defined profiles to the client
       while (DtsEqualizerClient.IsPresetValid(id))
@@ -528,6 +534,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
         _presetList.Add(new DtsEqualizerClient(_userPresetId));
         _userPresetId++;
       }
+      DtsEqualizerClient._hive = RegistryHive.LocalMachine;
     }
 
     /// <summary>
@@ -538,6 +545,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
       DtsEqualizerClient._hive = RegistryHive.CurrentUser;
       _presetList.Add(new DtsEqualizerClient(_userPresetId));
       _userPresetId++;
+      DtsEqualizerClient._hive = RegistryHive.LocalMachine;
     }
 
 
