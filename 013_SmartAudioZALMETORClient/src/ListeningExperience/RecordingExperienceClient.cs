@@ -70,8 +70,8 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
                 {
                     _voiceEffects.SpeakerNoiseReduction = _noiseReduction;
                 }
-                // Beam forming is not read here, so its field stays false until the setter runs,
-                // whatever the engine currently holds.
+                // Beam forming is read from the engine so its field matches what the engine holds.
+                _beamForming = _voiceEffects.BeamForming;
                 _echoCancel = _voiceEffects.AcousticEchoCanceller;
             }
             catch (System.Exception e)
