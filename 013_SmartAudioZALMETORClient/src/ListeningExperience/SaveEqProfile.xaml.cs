@@ -98,7 +98,7 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
 
         private void _profileName_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // Names longer than the limit leave the OK button in whatever state it was in before.
+            // Names longer than the limit disable the OK button.
             if (this._userPreset.Text.Length <= GlobalDefinitions._presetNameLengthLimit)
             {
                 this.btnOK.IsEnabled = true;
@@ -126,6 +126,10 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
 
                 // if we get here then it is allowed and still ok to save and the name is stored in the setting structure
                 this._currentProfileSettings.ProfileNameEntered = this._userPreset.Text;
+            }
+            else
+            {
+                this.btnOK.IsEnabled = false;
             }
          }
         }
