@@ -204,6 +204,13 @@ namespace SmartAudio.ZALMETOR.Client.MixerPage
                 ClientManager.Instance.Mediator.Unregister(Mediator.Messages.ChangedCaptureMasterMute, this._mediatorChangeCaptureMasterMute);
             }
 
+            if (_audioEndPointItem != null)
+            {
+                _audioEndPointItem.OnVolumeChanged -= new VolumeChangedHandler(_audioEndPointItem_OnVolumeChanged);
+                _audioEndPointItem.OnMuted -= new MutedHandler(_audioEndPointItem_OnMuted);
+                _audioEndPointItem.OnMasterVolumeControlChanged -= new MasterVolumeControlCahngedHandler(_audioEndPointItem_OnMasterVolumeControlChanged);
+            }
+
             return base.Disconnect();
         }
 
