@@ -192,7 +192,7 @@ namespace SmartAudio.Briveria.Client.MixerPage
                     if (initial > 0)
                         device.VolumeDb = System.Math.Floor(initial + 0.5);
                     else
-                        device.VolumeDb = System.Math.Floor(initial - 0.5);
+                        device.VolumeDb = System.Math.Ceiling(initial - 0.5);
                     SmartAudioLog.Log(@"SmartAudio.Briveria.Client.MixerPage.I2CSettingsHandler.RestoreDefaults()", Severity.Warning, device.DisplayName + @" Volume reset from " + initial + @" dB to " + device.VolumeDb + @" dB");
                 }
                 double vol = device.Volume;

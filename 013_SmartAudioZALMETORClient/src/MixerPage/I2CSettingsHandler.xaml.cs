@@ -226,7 +226,7 @@ namespace SmartAudio.ZALMETOR.Client.MixerPage
                     }
                     else
                     {
-                        endpointHandler.VolumeDb = Math.Floor(initialMasterPlaybackPos - 0.5);
+                        endpointHandler.VolumeDb = Math.Ceiling(initialMasterPlaybackPos - 0.5);
                     }
                     SmartAudioLog.Log(@"SmartAudio.ZALMETOR.Client.MixerPage.I2CSettingsHandler.RestoreEndpointDefaults()", Severity.Warning, endpointHandler.AudioEndPointItem.DisplayName + @" Volume reset from " + initialMasterPlaybackPos + @" dB to " + endpointHandler.VolumeDb + " dB");
                 }

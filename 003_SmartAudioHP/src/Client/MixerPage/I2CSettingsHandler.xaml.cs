@@ -269,7 +269,7 @@ namespace SmartAudio.HP.Client.MixerPage
                         Severity.Warning, "Exception error setting default volume -> " + handler.AudioEndPointItem.DisplayName, e);
                     // Rounds half away from zero to a whole dB value as a second attempt, e.g.
                     // -10.4 becomes -10 and 3.5 becomes 4.
-                    handler.VolumeDb = (defValue > 0.0) ? Math.Floor(defValue + 0.5) : Math.Floor(defValue - 0.5);
+                    handler.VolumeDb = (defValue > 0.0) ? Math.Floor(defValue + 0.5) : Math.Ceiling(defValue - 0.5);
                     SmartAudioLog.Log("SmartAudio.HP.Client.MixerPage.I2CSettingsHandler.RestoreEndpointDefaults()",
                         Severity.Warning, handler.AudioEndPointItem.DisplayName + " Volume reset from " + defValue + " dB to " + handler.VolumeDb + " dB");
                 }
