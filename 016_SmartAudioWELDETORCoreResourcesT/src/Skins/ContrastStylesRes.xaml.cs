@@ -16,8 +16,8 @@ namespace SmartAudio.WELDETOR.Core.Resources.Themes.Skins
     {
         /// <summary>
         /// Every Border, TextBlock and Grid styled from this dictionary is held here so a contrast
-        /// change can repaint it. Entries are removed only by UpdateGUIEndpoints, so elements with
-        /// other tags stay referenced after they leave the visual tree.
+        /// change can repaint it. Entries are removed when the element unloads, and endpoint-tagged
+        /// entries also by UpdateGUIEndpoints.
         /// </summary>
         private List<Border> _listBorder = new List<Border>();
         private List<TextBlock> _listTextBlock = new List<TextBlock>();
@@ -66,6 +66,7 @@ namespace SmartAudio.WELDETOR.Core.Resources.Themes.Skins
                         // In both modes the text colour or opacity depends on IsEnabled, so
                         // enabling or disabling a tracked TextBlock must recolour it.
                         tb.IsEnabledChanged += new DependencyPropertyChangedEventHandler(SrcTextBlock_IsEnabledChanged);
+                        tb.Unloaded += TextBlock_Unloaded;
                         SetColor(tb);
                         _listTextBlock.Add(tb);
                     }
@@ -82,6 +83,37 @@ namespace SmartAudio.WELDETOR.Core.Resources.Themes.Skins
                 {
                     SetColor(tb);
                 }
+            }
+        }
+
+        private void TextBlock_Unloaded(object sender, RoutedEventArgs e)
+        {
+            TextBlock tb = sender as TextBlock;
+            if (tb != null)
+            {
+                tb.IsEnabledChanged -= SrcTextBlock_IsEnabledChanged;
+                tb.Unloaded -= TextBlock_Unloaded;
+                _listTextBlock.Remove(tb);
+            }
+        }
+
+        private void Border_Unloaded(object sender, RoutedEventArgs e)
+        {
+            Border bord = sender as Border;
+            if (bord != null)
+            {
+                bord.Unloaded -= Border_Unloaded;
+                _listBorder.Remove(bord);
+            }
+        }
+
+        private void Grid_Unloaded(object sender, RoutedEventArgs e)
+        {
+            Grid grd = sender as Grid;
+            if (grd != null)
+            {
+                grd.Unloaded -= Grid_Unloaded;
+                _listGrid.Remove(grd);
             }
         }
 
@@ -109,6 +141,7 @@ namespace SmartAudio.WELDETOR.Core.Resources.Themes.Skins
                     {
                         // Paint before adding to the list, so the element already matches the
                         // current contrast mode when it is first shown.
+                        bord.Unloaded += Border_Unloaded;
                         SetColor(bord);
                         _listBorder.Add(bord);
                     }
@@ -135,6 +168,7 @@ namespace SmartAudio.WELDETOR.Core.Resources.Themes.Skins
                     }
                     if (!found)
                     {
+                        grd.Unloaded += Grid_Unloaded;
                         SetColor(grd);
                         _listGrid.Add(grd);
                     }
