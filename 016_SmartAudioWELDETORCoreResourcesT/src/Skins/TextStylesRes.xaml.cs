@@ -15,8 +15,8 @@ namespace SmartAudio.WELDETOR.Core.Resources.Themes.Skins
     public partial class TextStylesRes : ResourceDictionary
     {
         /// <summary>
-        /// TextBlocks are tracked so a contrast change can repaint them. Nothing ever removes
-        /// entries, so every tracked TextBlock stays referenced for the life of this dictionary.
+        /// TextBlocks are tracked so a contrast change can repaint them. Entries are removed when
+        /// a TextBlock unloads and added again if it loads once more.
         /// </summary>
         private List<TextBlock> _listTextBlock = new List<TextBlock>();
         private TextColorConverter _TextColorConverter = new TextColorConverter();
@@ -53,10 +53,22 @@ namespace SmartAudio.WELDETOR.Core.Resources.Themes.Skins
                     if (!found)
                     {
                         tb.IsEnabledChanged += new DependencyPropertyChangedEventHandler(TextBlock_IsEnabledChanged);
+                        tb.Unloaded += new RoutedEventHandler(TextBlock_Unloaded);
                         SetColor(tb);
                         _listTextBlock.Add(tb);
                     }
                 }
+            }
+        }
+
+        private void TextBlock_Unloaded(object sender, RoutedEventArgs e)
+        {
+            TextBlock tb = sender as TextBlock;
+            if (tb != null)
+            {
+                tb.IsEnabledChanged -= new DependencyPropertyChangedEventHandler(TextBlock_IsEnabledChanged);
+                tb.Unloaded -= new RoutedEventHandler(TextBlock_Unloaded);
+                _listTextBlock.Remove(tb);
             }
         }
 
