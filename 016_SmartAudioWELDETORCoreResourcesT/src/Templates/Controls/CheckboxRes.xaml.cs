@@ -9,8 +9,8 @@ namespace SmartAudio.WELDETOR.Core.Resources.Themes.Templates.Controls
 	public partial class CheckboxRes : System.Windows.ResourceDictionary
 	{
 		/// <summary>
-		/// Text blocks already recoloured and subscribed to IsEnabledChanged; each is added once
-		/// and never removed, so they stay referenced for the dictionary's lifetime.
+		/// Text blocks already recoloured and subscribed to IsEnabledChanged; each is added when
+		/// loaded and removed again when unloaded.
 		/// </summary>
 		private System.Collections.Generic.List<System.Windows.Controls.TextBlock> _listTextBlock = new System.Collections.Generic.List<System.Windows.Controls.TextBlock>();
 
@@ -65,10 +65,21 @@ namespace SmartAudio.WELDETOR.Core.Resources.Themes.Templates.Controls
 					if (!flag)
 					{
 						textBlock.IsEnabledChanged += new System.Windows.DependencyPropertyChangedEventHandler(this.SrcTextBlock_IsEnabledChanged);
+						textBlock.Unloaded += new System.Windows.RoutedEventHandler(this.TextBlock_Unloaded);
 						this.SetColor(textBlock);
 						this._listTextBlock.Add(textBlock);
 					}
 				}
+			}
+		}
+		private void TextBlock_Unloaded(System.Object sender, System.Windows.RoutedEventArgs e)
+		{
+			System.Windows.Controls.TextBlock textBlock = sender as System.Windows.Controls.TextBlock;
+			if (textBlock != null)
+			{
+				textBlock.IsEnabledChanged -= new System.Windows.DependencyPropertyChangedEventHandler(this.SrcTextBlock_IsEnabledChanged);
+				textBlock.Unloaded -= new System.Windows.RoutedEventHandler(this.TextBlock_Unloaded);
+				this._listTextBlock.Remove(textBlock);
 			}
 		}
 		/// <summary>
