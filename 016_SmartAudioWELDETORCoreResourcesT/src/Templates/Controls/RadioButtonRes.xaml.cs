@@ -15,7 +15,7 @@ namespace SmartAudio.WELDETOR.Core.Resources.Themes.Templates.Controls
 	{
 		/// <summary>
 		/// Text blocks already recoloured and subscribed to IsEnabledChanged; entries are added
-		/// once and never removed, so the list keeps them alive as long as this dictionary.
+		/// on Loaded and removed on Unloaded.
 		/// </summary>
 		private System.Collections.Generic.List<System.Windows.Controls.TextBlock> _listTextBlock = new System.Collections.Generic.List<System.Windows.Controls.TextBlock>();
 
@@ -74,10 +74,21 @@ namespace SmartAudio.WELDETOR.Core.Resources.Themes.Templates.Controls
 					if (!flag)
 					{
 						textBlock.IsEnabledChanged += new System.Windows.DependencyPropertyChangedEventHandler(this.SrcTextBlock_IsEnabledChanged);
+						textBlock.Unloaded += new System.Windows.RoutedEventHandler(this.TextBlock_Unloaded);
 						this.SetColor(textBlock);
 						this._listTextBlock.Add(textBlock);
 					}
 				}
+			}
+		}
+		private void TextBlock_Unloaded(System.Object sender, System.Windows.RoutedEventArgs e)
+		{
+			System.Windows.Controls.TextBlock textBlock = sender as System.Windows.Controls.TextBlock;
+			if (textBlock != null)
+			{
+				textBlock.IsEnabledChanged -= new System.Windows.DependencyPropertyChangedEventHandler(this.SrcTextBlock_IsEnabledChanged);
+				textBlock.Unloaded -= new System.Windows.RoutedEventHandler(this.TextBlock_Unloaded);
+				this._listTextBlock.Remove(textBlock);
 			}
 		}
 		private void SrcTextBlock_IsEnabledChanged(System.Object sender, System.Windows.DependencyPropertyChangedEventArgs e)
