@@ -521,7 +521,7 @@ namespace SmartAudio.Talledex.Client.MainPage
                 return;
             }
 
-            Center = AdjustDotposition(Utilities.GetPointFromAngle(SpeakerInformation.AngleFromCenter, ListenerCenter, SpeakerInformation.DistanceFromListener) , _rectBoundary);
+            Center = AdjustDotposition(Utilities.GetPointFromAngle(SpeakerInformation.AngleFromListener, ListenerCenter, SpeakerInformation.DistanceFromListener) , _rectBoundary);
 
             UpdateSpeakerInfoWRTCenter();
             UpdateSpeakerInfoWRTListener();
