@@ -14,7 +14,7 @@ using SmartAudio.Core.Interfaces;
 namespace SmartAudio.SRS.Handlers
 {
     /// <summary>
-    /// Interaction logic for SRSPremiumSoundHD.xaml
+    /// Interaction logic for SRSPremiumSoundHDMini.xaml
     /// </summary>
     public partial class SRSPremiumSoundHDMini : Handler
     {
