@@ -102,7 +102,7 @@ namespace SmartAudio.Core
             // Does nothing for an already normal window, which is never brought to the front here.
             if (WindowState != WindowState.Normal)
             {
-                Workaround110052078705416.InvokeWorkaround110052078705416(this);
+                WindowRedrawWorkaround.InvokeWindowRedrawWorkaround(this);
 
                 // The state is set to Normal before the recursive call, so the nested call finds
                 // Normal and returns instead of looping.

@@ -143,7 +143,7 @@ namespace SmartAudio.Core
         {
             if (WindowState != System.Windows.WindowState.Normal)
             {
-                Workaround110052078705416.InvokeWorkaround110052078705416(this);
+                WindowRedrawWorkaround.InvokeWindowRedrawWorkaround(this);
                 WindowState = System.Windows.WindowState.Normal;
 
                 this.ShowInTaskbar = true;

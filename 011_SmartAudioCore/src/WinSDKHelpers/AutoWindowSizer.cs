@@ -232,7 +232,7 @@ namespace SmartAudio.Core.WinSDKHelpers
                         window.Width + " window.Height before = " + window.Height); 
                 }
 
-                Workaround110052078705416.InvokeWorkaround110052078705416(window);
+                WindowRedrawWorkaround.InvokeWindowRedrawWorkaround(window);
 
                 // Adjusting the windows position
                 double windowPosLeft = (SystemParameters.PrimaryScreenWidth - windowWidth) / 2;
@@ -349,7 +349,7 @@ namespace SmartAudio.Core.WinSDKHelpers
                 }                
 
                 // Workaround for the Windows resizing issue, you can refer the inside of the workaround class for more details.
-                Workaround110052078705416.InvokeWorkaround110052078705416(window);
+                WindowRedrawWorkaround.InvokeWindowRedrawWorkaround(window);
 
                 // Adjusting the windows position
                 double windowPosLeft = (SystemParameters.PrimaryScreenWidth - windowWidth) / 2;

@@ -6,9 +6,9 @@ namespace SmartAudio.Core.WinSDKHelpers
     /// A window resized while it is minimized or scaled keeps drawing its old layout until it is
     /// measured again; this makes it measure, arrange and draw itself anew.
     /// </summary>
-    public static class Workaround110052078705416
+    public static class WindowRedrawWorkaround
     {
-        public static void InvokeWorkaround110052078705416(Window window)
+        public static void InvokeWindowRedrawWorkaround(Window window)
         {
             if (window == null)
             {
