@@ -31,30 +31,6 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
                     DtsEqControl.Value = newVolume;
                 }
 
-                // Setting SliderValue also runs the setter, which writes the value back to the API
-                // and the registry.
-                this.SliderValue = DTSClient.Singleton._cntlEnum2.GetControlFromName(this._controlName).Value;
-                this.SliderMinimum = DtsConstants.MinGainSettingForDts;
-                this.SliderMaximum = DtsConstants.MaxGainSettingForDts;
-                // A maximum of 0 would leave no slider range, so 100 is used and a warning is
-                // logged.
-                if (this.SliderMaximum == 0)
-                {
-                    this.SliderMaximum = 100;	// set the slider to a reasonable value
-                    SmartAudioLog.Log(this.GetType().FullName + MethodBase.GetCurrentMethod(), Severity.Warning,
-                        DtsConstants.MaxValueZeroDts);
-                }
-
-                // When the Intel DSP interface is present it gets the value as well.
-                if (DTSClient.Singleton._intelDspApo != null)
-                {
-                    // Use the Intel version when running on Intel.
-                    DTSClient.Singleton._intelDspApo.set_Property(this._controlName, 0, this.SliderValue);
-                    SmartAudioLog.Log(this.GetType().FullName + MethodBase.GetCurrentMethod(), Severity.Warning,
-                        DtsConstants.DtsGainSet + this._controlName);
-                }
-
-
                 // map the control name to the band key used when the slider value is saved
                 switch (this._controlName)
                 {
@@ -82,6 +58,29 @@ namespace SmartAudio.ZALMETOR.Client.ListeningExperience
 
                         this._band = SmartAudioEnumerations.EqBandSettings._10KHz;
                         break;
+                }
+
+                // Setting SliderValue also runs the setter, which writes the value back to the API
+                // and the registry.
+                this.SliderValue = DTSClient.Singleton._cntlEnum2.GetControlFromName(this._controlName).Value;
+                this.SliderMinimum = DtsConstants.MinGainSettingForDts;
+                this.SliderMaximum = DtsConstants.MaxGainSettingForDts;
+                // A maximum of 0 would leave no slider range, so 100 is used and a warning is
+                // logged.
+                if (this.SliderMaximum == 0)
+                {
+                    this.SliderMaximum = 100;	// set the slider to a reasonable value
+                    SmartAudioLog.Log(this.GetType().FullName + MethodBase.GetCurrentMethod(), Severity.Warning,
+                        DtsConstants.MaxValueZeroDts);
+                }
+
+                // When the Intel DSP interface is present it gets the value as well.
+                if (DTSClient.Singleton._intelDspApo != null)
+                {
+                    // Use the Intel version when running on Intel.
+                    DTSClient.Singleton._intelDspApo.set_Property(this._controlName, 0, this.SliderValue);
+                    SmartAudioLog.Log(this.GetType().FullName + MethodBase.GetCurrentMethod(), Severity.Warning,
+                        DtsConstants.DtsGainSet + this._controlName);
                 }
             }
             catch (Exception exception)

@@ -298,6 +298,28 @@ namespace SmartAudio.HP.Client.ListeningExperience
                 {
                     DTSClient.Singleton._cntlEnum2.GetControlFromName(_controlName).Value = newVolume;
                 }
+                //we have to set the band because only 1 callback is called no matter how many control changes.
+                switch (_controlName)
+                {
+                    // The control names must match the engine's names exactly. An unknown name
+                    // leaves _band as it was from the previous call.
+                    case "SS3D-GEQ 100Hz Gain":
+                        _band = "1";
+                        break;
+                    case "SS3D-GEQ 300Hz Gain":
+                        _band = "2";
+                        break;
+                    case "SS3D-GEQ 1kHz Gain":
+                        _band = "3";
+                        break;
+                    case "SS3D-GEQ 3kHz Gain":
+                        _band = "4";
+                        break;
+                    case "SS3D-GEQ 10kHz Gain":
+                        _band = "5";
+                        break;
+                }
+
                 // Assigning through the overridden setter also writes the value back to the
                 // control and the registry, and to the Intel DSP when present.
                 this.SliderValue = DTSClient.Singleton._cntlEnum2.GetControlFromName(_controlName).Value;
@@ -319,28 +341,6 @@ namespace SmartAudio.HP.Client.ListeningExperience
                     // DSP matches the DTS control.
                     DTSClient.Singleton._intelDspApo.set_Property(_controlName, 0, this.SliderValue);
                     SmartAudioLog.Log("DtsEqSliderBinding.Callback()", Severity.Warning, "DTS _intelDspApo.set_Property: " + _controlName);
-                }
-
-                //we have to set the band because only 1 callback is called no matter how many control changes.
-                switch (_controlName)
-                {
-                    // The control names must match the engine's names exactly. An unknown name
-                    // leaves _band as it was from the previous call.
-                    case "SS3D-GEQ 100Hz Gain":
-                        _band = "1";
-                        break;
-                    case "SS3D-GEQ 300Hz Gain":
-                        _band = "2";
-                        break;
-                    case "SS3D-GEQ 1kHz Gain":
-                        _band = "3";
-                        break;
-                    case "SS3D-GEQ 3kHz Gain":
-                        _band = "4";
-                        break;
-                    case "SS3D-GEQ 10kHz Gain":
-                        _band = "5";
-                        break;
                 }
             }
             catch (Exception ex)
@@ -407,20 +407,6 @@ namespace SmartAudio.HP.Client.ListeningExperience
             try
             {
                 _controlName = control3 as string;
-                // int.MaxValue means "no new value". The slider keeps its current value and only
-                // the range and band are refreshed.
-                if (newVolume != int.MaxValue)
-                {
-                    SliderValue = newVolume;
-                }
-
-                // The SR slider runs -50..50, while the scale labels read ±6dB from
-                // _sliderdBRange.
-                this.SliderMinimum = -50;
-                this.SliderMaximum = 50;
-
-                _sliderdBRange = 6;
-
                 // An unrecognised name hits the default case and keeps the previous _band.
                 switch (_controlName)
                 {
@@ -457,6 +443,20 @@ namespace SmartAudio.HP.Client.ListeningExperience
                     default:
                         break;
                 }
+
+                // int.MaxValue means "no new value". The slider keeps its current value and only
+                // the range and band are refreshed.
+                if (newVolume != int.MaxValue)
+                {
+                    SliderValue = newVolume;
+                }
+
+                // The SR slider runs -50..50, while the scale labels read ±6dB from
+                // _sliderdBRange.
+                this.SliderMinimum = -50;
+                this.SliderMaximum = 50;
+
+                _sliderdBRange = 6;
             }
             catch (Exception ex)
             {
