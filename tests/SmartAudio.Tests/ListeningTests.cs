@@ -31,6 +31,8 @@ namespace SmartAudio.Tests
             Registry.LocalMachine.DeleteSubKeyTree(@"Software\Callario\SAEQ\1\14", false);
             Registry.LocalMachine.DeleteSubKeyTree(@"Software\Callario\SAEQ\1\15", false);
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Callario\SAEQ\1\4711", false);
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Callario\SAEQ\1\14", false);
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Callario\SAEQ\1\102", false);
         }
 
         [Fact]
@@ -143,6 +145,33 @@ namespace SmartAudio.Tests
 
             Assert.Equal(new[] { 5, 0, 0, 0, 0, 0, 0, 0, 0, -3 }, bands.Select(band => band.Gain));
             Assert.Contains(name, selector.ItemsCollection);
+        }
+
+        [Fact]
+        public void TheSoundResearchPresetListHoldsTheUsersPresetsAndNoOtherKeyOfTheirs()
+        {
+            using (TestFolder folder = new TestFolder())
+            {
+                new ClientManager(_factory).Configuration = SmartAudioConfiguration.CreateConfiguration();
+                foreach (string id in new[] { "14", "102" })
+                {
+                    using (RegistryKey preset = Registry.CurrentUser.CreateSubKey(@"Software\Callario\SAEQ\1\" + id))
+                    {
+                        preset.SetValue("ProfileID", int.Parse(id));
+                        preset.SetValue("ProfileName", "Mine " + id);
+                        for (int band = 1; band <= 5; band++)
+                        {
+                            preset.CreateSubKey("Band" + band).SetValue("Gainx1001", band);
+                        }
+                    }
+                }
+
+                EQPresetListClient presets = new EQPresetListClient();
+
+                EQEqualizerClient user = Assert.Single(presets._presetList, preset => preset.ProfileId >= 100);
+                Assert.Equal("Mine 102", user.ProfileName);
+                Assert.Equal(new[] { 1, 2, 3, 4, 5 }, user._Eq);
+            }
         }
 
         [Fact]

@@ -97,6 +97,7 @@ namespace SmartAudio.Core.Client
         }
 
         /// <summary>
+        /// Counts the subkeys numbered 100 and up that are valid presets in the current _hive.
         /// Returns 0 when the subkey listing comes back null.
         /// </summary>
         public static int UserPresetCount()
@@ -106,7 +107,8 @@ namespace SmartAudio.Core.Client
             test = RegistryUtils.ListSubKey(Microsoft.Win32.RegistryHive.CurrentUser, @"SOFTWARE\Callario\SAEQ\1\");
             if (test != null)
             {
-                count = test.Count();
+                int id;
+                count = test.Count(name => int.TryParse(name, out id) && id >= 100 && IsPresetValid(id));
             }
 
             return count;

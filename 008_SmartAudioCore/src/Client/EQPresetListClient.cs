@@ -37,11 +37,11 @@ namespace SmartAudio.Core.Client
             {
                 _presetList.Add(new EQEqualizerClient(id++));
             }
+            EQEqualizerClient._hive = Microsoft.Win32.RegistryHive.CurrentUser;
             int count = EQEqualizerClient.UserPresetCount();
             int matchCount = 0;
-            EQEqualizerClient._hive = Microsoft.Win32.RegistryHive.CurrentUser;
-            // Scans ids from 100 until as many valid user presets as reported are found; gaps in
-            // the numbering are skipped, but if fewer exist than counted the loop never ends.
+            // Scans ids from 100 until as many valid user presets as counted are found; gaps in
+            // the numbering are skipped.
             while (count != 0)
             {
                 if (EQEqualizerClient.IsPresetValid(_userPresetId))
