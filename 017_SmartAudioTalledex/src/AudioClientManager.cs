@@ -122,9 +122,9 @@ namespace SmartAudio.Talledex
 
             switch (newChange)
             {
-                case CxWindowsDeviceChange.CX_WINDOWS_DEVICE_REMOVAL_COMPLETE:
-                    // Removal-complete is ignored when the driver still reports PLUG_IN. Otherwise
-                    // a stale removal event would undo an authenticated plug-in state.
+                case CxWindowsDeviceChange.CX_WINDOWS_DEVICE_ARRIVAL_COMPLETE:
+                    // Arrival-complete is ignored when the driver already reports PLUG_IN, so a
+                    // repeated arrival does not authenticate the device again.
                     if (DriverAPI.GetCurrentOnlineStatus() == (int)DriverAPI.eDeviceStatus.PLUG_IN)
                         return;
                     PlugDeviceAction = true;
@@ -135,9 +135,9 @@ namespace SmartAudio.Talledex
                   DriverAPI.Authenticate(true,DriverAPI.eDeviceStatus.PLUG_IN);
                   System.Windows.Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Send, new DeviceCommandHandler(_OnDeviceChanged), "", NewEndPointChange.DEVICE_ADDED);
                     break;
-                case CxWindowsDeviceChange.CX_WINDOWS_DEVICE_ARRIVAL_COMPLETE:
+                case CxWindowsDeviceChange.CX_WINDOWS_DEVICE_REMOVAL_COMPLETE:
                 case CxWindowsDeviceChange.CX_WINDOWS_DEVICE_CHANGE_COMPLETE:
-                    // Arrival and change completions take the unplug path here: handshake state is
+                    // Removal and change completions take the unplug path: handshake state is
                     // cleared and the driver is authenticated as UNPLUG_OUT.
                     handshake = 0;
                     PlugDeviceAction = false;
