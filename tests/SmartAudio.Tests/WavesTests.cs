@@ -147,6 +147,9 @@ namespace SmartAudio.Tests
             waves.ProfileSelector.SelectedItem = Strings.GameLabel;
             Assert.False(waves.WavesSaveSettings.IsFeatureEnabled);
             Assert.False(waves.MaxxBassOn.IsFeatureON);
+
+            new WavesMaxxLevelerSelector(_clientManager, waves).SelectedItem = Strings.WavesMaxxLevelerNormalLabel;
+            Assert.True(waves.WavesSaveSettings.IsFeatureEnabled);
         }
 
         [Fact]
@@ -183,6 +186,10 @@ namespace SmartAudio.Tests
             Assert.Equal(eMaxxBeamMode.kMaxxBeamConferenceMode, internalOnly.WavesAPI.MaxxBeamMode);
             Assert.True(internalOnly.MicrophoneMaxxBeamConference.IsFeatureON);
             Assert.False(internalOnly.MicrophoneMaxxBeamSingleSpeaker.IsFeatureON);
+            internalOnly.MicrophoneProfileSelector.SelectedItem = internalOnly.MicrophoneProfileSelector.ItemsCollection[0];
+            Assert.False(internalOnly.MicrophoneSaveSettings.IsFeatureEnabled);
+            new WavesMicrophoneMaxxBeamSelector(_clientManager, internalOnly).SelectedItem = Strings.WavesMaxxBeamSingleSpeakerLabel;
+            Assert.True(internalOnly.MicrophoneSaveSettings.IsFeatureEnabled);
 
             _clientManager.AudioJackEnumerator = new AudioJackEnumerator(new AudioEndPointClientEnumerator(_factory), _factory, _clientManager);
             WavesClient withJacks = new WavesClient(_clientManager);

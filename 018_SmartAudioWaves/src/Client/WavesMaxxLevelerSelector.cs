@@ -101,6 +101,7 @@ namespace SmartAudio.Waves.Client
 						// CurrentValue reads this cache, which is set only by writes here and not
 						// by engine reads.
 						SelectedValue = mode;
+						_WavesClient.WavesSaveSettings.WavesPropertyChanged(this);
 						FirePropertyChanged(nameof(SelectedItem));
 					}
 				}

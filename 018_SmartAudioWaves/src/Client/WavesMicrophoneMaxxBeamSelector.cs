@@ -120,6 +120,7 @@ namespace SmartAudio.Waves.Client
 						// Caches the written value. CurrentValue returns this cache, not the
 						// engine state.
 						SelectedValue = val;
+						_WavesClient.MicrophoneSaveSettings.WavesPropertyChanged(this);
 						FirePropertyChanged(nameof(SelectedItem));
 					}
 				}
