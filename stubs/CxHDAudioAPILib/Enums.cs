@@ -402,12 +402,11 @@ namespace CxHDAudioAPILib
     {
         // Undefined.
         CX_SPEAKER_CFG_UNDEFINED = 0,
-        // Stereo (the 011 selector offers Stereo as SD).
+        // Stereo.
         CX_SPEAKER_CFG_STEREO = 1,
         Stereo = 1,
         CxSpeakerConfigType_Stereo = 1,
         CxSpeakerStereoConfig = 1,
-        SD = 1,
         // Quadraphonic.
         CX_SPEAKER_CFG_QUATRO = 2,
         QuadraphonicSpeaker = 2,

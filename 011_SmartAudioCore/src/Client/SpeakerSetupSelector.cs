@@ -24,8 +24,8 @@ namespace SmartAudio.Core.Client
       public SpeakerSetupSelector(SmartAudio.Core.Interfaces.IClientManager clientManager, SpeakerSetupClient speakerSetupClient)
          : base("SpeakerSetupSelector", clientManager.AudioFactory)
       {
-         // Stereo is the only configuration offered, mapped to SD.
-         AddItem(Resources.SA_Stereo, CxSpeakerConfigType.SD);
+         // Stereo is the only configuration offered.
+         AddItem(Resources.SA_Stereo, CxSpeakerConfigType.CxSpeakerConfigType_Stereo);
          _speakerSetupCLient = speakerSetupClient;
       }
 
