@@ -1298,18 +1298,18 @@ namespace SmartAudio.Core.WinSDKHelpers
         /// <summary>
         /// A struct member representing the left coordinate of the RECT
         /// </summary>
-        public long left;
+        public int left;
         /// <summary>
         /// A struct member representing the top coordinate of the RECT
         /// </summary>
-        public long top;
+        public int top;
         /// <summary>
         /// A struct member representing the right coordinate of the RECT
         /// </summary>
-        public long right;
+        public int right;
         /// <summary>
         /// A struct member representing the bottom coordinate of the RECT
         /// </summary>
-        public long bottom;
+        public int bottom;
     }
 }
