@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Reflection;
 using CxHDAudioAPILib;
 using SmartAudio.Core;
+using SmartAudio.Core.Client;
 using SmartAudio.Tests;
 using Xunit;
 
@@ -50,6 +52,26 @@ namespace SmartAudio.Tests
             Assert.Equal("Replaced Handler", clientManager.GetHandler("Module A", "Replaced Handler").UniqueID);
             Assert.Null(clientManager.GetHandler("Module A", "No Such Handler"));
             Assert.Equal("Merged Handler", clientManager.GetHandler("Module A", "  ").UniqueID);
+        }
+
+        [Fact]
+        public void AFactoryHearsOfEachFurtherPageOnceBeforeAndOnceAfterItIsAdded()
+        {
+            CxHDAudioFactoryClass audioFactory = new CxHDAudioFactoryClass();
+            ClientManager clientManager = new ClientManager(audioFactory);
+            FeatureFactoryBase factory = new FeatureFactoryBase();
+            List<string> heard = new List<string>();
+            factory.OnAddingNewFeature += (category, client, parent, manager) => { heard.Add("adding " + parent.ChildItems.Count); return true; };
+            factory.OnAddedNewFeature += (category, client, parent, manager) => { heard.Add("added " + parent.ChildItems.Count); return true; };
+            clientManager.AvailableFeatureFactories.Add(factory);
+            AudioFeatureEnumerator features = new AudioFeatureEnumerator(audioFactory);
+
+            for (int page = 0; page < 3; page++)
+            {
+                features.AddChildItem(new BlankClient(audioFactory), false, clientManager, AudioFeatureCategoryEnumerator.MainAudioCategory, false);
+            }
+
+            Assert.Equal(new[] { "adding 1", "added 2", "adding 2", "added 3" }, heard);
         }
 
         [Fact]

@@ -209,9 +209,7 @@ namespace SmartAudio.Core.Client
                 }
                 else
                 {
-                    // The "after" branch calls the adding-new notifier. That notifier itself
-                    // forwards to factories' added-new handler.
-                    this.Fire_AddingNewFeatureItem(category, item, this, clientManager);
+                    this.Fire_AddedNewFeatureItem(category, item, this, clientManager);
                 }
             }
             catch (Exception exc)
@@ -526,9 +524,6 @@ namespace SmartAudio.Core.Client
             return true;
         }
 
-        /// <summary>
-        /// Forwards to factories' Fire_AddedNewFeatureItem, not an "adding" handler.
-        /// </summary>
         public bool Fire_AddingNewFeatureItem(AudioClientCategory category, IAudioClient audioClient, IAudioClient parentItem, SmartAudio.Core.Interfaces.IClientManager clientManager)
         {
             foreach (IFeatureFactory factory in clientManager.AvailableFeatureFactories)
@@ -538,7 +533,7 @@ namespace SmartAudio.Core.Client
                 {
                     if (factory.FinishedAddingFeatures != true)
                     {
-                        factory.Fire_AddedNewFeatureItem(category, audioClient, parentItem, clientManager);
+                        factory.Fire_AddingNewFeature(category, audioClient, parentItem, clientManager);
                     }
                 }
                 catch (Exception exc)
