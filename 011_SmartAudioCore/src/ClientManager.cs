@@ -40,13 +40,17 @@ namespace SmartAudio.Core
         /// </summary>
         private static RestoreToDefaultsHandler onRestoreToDefaults;
         /// <summary>
+        /// Guards the two static events: client modules leave them from the finalizer thread.
+        /// </summary>
+        private static readonly object _staticEventsLock = new object();
+        /// <summary>
         /// Static, so subscribers are shared by every ClientManager instance and stay referenced
         /// until they unsubscribe.
         /// </summary>
         public static event RestoreToDefaultsHandler OnRestoreToDefaults
         {
-            add { onRestoreToDefaults = (RestoreToDefaultsHandler)Delegate.Combine( onRestoreToDefaults, value ); }
-            remove { onRestoreToDefaults = (RestoreToDefaultsHandler)Delegate.Remove( onRestoreToDefaults, value ); }
+            add { lock( _staticEventsLock ) { onRestoreToDefaults = (RestoreToDefaultsHandler)Delegate.Combine( onRestoreToDefaults, value ); } }
+            remove { lock( _staticEventsLock ) { onRestoreToDefaults = (RestoreToDefaultsHandler)Delegate.Remove( onRestoreToDefaults, value ); } }
         }
 
         /// <summary>
@@ -56,8 +60,8 @@ namespace SmartAudio.Core
         private static UserSessionSwitchToUsHandler onUserSessionSwitchToUs;
         public static event UserSessionSwitchToUsHandler OnUserSessionSwitchToUs
         {
-            add { onUserSessionSwitchToUs = (UserSessionSwitchToUsHandler)Delegate.Combine( onUserSessionSwitchToUs, value ); }
-            remove { onUserSessionSwitchToUs = (UserSessionSwitchToUsHandler)Delegate.Remove( onUserSessionSwitchToUs, value ); }
+            add { lock( _staticEventsLock ) { onUserSessionSwitchToUs = (UserSessionSwitchToUsHandler)Delegate.Combine( onUserSessionSwitchToUs, value ); } }
+            remove { lock( _staticEventsLock ) { onUserSessionSwitchToUs = (UserSessionSwitchToUsHandler)Delegate.Remove( onUserSessionSwitchToUs, value ); } }
         }
 
         private RestartApplicationHandler onRestartApplication;

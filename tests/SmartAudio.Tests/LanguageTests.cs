@@ -51,6 +51,33 @@ namespace SmartAudio.Tests
         }
 
         [Fact]
+        public void AClientHearsTheLanguageSwitchYetIsCollectedOnceItsOwnerDropsIt()
+        {
+            CxHDAudioFactoryClass factory = new CxHDAudioFactoryClass();
+            WeakReference dropped = null;
+            Thread owner = new Thread(() => dropped = new WeakReference(new BlankClient(factory)));
+            owner.Start();
+            owner.Join();
+            BlankClient kept = new BlankClient(factory);
+            object heard = null;
+            kept.OnLanguageChangedHandler += locale => heard = locale;
+            try
+            {
+                SmartAudioStringTable.ChangeLanguage("de-DE");
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                GC.Collect();
+
+                Assert.Equal("de-DE", heard);
+                Assert.False(dropped.IsAlive);
+            }
+            finally
+            {
+                SmartAudio.Localization.Properties.Resources.Culture = CultureInfo.InvariantCulture;
+            }
+        }
+
+        [Fact]
         public void AnUnknownLanguageChangesNothing()
         {
             using (TestFolder folder = new TestFolder())

@@ -29,16 +29,26 @@ namespace SmartAudio.Core.Client
 
         // Mark Child Item
         public bool _isChild = true;
+
+        // The language-change subscription, which reaches this instance only through a weak reference
+        private LanguageChangedHandler _languageChangedHandler;
         #endregion
 
         #region " member inits "
         /// <summary>
-        /// Subscribes to the static language-change event. That event keeps this instance reachable
-        /// until the finalizer's unsubscribe, which cannot run while the subscription is held.
+        /// Subscribes to the static language-change event. The subscription holds this instance
+        /// weakly, so a dropped client is collected and its finalizer unsubscribes.
         /// </summary>
         public AudioClient(string uniqueID, CxHDAudioFactory audioFactory): base(uniqueID, audioFactory)
         {
-            SmartAudioStringTable.OnLanguageChanged += new LanguageChangedHandler(SmartAudioStringTable_OnLanguageChanged);
+            WeakReference weakClient = new WeakReference(this);
+            _languageChangedHandler = reserved =>
+            {
+                AudioClient client = weakClient.Target as AudioClient;
+                if (client != null)
+                    client.SmartAudioStringTable_OnLanguageChanged(reserved);
+            };
+            SmartAudioStringTable.OnLanguageChanged += _languageChangedHandler;
         }
 
         /// <summary>
@@ -50,7 +60,7 @@ namespace SmartAudio.Core.Client
 
         ~AudioClient() 
         {
-            SmartAudioStringTable.OnLanguageChanged -= new LanguageChangedHandler(SmartAudioStringTable_OnLanguageChanged);
+            SmartAudioStringTable.OnLanguageChanged -= _languageChangedHandler;
         }
 
         virtual public void SubscribeToPropertyChanges(PropertyChangedEventHandler propertyChanged)

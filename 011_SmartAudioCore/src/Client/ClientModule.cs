@@ -13,33 +13,49 @@ namespace SmartAudio.Core.Client
         private string _description = null;
         private CxHDAudioFactory _audioFactory = null;
         public IClientManager _clientManager = null;
+        // The static ClientManager subscriptions, which reach this instance only through a weak reference
+        private RestoreToDefaultsHandler _restoreToDefaultsHandler;
+        private UserSessionSwitchToUsHandler _userSessionSwitchToUsHandler;
 
         #region " member inits "
         /// <summary>
         /// Subscribes to the static ClientManager events before any manager is assigned. The
         /// handlers marshal onto the WPF dispatcher, so Application.Current must exist when these
-        /// events fire.
+        /// events fire. The subscriptions hold this instance weakly, so a dropped module is
+        /// collected.
         /// </summary>
         public ClientModule(string uniqueID, CxHDAudioFactory audioFactory)
         {
             this.UniqueID = uniqueID;
             _audioFactory = audioFactory;
 
-            SmartAudio.Core.ClientManager.OnRestoreToDefaults += new RestoreToDefaultsHandler(_clientManager_OnRestoreToDefaults);
-            SmartAudio.Core.ClientManager.OnUserSessionSwitchToUs += new UserSessionSwitchToUsHandler(_clientManager_OnUserSessionSwitchToUs);
+            System.WeakReference weakModule = new System.WeakReference(this);
+            _restoreToDefaultsHandler = settings =>
+            {
+                ClientModule module = weakModule.Target as ClientModule;
+                if (module != null)
+                    module._clientManager_OnRestoreToDefaults(settings);
+            };
+            _userSessionSwitchToUsHandler = settings =>
+            {
+                ClientModule module = weakModule.Target as ClientModule;
+                if (module != null)
+                    module._clientManager_OnUserSessionSwitchToUs(settings);
+            };
+            SmartAudio.Core.ClientManager.OnRestoreToDefaults += _restoreToDefaultsHandler;
+            SmartAudio.Core.ClientManager.OnUserSessionSwitchToUs += _userSessionSwitchToUsHandler;
         }
 
         /// <summary>
         /// Unsubscribes only when a manager was assigned, though the constructor subscribed
-        /// unconditionally. A finalizer runs on the finalizer thread, and the events still hold
-        /// delegates to this instance, so it may never run while they are attached.
+        /// unconditionally. A finalizer runs on the finalizer thread.
         /// </summary>
         ~ClientModule()
         {
             if (_clientManager != null)
             {
-                SmartAudio.Core.ClientManager.OnRestoreToDefaults -= new RestoreToDefaultsHandler(_clientManager_OnRestoreToDefaults);
-                SmartAudio.Core.ClientManager.OnUserSessionSwitchToUs -= new UserSessionSwitchToUsHandler(_clientManager_OnUserSessionSwitchToUs);
+                SmartAudio.Core.ClientManager.OnRestoreToDefaults -= _restoreToDefaultsHandler;
+                SmartAudio.Core.ClientManager.OnUserSessionSwitchToUs -= _userSessionSwitchToUsHandler;
             }
         }
         #endregion
